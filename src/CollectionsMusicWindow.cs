@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Music collection.
+/// </summary>
+public class CollectionsMusicWindow : SubCollectionsWindow {
+	
+	protected override void OnAwake() {
+		base.OnAwake ();
+		if(SaveManager.HasData("MusicCollection")) {
+			activeCollection = GameCollection.UnpackCollection(SaveManager.Load("MusicCollection") as string);
+		}
+	}
+	
+	protected override void OnStart ()
+	{
+		if(hasFinishedInit) {
+			return;
+		}
+		base.OnStart ();
+		if(SetCollection(mCollectionUI.MusicCollection)) {
+			PopulateCollectionWindow();
+			UpdatePanelPositions();
+		}
+	}
+	
+	public override void OnOpen ()
+	{
+		base.OnOpen ();
+		// Unlike the art window, later opens still rebuild the button map and reset the starting
+		// button.
+		if(!hasFinishedInit) {
+			UpdatePanelPositions();
+			UpdatePagePositions();
+		}
+		
+		BuildButtonMap();
+		SetActiveButton(startingButtonName);
+	}
+	
+	public override void ActivatePanel (string spritePath, GameObject panelToActivate)
+	{
+		base.ActivatePanel (spritePath, panelToActivate);
+		playSongs = true;
+		// Plays the selected track at once, with no fade, through the shared music player.
+		GameObject go = Resources.Load("Collections/music/" + spritePath) as GameObject;
+		MusicPlayer.PlayMusic(go, 0.0f);
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+
+/// <summary>
+/// Extras page offering an external comic site behind a confirmation and the staff roll.
+/// </summary>
+public class ExtrasWindow : SubMenuWindow
+{
+	public ExtrasWindow()
+	{
+	}
+
+	protected override void OnAwake()
+	{
+		base.OnAwake();
+	}
+
+	public override void OnOpen()
+	{
+		base.OnOpen();
+		IButton comicButton;
+		comicButton = GetButton("ComicButton") as IButton;
+		IButton staffRollButton;
+		staffRollButton = GetButton("StaffRollButton") as IButton;
+		IButton backButton;
+		backButton = GetButton("BackButton") as IButton;
+
+		// Builds vertical controller navigation around the back button, which links to both
+		// neighbours; later assignments overwrite earlier ones on the same side.
+		comicButton.keybindings.southElement = backButton;
+		backButton.keybindings.northElement = comicButton;
+		// Side links are cleared so left and right do nothing on this page.
+		comicButton.keybindings.westElement = null;
+		comicButton.keybindings.eastElement = null;
+
+		staffRollButton.keybindings.westElement = null;
+		staffRollButton.keybindings.eastElement = null;
+
+		staffRollButton.keybindings.northElement = backButton;
+		backButton.keybindings.southElement = staffRollButton;
+
+		AddButtonListener("ComicButton", new System.Action(OpenMomoJPWarning), HitPhase.up);
+		AddButtonListener("StaffRollButton", new System.Action(this.OpenStaffRoll), HitPhase.up);
+	}
+
+	private void OpenURL(string url)
+	{
+		UnityEngine.Application.OpenURL(url);
+	}
+
+	private void OpenMomoJP()
+	{
+		OpenURL("http://comic-site.example/");
+	}
+
+	private void OpenStaffRoll()
+	{
+		this.gameUI.OpenWindow(((IElement)gameUI.creditsWindow).Identifier);
+		this.gameUI.activeWindow = this.gameUI.creditsWindow;
+		this.CloseWindow();
+	}
+
+	public override void OnClose()
+	{
+		base.OnClose();
+		ClearButtonListeners("TwitterButton", HitPhase.up);
+		ClearButtonListeners("FacebookButton", HitPhase.up);
+		ClearButtonListeners("ShiftyButton", HitPhase.up);
+		ClearButtonListeners("ComicButton", HitPhase.up);
+	}
+
+	/// <summary>
+	/// The site opens only after the player confirms the prompt.
+	/// </summary>
+	private void OpenMomoJPWarning()
+	{
+		PopupUtilities.OpenYesNoPrompt("$MenuShifty", new System.Action(OpenMomoJP));
+		(GetButton("ComicButton") as UIButton).SetMode(ButtonModes.Up);
+	}
+}

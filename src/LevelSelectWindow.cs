@@ -1,0 +1,93 @@
+using System;
+
+/// <summary>
+/// Lists five levels and starts the first stage of the chosen one in chosenMode.
+/// </summary>
+public class LevelSelectWindow : SubMenuWindow
+{
+	public int chosenMode;
+
+	public LevelSelectWindow()
+	{
+	}
+
+	public override void OnOpen()
+	{
+		base.OnOpen();
+		// Each button captures its own level number; buttons 1 to 5 map to stages "1-1" to "5-1".
+		AddButtonListener("L1Button", new System.Action(() => { RunLevel(1); }), HitPhase.up);
+		AddButtonListener("L2Button", new System.Action(() => { RunLevel(2); }), HitPhase.up);
+		AddButtonListener("L3Button", new System.Action(() => { RunLevel(3); }), HitPhase.up);
+		AddButtonListener("L4Button", new System.Action(() => { RunLevel(4); }), HitPhase.up);
+		AddButtonListener("L5Button", new System.Action(() => { RunLevel(5); }), HitPhase.up);
+
+		IButton backButton = GetButton("BackButton") as IButton;
+		IButton levelButton01 = GetButton("L1Button") as IButton;
+		IButton levelButton02 = GetButton("L2Button") as IButton;
+		IButton levelButton03 = GetButton("L3Button") as IButton;
+		IButton levelButton04 = GetButton("L4Button") as IButton;
+		IButton levelButton05 = GetButton("L5Button") as IButton;
+
+
+		// Navigation is vertical only: level 1 and the back button link to each other, level 5
+		// wraps to back, and all side links are cleared.
+		levelButton01.keybindings.westElement = null;
+		levelButton01.keybindings.eastElement = null;
+		levelButton01.keybindings.southElement = backButton;
+		backButton.keybindings.northElement = levelButton01;
+
+		backButton.keybindings.eastElement = null;
+		backButton.keybindings.westElement = null;
+		
+		levelButton02.keybindings.eastElement = null;
+		levelButton03.keybindings.eastElement = null;
+		levelButton04.keybindings.eastElement = null;
+		levelButton05.keybindings.eastElement = null;
+
+		levelButton02.keybindings.westElement = null;
+		levelButton03.keybindings.westElement = null;
+		levelButton04.keybindings.westElement = null;
+		levelButton05.keybindings.westElement = null;
+
+		levelButton05.keybindings.northElement = backButton;
+		levelButton05.keybindings.eastElement = null;
+	}
+
+	private void RunLevel(int level)
+	{
+		// Music is faded out immediately before the loader takes over.
+		MusicPlayer.GetMusic().FadeOut(0f, true);
+		// Any level outside 1 to 5 falls back to "1-1".
+		string levelID = "1-1";
+		int num = level;
+		switch (num)
+		{
+		case 1:
+			levelID = "1-1";
+			break;
+		case 2:
+			levelID = "2-1";
+			break;
+		case 3:
+			levelID = "3-1";
+			break;
+		case 4:
+			levelID = "4-1";
+			break;
+		case 5:
+			levelID = "5-1";
+			break;
+		}
+		// Mode and loader state are set before the next level is queued and the loader scene
+		// loaded, so the loader sees them.
+		GameInfo.SetCurrentMode((byte)chosenMode);
+		UIController.instance.SetState(GameState.Loader);
+		GameInfo.SetNextLevel(levelID, false);
+		GameInfo.LoadLoaderScene();
+	}
+
+	public override void OnClose()
+	{
+		base.OnClose();
+	}
+}

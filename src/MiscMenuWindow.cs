@@ -1,0 +1,17 @@
+/// <summary>
+/// Empty component; Start and Update do nothing.
+/// </summary>
+public class MiscMenuWindow : UnityEngine.MonoBehaviour
+{
+	public MiscMenuWindow()
+	{
+	}
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}
