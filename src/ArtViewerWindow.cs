@@ -37,12 +37,12 @@ public class ArtViewerWindow : UIWindow {
 	}
 	
 	public override void OnOpen () {
-		targetMenu = activeGameUI.targetWindow;
+		targetMenu = GameUI.activeGameUI.targetWindow;
 		// base.OnOpen runs twice here.
 		base.OnOpen();
 		skipFirstFrame = true;
 		base.OnOpen();
-		mainGameUI = activeGameUI as MainMenu;
+		mainGameUI = GameUI.activeGameUI as MainMenu;
 		
 		artSprite = Resources.Load<Sprite>(spritePath);
 		SetGraphicTexture(artSprite);

@@ -58,9 +58,9 @@ public class BattleSequencer : MonoBehaviour
 	
 	public void StartBattle(Action exitAction)
 	{
-		if (GoIndicatorWindow.instance)
+		if (GoIndicatorWindow.Instance)
 		{
-			GoIndicatorWindow.instance.enableIndicator = false;
+			GoIndicatorWindow.Instance.enableIndicator = false;
 		}
 		
 		// Repeat calls while a battle is running only turn off the go indicator.
@@ -122,7 +122,7 @@ public class BattleSequencer : MonoBehaviour
 	
 	private void ResetBattle()
 	{
-		GoIndicatorWindow.instance.enableIndicator = true;
+		GoIndicatorWindow.Instance.enableIndicator = true;
 		
 		if (currentWave < battleSequence.Count)
 		{
@@ -146,7 +146,7 @@ public class BattleSequencer : MonoBehaviour
 		if (lockScreenBounds)
 		{
 			LevelInfo.singleton.levelBounds.SetBounds(originalBounds);
-			GameCamera.singleton.SetFollowTarget(PlayerSpawner.localPlayer.transform);
+			GameCamera.singleton.SetFollowTarget(PlayerSpawner.playerOne.transform);
 		}
 		
 		PlayerSpawner.UnregisterForEvent(Players.One, PlayerMessages.Pit, ResetBattle);
@@ -159,10 +159,10 @@ public class BattleSequencer : MonoBehaviour
 			exitAction.Invoke();
 		}
 		
-		PlayerSpawner.localPlayer.Pose();
-		if (GameInfo.vsWorld)
+		PlayerSpawner.playerOne.Pose();
+		if (GameInfo.PlayerCount == 2)
 		{
-			PlayerSpawner.comPlayer.Pose();
+			PlayerSpawner.playerTwo.Pose();
 		}
 		
 		// The object is destroyed below, so the clear cue after one second and the unlock and
@@ -179,13 +179,13 @@ public class BattleSequencer : MonoBehaviour
 		Timer.CreateTimer(2f, delegate
 		{
 			UnlockScreen();
-			GameCamera.singleton.SetFollowTarget(PlayerSpawner.localPlayer.transform);
+			GameCamera.singleton.SetFollowTarget(PlayerSpawner.playerOne.transform);
 		});
-		GoIndicatorWindow.instance.enableIndicator = true;
+		GoIndicatorWindow.Instance.enableIndicator = true;
 		
 		Timer.CreateTimer(2f, delegate
 		{
-			GoIndicatorWindow.instance.Activate();
+			GoIndicatorWindow.Instance.Activate();
 		});
 		
 		RemoveBarrier();

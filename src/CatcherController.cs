@@ -41,7 +41,7 @@ public class CatcherController : MonoBehaviour {
     }
 
     void Start() {
-        cHud = GameUI.instance as CatcherHUD;
+        cHud = GameUI.Instance as CatcherHUD;
     }
 
     void Update() {

@@ -9,7 +9,7 @@ public class CollectionsArtWindow : SubCollectionsWindow {
 	protected override void OnAwake() {
 		base.OnAwake ();
 		if(SaveManager.HasData("ArtCollection")) {
-			activeCollection = GameCollection.UnpackCollection(SaveManager.Load("ArtCollection") as string);
+			collectionsUnlocked = GameCollection.UnpackCollection(SaveManager.Load("ArtCollection") as string);
 		}
 	}
 	
@@ -20,7 +20,7 @@ public class CollectionsArtWindow : SubCollectionsWindow {
 		}
 		base.OnStart ();
 		// Panels are only built when SetCollection returns true.
-		if(SetCollection(mCollectionUI.ArtCollection)) {
+		if(SetCollection(masterCollection.ArtCollection)) {
 			PopulateCollectionWindow();
 			UpdatePanelPositions();
 		}
@@ -34,7 +34,7 @@ public class CollectionsArtWindow : SubCollectionsWindow {
 		}
 		// The window is set up on the first open only; later opens return early once
 		// hasFinishedInit is set.
-		artViewer = mainMenu.artViewerWindow as ArtViewerWindow;
+		artViewer = mainmenu.artViewerWindow as ArtViewerWindow;
 		if(!hasFinishedInit) {
 			UpdatePanelPositions();
 		}
@@ -48,10 +48,10 @@ public class CollectionsArtWindow : SubCollectionsWindow {
 	public override void ActivatePanel (string spritePath, GameObject panelToActivate)
 	{
 		base.ActivatePanel (spritePath, panelToActivate);
-		mainMenu.activeWindow = mainMenu.artViewerWindow;
+		mainmenu.activeWindow = mainmenu.artViewerWindow;
 		// Paths are relative to Resources under Collections/artwork.
 		artViewer.spritePath = "Collections/artwork/" + spritePath;
-		mainMenu.OpenWindow(MainMenu.ArtViewer);
+		mainmenu.OpenWindow(MainMenu.ArtViewer);
 		// This window closes after the viewer opens; the viewer reopens it via targetMenu on
 		// cancel.
 		CloseWindow();

@@ -8,7 +8,7 @@ public class CollectionsMusicWindow : SubCollectionsWindow {
 	protected override void OnAwake() {
 		base.OnAwake ();
 		if(SaveManager.HasData("MusicCollection")) {
-			activeCollection = GameCollection.UnpackCollection(SaveManager.Load("MusicCollection") as string);
+			collectionsUnlocked = GameCollection.UnpackCollection(SaveManager.Load("MusicCollection") as string);
 		}
 	}
 	
@@ -18,7 +18,7 @@ public class CollectionsMusicWindow : SubCollectionsWindow {
 			return;
 		}
 		base.OnStart ();
-		if(SetCollection(mCollectionUI.MusicCollection)) {
+		if(SetCollection(masterCollection.MusicCollection)) {
 			PopulateCollectionWindow();
 			UpdatePanelPositions();
 		}

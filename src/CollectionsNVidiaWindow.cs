@@ -15,11 +15,11 @@ public class CollectionsNVidiaWindow : SubCollectionsWindow {
 		// This set is fixed and never saved; the artwork list replaces the collection both before
 		// and after base init.
 		wantsToSave = false;
-		// This copies activeCollection before base.OnAwake runs; OnStart sets it to the artwork
+		// This copies availableCollections before base.OnAwake runs; OnStart sets it to the artwork
 		// list again.
-		savedCollectables = activeCollection;
+		savedCollectables = availableCollections;
 		base.OnAwake ();
-		activeCollection = artwork;
+		availableCollections = artwork;
 	}
 	
 	protected override void OnStart ()
@@ -28,8 +28,8 @@ public class CollectionsNVidiaWindow : SubCollectionsWindow {
 			return;
 		}
 		base.OnStart ();
-		activeCollection = artwork;
-		savedCollectables = activeCollection;
+		availableCollections = artwork;
+		savedCollectables = availableCollections;
 		PopulateCollectionWindow();
 		UpdatePanelPositions();
 	}
@@ -40,7 +40,7 @@ public class CollectionsNVidiaWindow : SubCollectionsWindow {
 		if(hasFinishedInit) {
 			return;
 		}
-		artViewer = mainMenu.artViewerWindow as ArtViewerWindow;
+		artViewer = mainmenu.artViewerWindow as ArtViewerWindow;
 		if(!hasFinishedInit) {
 			UpdatePanelPositions();
 		}
@@ -52,11 +52,11 @@ public class CollectionsNVidiaWindow : SubCollectionsWindow {
 	}
 	
 	public override GameObject BuildCollectionsPanel(string panelName) {
-		GameObject go = GameObject.Instantiate(collectionPanelPrefab, Vector3.one * 1000, Quaternion.identity) as GameObject;
+		GameObject go = GameObject.Instantiate(collectionPanel, Vector3.one * 1000, Quaternion.identity) as GameObject;
 		UICollectionsPanel panel = go.GetComponent<UICollectionsPanel>();
 		
 		go.transform.parent = transform;
-		panelChildren.Add(go);
+		panelList.Add(go);
 
 		// Every panel is available, unlike collections that depend on save data.
 		panel.isAvailable = true;
@@ -68,7 +68,7 @@ public class CollectionsNVidiaWindow : SubCollectionsWindow {
 		panel.thumbSprite.sprite = collectableSprite;
 
 		// Button keys are the panel name with a "k" prefix; duplicate names would make Add throw.
-		buttonMap.Add("k" + panelName, go.GetComponent<UIButton>());
+		ButtonList.Add("k" + panelName, go.GetComponent<UIButton>());
 		AddButtonListener("k" + panelName, delegate { ActivatePanel(panel.targetAsset, go); }, HitPhase.up);	
 
 			return panel.gameObject;
@@ -76,10 +76,10 @@ public class CollectionsNVidiaWindow : SubCollectionsWindow {
 	
 	public override void ActivatePanel (string spritePath, GameObject panelToActivate) {
 		base.ActivatePanel (spritePath, panelToActivate);
-		mainMenu.activeWindow = mainMenu.artViewerWindow;
+		mainmenu.activeWindow = mainmenu.artViewerWindow;
 		// Paths are relative to Resources under Collections/special.
 		artViewer.spritePath = "Collections/special/" + (spritePath as string);
-		mainMenu.OpenWindow(MainMenu.ArtViewer);
+		mainmenu.OpenWindow(MainMenu.ArtViewer);
 		CloseWindow();
 	}
 }

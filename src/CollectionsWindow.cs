@@ -37,7 +37,7 @@ public class CollectionsWindow : SubMenuWindow
 		{
 			MusicPlayer.PlayMusic((UnityEngine.Resources.Load("Prefabs/Music/MenuMusic") as UnityEngine.GameObject), 1f);
 		}
-		UIWindow.activeWindow = this;
+		this.gameUI.activeWindow = this;
 		AddButtonListener("CollectionsArt", new System.Action(this.OpenArtCollectionsWindow), HitPhase.up);
 		AddButtonListener("CollectionsMusic", new System.Action(this.OpenMusicCollectionsWindow), HitPhase.up);
 		// The extra collection button is optional, so its listener is added only when the button
@@ -79,7 +79,7 @@ public class CollectionsWindow : SubMenuWindow
 		// returning to the main menu.
 		this.gameUI.OpenWindow("CollectionsArtWindow");
 		this.gameUI.HideWindow("MenuBackground");
-		this.gameUI.activeWindow = this.gameUI.collectionArtWindow;
+		this.gameUI.activeWindow = this.menu.collectionArtWindow;
 		this.CloseWindow();
 	}
 
@@ -104,7 +104,7 @@ public class CollectionsWindow : SubMenuWindow
 		}
 		this.gameUI.OpenWindow("CollectionsMusicWindow");
 		this.gameUI.HideWindow("MenuBackground");
-		this.gameUI.activeWindow = this.gameUI.collectionMusicWindow;
+		this.gameUI.activeWindow = this.menu.collectionMusicWindow;
 		this.CloseWindow();
 	}
 

@@ -76,7 +76,7 @@ public class ControlBindingPrompt : UIWindow
 		cInput.CancelScanning();
 		yield return null;
 
-		MainMenu mainMenu = GameUI.instance as MainMenu;
+		MainMenu mainMenu = GameUI.Instance as MainMenu;
 		mainMenu.OpenWindow("OptionsInputWindow");
 		mainMenu.activeWindow = mainMenu.optionsInputWindow;
 		(((UIWindow)mainMenu.optionsInputWindow) as OptionsInputWindow).SetInputNames();

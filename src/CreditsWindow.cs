@@ -13,7 +13,7 @@ public class CreditsWindow : UIWindow
 
 	public override void OnOpen()
 	{
-		this.gameUI = GameUI.instance;
+		this.gameUI = GameUI.Instance;
 		this.mainMenu = (this.gameUI as MainMenu);
 		AddButtonListener("BackButton", new System.Action(this.Cancel), HitPhase.up);
 	}

@@ -26,17 +26,17 @@ public class ExtrasWindow : SubMenuWindow
 
 		// Builds vertical controller navigation around the back button, which links to both
 		// neighbours; later assignments overwrite earlier ones on the same side.
-		comicButton.keybindings.southElement = backButton;
-		backButton.keybindings.northElement = comicButton;
+		comicButton.buttonMap.down = backButton;
+		backButton.buttonMap.up = comicButton;
 		// Side links are cleared so left and right do nothing on this page.
-		comicButton.keybindings.westElement = null;
-		comicButton.keybindings.eastElement = null;
+		comicButton.buttonMap.left = null;
+		comicButton.buttonMap.right = null;
 
-		staffRollButton.keybindings.westElement = null;
-		staffRollButton.keybindings.eastElement = null;
+		staffRollButton.buttonMap.left = null;
+		staffRollButton.buttonMap.right = null;
 
-		staffRollButton.keybindings.northElement = backButton;
-		backButton.keybindings.southElement = staffRollButton;
+		staffRollButton.buttonMap.up = backButton;
+		backButton.buttonMap.down = staffRollButton;
 
 		AddButtonListener("ComicButton", new System.Action(OpenMomoJPWarning), HitPhase.up);
 		AddButtonListener("StaffRollButton", new System.Action(this.OpenStaffRoll), HitPhase.up);
@@ -54,8 +54,8 @@ public class ExtrasWindow : SubMenuWindow
 
 	private void OpenStaffRoll()
 	{
-		this.gameUI.OpenWindow(((IElement)gameUI.creditsWindow).Identifier);
-		this.gameUI.activeWindow = this.gameUI.creditsWindow;
+		this.gameUI.OpenWindow(((IElement)menu.creditsWindow).Identifier);
+		this.gameUI.activeWindow = this.menu.creditsWindow;
 		this.CloseWindow();
 	}
 

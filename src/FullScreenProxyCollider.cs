@@ -9,7 +9,7 @@ public class FullScreenProxyCollider : MonoBehaviour
 	{
         this.col = gameObject.GetComponent<CircleCollider2D>();
 
-        transform.parent = GameCamera.Camera.transform;
+        transform.parent = GameCamera.singleton.transform;
         transform.localPosition = Vector3.zero;
         transform.rotation = Quaternion.identity;
 	}
@@ -18,7 +18,7 @@ public class FullScreenProxyCollider : MonoBehaviour
     {
 		if (col)
         {
-			var x = GameCamera.Camera.halfWidth;
+			var x = GameCamera.singleton.viewWidth;
 			col.radius = x;
         }
 	}

@@ -111,7 +111,7 @@ public class GameOverWindow : UIWindow
         {
             // Inserting a token restarts the countdown only below 9 credits and before game over
             // begins.
-            if (GameInfo.Credits > 0 && GameInfo.CreditCount < 9 && !counted)
+            if (GameInfo.credits > 0 && GameInfo.CreditCount < 9 && !counted)
             {
                 currentTime = graceTime;
                 return;
@@ -131,11 +131,11 @@ public class GameOverWindow : UIWindow
                 TokenCounter.Instance.CheckTokens();
 				counting = true;
                 MomoInput.MenuMode = false;
-				PlayerSpawner.Player1.SetControl(true);
+				PlayerSpawner.playerOne.SetControl(true);
 
-				if(PlayerSpawner.Player2)
+				if(PlayerSpawner.playerTwo)
 				{
-					PlayerSpawner.Player2.SetControl(true);
+					PlayerSpawner.playerTwo.SetControl(true);
 				}
 
 				CloseWindow();

@@ -27,7 +27,7 @@ public class GoIndicatorWindow : UIWindow
 	protected override void OnStart()
 	{
 		base.OnStart();
-		player = PlayerSpawner.Player1;
+		player = PlayerSpawner.playerOne;
 	}
 
 	protected override void OnUpdate()

@@ -158,8 +158,8 @@ public class LaserGate : MobileEntity
 
     // Visibility only compares horizontal distance from the camera target, widened by the camera's
     // half-view distance.
-    float distanceForVisibility = visibilityRange + GameCamera.instance.visibleDistanceFromCenter;
-    if (Mathf.Abs(GameCamera.instance.baseTargetPosition.x - transform.position.x) < distanceForVisibility)
+    float distanceForVisibility = visibilityRange + GameCamera.singleton.viewWidth;
+    if (Mathf.Abs(GameCamera.singleton.baseTargetPosition.x - transform.position.x) < distanceForVisibility)
       isVisible = true;
     else
       isVisible = false;

@@ -31,26 +31,26 @@ public class LevelSelectWindow : SubMenuWindow
 
 		// Navigation is vertical only: level 1 and the back button link to each other, level 5
 		// wraps to back, and all side links are cleared.
-		levelButton01.keybindings.westElement = null;
-		levelButton01.keybindings.eastElement = null;
-		levelButton01.keybindings.southElement = backButton;
-		backButton.keybindings.northElement = levelButton01;
+		levelButton01.buttonMap.left = null;
+		levelButton01.buttonMap.right = null;
+		levelButton01.buttonMap.down = backButton;
+		backButton.buttonMap.up = levelButton01;
 
-		backButton.keybindings.eastElement = null;
-		backButton.keybindings.westElement = null;
+		backButton.buttonMap.right = null;
+		backButton.buttonMap.left = null;
 		
-		levelButton02.keybindings.eastElement = null;
-		levelButton03.keybindings.eastElement = null;
-		levelButton04.keybindings.eastElement = null;
-		levelButton05.keybindings.eastElement = null;
+		levelButton02.buttonMap.right = null;
+		levelButton03.buttonMap.right = null;
+		levelButton04.buttonMap.right = null;
+		levelButton05.buttonMap.right = null;
 
-		levelButton02.keybindings.westElement = null;
-		levelButton03.keybindings.westElement = null;
-		levelButton04.keybindings.westElement = null;
-		levelButton05.keybindings.westElement = null;
+		levelButton02.buttonMap.left = null;
+		levelButton03.buttonMap.left = null;
+		levelButton04.buttonMap.left = null;
+		levelButton05.buttonMap.left = null;
 
-		levelButton05.keybindings.northElement = backButton;
-		levelButton05.keybindings.eastElement = null;
+		levelButton05.buttonMap.up = backButton;
+		levelButton05.buttonMap.right = null;
 	}
 
 	private void RunLevel(int level)

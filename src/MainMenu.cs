@@ -256,7 +256,7 @@ public class MainMenu : GameUI {
 			HideMainMenu();
 			OpenWindow(LevelSelect);
 			activeWindow = levelSelectWindow;
-			(levelSelectWindow as LevelSelectWindow).gameMode = mode;
+			(levelSelectWindow as LevelSelectWindow).chosenMode = mode;
 			return;
 		}
 		StartGame((byte)mode);
@@ -386,23 +386,23 @@ public class MainMenu : GameUI {
 		
 		// Navigation is rewired on every show, so it wraps from the bottom entries back to the
 		// one-player button. The two-player button's own up and down links are left as they are.
-		ob.navigation.up = xb;
-		ob.navigation.left = null;
-		ob.navigation.right = null;
+		ob.buttonMap.up = xb;
+		ob.buttonMap.left = null;
+		ob.buttonMap.right = null;
 		if(tb == null) {
-			ob.navigation.down = cb;
+			ob.buttonMap.down = cb;
 		}
 		if(tb != null) {
-			tb.navigation.left = null;
-			tb.navigation.right = null;
+			tb.buttonMap.left = null;
+			tb.buttonMap.right = null;
 		}
-		cb.navigation.left = null;
-		cb.navigation.right = null;
-		cb.navigation.down = xb;
-		qb.navigation.down = ob;
-		xb.navigation.down = ob;
-		eb.navigation.down = ob;
-		db.navigation.down = ob;
+		cb.buttonMap.left = null;
+		cb.buttonMap.right = null;
+		cb.buttonMap.down = xb;
+		qb.buttonMap.down = ob;
+		xb.buttonMap.down = ob;
+		eb.buttonMap.down = ob;
+		db.buttonMap.down = ob;
 	}
 	
 	private void StartGame(byte mode) {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Main menu window; each submenu is reached by hiding this window and opening another by name
-/// through bxc.
+/// through manager.
 /// </summary>
 public class MainMenuWindow : UIWindow
 {
@@ -34,12 +34,12 @@ public class MainMenuWindow : UIWindow
 
     private void HideMainMenu()
     {
-        bxc.HideWindow("MenuWindow");
+        manager.HideWindow("MenuWindow");
     }
 
     public void ShowMainMenu()
     {
-        bxc.OpenWindow("MenuWindow");
+        manager.OpenWindow("MenuWindow");
     }
 
     /// <summary>
@@ -50,32 +50,32 @@ public class MainMenuWindow : UIWindow
     {
         HideMainMenu();
         GameInfo.SetCurrentMode(players);
-        UIController.ࡀ.SetState(GameState.Loader);
+        UIController.instance.SetState(GameState.Loader);
         Application.LoadLevel("Loader");
     }
 
     private void OpenOptionsMenu()
     {
         HideMainMenu();
-        bxc.OpenWindow("OptionsWindow");
+        manager.OpenWindow("OptionsWindow");
     }
 
     private void OpenExtrasMenu()
     {
         HideMainMenu();
-        bxc.OpenWindow("ExtrasWindow");
+        manager.OpenWindow("ExtrasWindow");
     }
 
     private void OpenCollectionsMenu()
     {
         HideMainMenu();
-        bxc.OpenWindow("CollectionsWindow");
+        manager.OpenWindow("CollectionsWindow");
     }
 
     private void OpenCreditsMenu()
     {
         HideMainMenu();
-        bxc.OpenWindow("CreditsWindow");
+        manager.OpenWindow("CreditsWindow");
     }
 
     /// <summary>

@@ -6,10 +6,16 @@ using UnityEngine;
 public class OptionsIngameWindow : OptionsWindowBase
 {
     private GameUI gameUI;
+    private IButton navButtonPanel;
+    private IButton resetButton;
+    private IButton keyBindingParent;
 
     protected override void OnAwake()
     {
         base.OnAwake();
+        navButtonPanel = GetButton("NavButtonPanel");
+        resetButton = GetButton("ResetButton");
+        keyBindingParent = GetButton("KeyBindingParent");
         // The nav button panel is hidden when the window wakes.
         navButtonPanel.gameObject.SetActive(false);
     }
@@ -27,18 +33,18 @@ public class OptionsIngameWindow : OptionsWindowBase
     public override void SetMobileAndConsoleMenuMap()
     {
         // Up and down wrap around sound, music and back; the first two targets are left null.
-        soundButton.ButtonMap.SetButtonMap(null, null, musicButton, backButton);
-        musicButton.ButtonMap.SetButtonMap(null, null, backButton, soundButton);
-        backButton.ButtonMap.SetButtonMap(null, null, soundButton, musicButton);
+        soundSliderButton.buttonMap.SetButtonMap(null, null, musicSliderButton, backButton);
+        musicSliderButton.buttonMap.SetButtonMap(null, null, backButton, soundSliderButton);
+        backButton.buttonMap.SetButtonMap(null, null, soundSliderButton, musicSliderButton);
     }
 
     public override void SetPCMenuMap()
     {
         base.SetPCMenuMap();
 
-        navButtonPanel.ButtonMap.SetButtonMap(null, null, resetButton, backButton);
-        backButton.ButtonMap.SetButtonMap(null, null, navButtonPanel, musicButton);
-        resetButton.ButtonMap.SetButtonMap(null, null, keyBindingParent, navButtonPanel);
+        navButtonPanel.buttonMap.SetButtonMap(null, null, resetButton, backButton);
+        backButton.buttonMap.SetButtonMap(null, null, navButtonPanel, musicSliderButton);
+        resetButton.buttonMap.SetButtonMap(null, null, keyBindingParent, navButtonPanel);
     }
 
     protected override void OnUpdate()

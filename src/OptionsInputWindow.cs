@@ -46,8 +46,8 @@ public class OptionsInputWindow : SubOptionsWindow {
     /// </summary>
     public override void PostOpen() {
         if(!buttonsInitialized) {
-            SetActiveButton(GetButton(firstButton) as IButton);
-            activeButton.SetState(ButtonStates.Selected);
+            SetActiveButton(GetButton(startingButtonName) as IButton);
+            currentButton.SetState(ButtonStates.Selected);
         }
     }
 

@@ -5,12 +5,18 @@ using UnityEngine;
 public class OptionsSoundAndVideoWindow : OptionsWindowBase {
     private MainMenu menu;
     protected IButton toggleLanguageButton;
+    protected IButton closeGraphicsSettingsButton;
+    protected UIDropdown bloomDropdown;
+    protected IButton DefaultButton;
     public UITextField languageLabel;
     protected SystemLanguage languageToUse = SystemLanguage.English;
 
     protected override void OnAwake() {
         base.OnAwake();
         toggleLanguageButton = GetButton("ToggleLanguageButton") as IButton;
+        closeGraphicsSettingsButton = GetButton("CloseGraphicsSettingsButton");
+        bloomDropdown = GetComponentInChildren<UIDropdown>();
+        DefaultButton = GetButton("DefaultButton");
         AddButtonListener("ToggleLanguageButton", ToggleLanguage, HitPhase.up);
         // The language button's local x is set in code here, overriding any position from the
         // scene.
@@ -26,7 +32,7 @@ public class OptionsSoundAndVideoWindow : OptionsWindowBase {
         languageToUse = Localizer.language;
         languageLabel.localizationKey = "$Language_" + languageToUse.ToString();
         languageLabel.Refresh();
-        menu = GameUI.partyRankings as MainMenu;
+        menu = GameUI.Instance as MainMenu;
         AddButtonListener("BackButton", Cancel, HitPhase.up);
     }
 
@@ -69,7 +75,7 @@ public class OptionsSoundAndVideoWindow : OptionsWindowBase {
     protected override void ApplyGraphics() {
         if(Localizer.language != languageToUse) {
             Localizer.language = languageToUse;
-            GameUI.partyRankings.UpdateLanguage();
+            GameUI.Instance.UpdateLanguage();
             GameInfo.SaveLanguage();
         }
         base.ApplyGraphics();

@@ -142,17 +142,17 @@ public class OptionsWindowBase : UIWindow
 
     public virtual void SetPCMenuMap()
     {
-        backButton.control.SetButtonMap(applyButton, applyButton, backButton, soundSliderButton);
+        backButton.buttonMap.SetButtonMap(applyButton, applyButton, backButton, soundSliderButton);
 
-        useFullscreenButton.control.SetButtonMap(backButton, null, resolutionSliderButton, applyButton);
+        useFullscreenButton.buttonMap.SetButtonMap(backButton, null, resolutionSliderButton, applyButton);
 
-        applyButton.control.SetButtonMap(backButton, null, useFullscreenButton, backButton);
+        applyButton.buttonMap.SetButtonMap(backButton, null, useFullscreenButton, backButton);
 
-        resolutionSliderButton.control.SetButtonMap(null, null, musicSliderButton, useFullscreenButton);
+        resolutionSliderButton.buttonMap.SetButtonMap(null, null, musicSliderButton, useFullscreenButton);
 
-        musicSliderButton.control.SetButtonMap(null, null, soundSliderButton, resolutionSliderButton);
+        musicSliderButton.buttonMap.SetButtonMap(null, null, soundSliderButton, resolutionSliderButton);
 
-        soundSliderButton.control.SetButtonMap(null, null, backButton, musicSliderButton);
+        soundSliderButton.buttonMap.SetButtonMap(null, null, backButton, musicSliderButton);
 
         // hack to fix sliders keeping their values on first load
         resolutionScroller.SetValue(currentResolutionRatio);
@@ -161,11 +161,11 @@ public class OptionsWindowBase : UIWindow
 
     public virtual void SetMobileAndConsoleMenuMap()
     {
-        backButton.control.SetButtonMap(null, null, applyButton, soundSliderButton);
+        backButton.buttonMap.SetButtonMap(null, null, applyButton, soundSliderButton);
 
-        musicSliderButton.control.SetButtonMap(null, null, soundSliderButton, backButton);
+        musicSliderButton.buttonMap.SetButtonMap(null, null, soundSliderButton, backButton);
 
-        soundSliderButton.control.SetButtonMap(null, null, backButton, musicSliderButton);
+        soundSliderButton.buttonMap.SetButtonMap(null, null, backButton, musicSliderButton);
     }
 
     /// <summary>

@@ -132,7 +132,7 @@ public class PlayerSpawner : MonoBehaviour
         var p1Stats = new PlayerStats();
         var p2Stats = new PlayerStats();
 
-        if (GameInfo.IsTwoPlayer)
+        if (GameInfo.PlayerCount == 2)
 		{
             p1Stats._health = playerOne.baseStats.maxHealth;
             p2Stats._health = playerTwo.baseStats.maxHealth;
@@ -184,13 +184,13 @@ public class PlayerSpawner : MonoBehaviour
     public void UpdateStats()
     {
         // 1P
-        _playerStats[0]._health = playerOne.baseStats.current;
+        _playerStats[0]._health = playerOne.baseStats.health;
         _playerStats[0]._wonder = playerOne.wonderMeter;
 
         // 2P
-        if (GameInfo.IsTwoPlayer)
+        if (GameInfo.PlayerCount == 2)
         {
-            _playerStats[1]._health = playerTwo.baseStats.current;
+            _playerStats[1]._health = playerTwo.baseStats.health;
             _playerStats[1]._wonder = playerTwo.wonderMeter;
         }
     }
@@ -543,7 +543,7 @@ public class PlayerSpawner : MonoBehaviour
         {
             case Players.One: return playerOne.CurrentForm == PlayerForms.Wonder;
             // Short-circuits so playerTwo is not read in single player.
-            case Players.Two: return GameInfo.IsTwoPlayer && playerTwo.CurrentForm == PlayerForms.WonderMom;
+            case Players.Two: return GameInfo.PlayerCount == 2 && playerTwo.CurrentForm == PlayerForms.WonderMom;
             // Recurses into One and Two only, never back into Any.
             case Players.Any: return PlayerInWonderForm(Players.One) || PlayerInWonderForm(Players.Two);
         }
@@ -553,7 +553,7 @@ public class PlayerSpawner : MonoBehaviour
     
 	public static PlayerController GetClosestPlayer(Vector3 v)
 	{
-		if (GameInfo.IsTwoPlayer)
+		if (GameInfo.PlayerCount == 2)
 		{
 			// Compares squared distances to avoid square roots; a tie returns player one.
 			Vector3 dist1 = v - playerTwo.transform.position;
@@ -566,7 +566,7 @@ public class PlayerSpawner : MonoBehaviour
 	
 	public static PlayerController GetFurthestPlayer(Vector3 v)
 	{
-		if (GameInfo.IsTwoPlayer)
+		if (GameInfo.PlayerCount == 2)
 		{
 			Vector3 dist1 = v - playerTwo.transform.position;
 			if (dist1.sqrMagnitude > (v - playerOne.transform.position).sqrMagnitude)

@@ -80,7 +80,7 @@ public class SequenceCounter : MonoBehaviour
 			localPc.SetControl(false);
 			localPc.Pose();
 	
-			if (GameInfo.vsWorld)
+			if (GameInfo.PlayerCount == 2)
 			{
 				PlayerController comPc = PlayerSpawner.GetPlayer(Players.Two);
 				comPc.SetControl(false);

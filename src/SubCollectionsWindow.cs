@@ -51,6 +51,21 @@ public class SubCollectionsWindow : UIWindow
     public static bool preservePlayingMusic;
 
     /// <summary>
+    /// True when the collections are opened from in-game, which keeps the menu music off.
+    /// </summary>
+    public static bool sOpenInGame;
+
+    /// <summary>
+    /// False during the first open; set once it has finished, so the first-open setup runs once.
+    /// </summary>
+    protected bool hasFinishedInit;
+
+    // Written by the subclasses; nothing reads them.
+    protected string[] savedCollectables;
+    protected bool wantsToSave = true;
+    protected bool playSongs;
+
+    /// <summary>
     /// The x distance between two pages: one panel step of (buttonOffsetX + 0.4) times
     /// collectionRows, plus bottomPanelSideOffset.
     /// </summary>
@@ -117,8 +132,8 @@ public class SubCollectionsWindow : UIWindow
         }
 
         AddButtonListener("BackButton", Cancel, HitPhase.up);
-        (GetButton("BackButton") as IButton).control.yControl = null;
-        (GetButton("BackButton") as IButton).control.xControl = null;
+        (GetButton("BackButton") as IButton).buttonMap.yControl = null;
+        (GetButton("BackButton") as IButton).buttonMap.xControl = null;
     }
 
     /// <summary>
@@ -135,8 +150,8 @@ public class SubCollectionsWindow : UIWindow
             SetPage(getActv.pageIndex);
         } else {
             BuildButtonMap();
-            (GetButton("BackButton") as IButton).control.yControl = null;
-            (GetButton("BackButton") as IButton).control.xControl = null;
+            (GetButton("BackButton") as IButton).buttonMap.yControl = null;
+            (GetButton("BackButton") as IButton).buttonMap.xControl = null;
             SetText("$MenuBack");
         }
     }
@@ -152,6 +167,7 @@ public class SubCollectionsWindow : UIWindow
             canSetPage = true;
             firstLoad = false;
         }
+        hasFinishedInit = true;
     }
 
     protected override void OnUpdate()
@@ -542,8 +558,8 @@ public class SubCollectionsWindow : UIWindow
         IButton setActive = currentButton;
         BuildButtonMap();
         
-        (GetButton("BackButton") as IButton).control.yControl = null;
-        (GetButton("BackButton") as IButton).control.xControl = null;
+        (GetButton("BackButton") as IButton).buttonMap.yControl = null;
+        (GetButton("BackButton") as IButton).buttonMap.xControl = null;
         // Builder in direction-dependent part
         if (direction == 0)
         {

@@ -1,0 +1,68 @@
+using System;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The commands a player types: load, wait, frames, press, hold, release, show, quit.
+/// </summary>
+public static class Host
+{
+	/// <summary>Registers the scenes and prefabs, sets the default key bindings, then loads the first scene.</summary>
+	public static void Start(string scene)
+	{
+		Engine.Reset();
+		MomoInput.InitDefaults();
+		Scenes.Register();
+		Engine.LoadScene(scene);
+	}
+
+	/// <summary>Runs one typed command.</summary>
+	public static void Run(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return;
+		string arg = words.Length > 1 ? words[1] : "";
+		switch (words[0])
+		{
+			case "load": Engine.LoadScene(arg); break;
+			case "wait": Frames((int)Math.Round(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture) * 60)); break;
+			case "frames": Frames(int.Parse(arg)); break;
+			case "press": Press(Key(arg)); break;
+			case "hold": Engine.SetKey(Key(arg), true); Engine.Frame(); break;
+			case "release": Engine.SetKey(Key(arg), false); Engine.Frame(); break;
+			case "show": Console.Write(Show()); break;
+			case "quit": Application.Quit(); break;
+			default: Console.WriteLine("unknown command: " + words[0]); break;
+		}
+	}
+
+	/// <summary>Runs n frames of 1/60 s, stopping early when the game quits.</summary>
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n && !Engine.QuitRequested; i++)
+			Engine.Frame();
+	}
+
+	/// <summary>The key is down for one frame and up the next.</summary>
+	public static void Press(KeyCode key)
+	{
+		Engine.SetKey(key, true);
+		Engine.Frame();
+		Engine.SetKey(key, false);
+		Engine.Frame();
+	}
+
+	static KeyCode Key(string name)
+	{
+		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+	}
+
+	/// <summary>What the screen would show.</summary>
+	public static string Show()
+	{
+		var s = new StringBuilder();
+		s.AppendLine("scene: " + Application.loadedLevelName);
+		return s.ToString();
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a button is held down by a press or up.
+/// </summary>
+public enum ButtonModes
+{
+    Up,
+    Down
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The device a binding belongs to.
+/// </summary>
+public enum HardwareInputType
+{
+    Keyboard,
+    Gamepad,
+    Mouse
+}

@@ -1,0 +1,79 @@
+using UnityEngine;
+
+/// <summary>
+/// Per-level settings and the horizontal bounds that the camera and the players stay within. One
+/// per level scene; it must wake before the scripts that read it in their Awake.
+/// </summary>
+public class LevelInfo : MonoBehaviour
+{
+	[System.Serializable]
+	public class Settings
+	{
+		/// <summary>
+		/// Whether the level opens with the level name and begin message.
+		/// </summary>
+		public bool enableLevelIntro = true;
+
+		/// <summary>
+		/// A player falling below this height has fallen into a pit.
+		/// </summary>
+		public float pitHeight = -10f;
+
+		/// <summary>
+		/// A player reaching this x has finished the level.
+		/// </summary>
+		public float exitPosition = Mathf.Infinity;
+	}
+
+	[System.Serializable]
+	public class LevelBounds
+	{
+		public float leftBounds;
+		public float rightBounds;
+
+		/// <summary>
+		/// The bounds as (left, right).
+		/// </summary>
+		public Vector2 GetBounds()
+		{
+			return new Vector2(leftBounds, rightBounds);
+		}
+
+		/// <summary>
+		/// Restores bounds given as (left, right).
+		/// </summary>
+		public void SetBounds(Vector2 bounds)
+		{
+			leftBounds = bounds.x;
+			rightBounds = bounds.y;
+		}
+
+		/// <summary>
+		/// Locks the bounds to what the game camera shows now.
+		/// </summary>
+		public void SetBounds()
+		{
+			float center = GameCamera.singleton.cameraCenter.x;
+			leftBounds = center - GameCamera.singleton.viewWidth;
+			rightBounds = center + GameCamera.singleton.viewWidth;
+		}
+	}
+
+	public static LevelInfo singleton;
+
+	public Settings levelData = new Settings();
+	public LevelBounds levelBounds = new LevelBounds();
+
+	/// <summary>
+	/// The settings of the current level.
+	/// </summary>
+	public static Settings LevelData
+	{
+		get { return singleton.levelData; }
+	}
+
+	void Awake()
+	{
+		singleton = this;
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What a player is doing.
+/// </summary>
+public enum PlayerState
+{
+    Idle,
+    Moving,
+    Dead
+}

@@ -1,0 +1,119 @@
+using UnityEngine;
+
+/// <summary>
+/// A full-screen colour overlay that fades between two colours over real time, so it also runs
+/// while the game is paused. FadeScreen drives one shared overlay that survives level loads (a
+/// scene can fade out, load, and the next one fades in from the same colour); AdvancedFade makes an
+/// extra overlay that belongs to the scene and that its caller ends and destroys.
+/// </summary>
+public class ScreenFader : MonoBehaviour
+{
+    private static ScreenFader _screen;
+
+    /// <summary>
+    /// The overlay's colour now.
+    /// </summary>
+    public Color color = Color.clear;
+    /// <summary>
+    /// Image drawn in the colour; none gives a plain colour.
+    /// </summary>
+    public Texture texture;
+
+    private Color _from;
+    private Color _to;
+    private float _seconds;
+    private float _time;
+    private float _start;
+    private float _end;
+    private AnimationCurve _curve;
+    private System.Action _onComplete;
+    private bool _fading;
+
+    /// <summary>
+    /// Fades the shared overlay from the given colour to the same colour with the opposite
+    /// alpha: an opaque colour fades in (the screen shows), a clear one fades out to that colour.
+    /// </summary>
+    public static void FadeScreen(Color start, float seconds, System.Action onComplete)
+    {
+        if (!_screen)
+        {
+            _screen = Create();
+            DontDestroyOnLoad(_screen.gameObject);
+        }
+
+        Color end = start;
+        end.a = 1f - start.a;
+        _screen.CustomFade(start, end, seconds, null, 0, 100, null, onComplete);
+    }
+
+    public static ScreenFader AdvancedFade(Color from, Color to, float seconds)
+    {
+        return AdvancedFade(from, to, seconds, null, 0, 100, null, null);
+    }
+
+    public static ScreenFader AdvancedFade(Color from, Color to, float seconds, Texture texture, int startPercent, int endPercent, AnimationCurve curve, System.Action onComplete)
+    {
+        var fader = Create();
+        fader.CustomFade(from, to, seconds, texture, startPercent, endPercent, curve, onComplete);
+        return fader;
+    }
+
+    private static ScreenFader Create()
+    {
+        return new GameObject("ScreenFader").AddComponent<ScreenFader>();
+    }
+
+    /// <summary>
+    /// Starts a fade on this overlay, replacing the one running. The fade covers the part of the
+    /// way from one colour to the other between the two percentages, eased by the curve if one is
+    /// given; onComplete runs when it is done.
+    /// </summary>
+    public void CustomFade(Color from, Color to, float seconds, Texture texture, int startPercent, int endPercent, AnimationCurve curve, System.Action onComplete)
+    {
+        _from = from;
+        _to = to;
+        _seconds = seconds;
+        _time = 0f;
+        this.texture = texture;
+        _start = startPercent / 100f;
+        _end = endPercent / 100f;
+        _curve = curve;
+        _onComplete = onComplete;
+        _fading = true;
+        Apply(0f);
+    }
+
+    /// <summary>
+    /// Stops the fade where it is, without its callback; the overlay stays.
+    /// </summary>
+    public void EndFade()
+    {
+        _fading = false;
+        _onComplete = null;
+    }
+
+    private void Update()
+    {
+        if (!_fading)
+            return;
+
+        _time += Time.unscaledDeltaTime;
+        float progress = _seconds > 0f ? Mathf.Clamp01(_time / _seconds) : 1f;
+        Apply(progress);
+
+        if (progress >= 1f)
+        {
+            System.Action done = _onComplete;
+            EndFade();
+            if (done != null)
+                done();
+        }
+    }
+
+    private void Apply(float progress)
+    {
+        if (_curve != null)
+            progress = _curve.Evaluate(progress);
+        color = Color.Lerp(_from, _to, Mathf.Lerp(_start, _end, progress));
+    }
+}
