@@ -58,11 +58,53 @@ public static class Host
 		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 	}
 
-	/// <summary>What the screen would show.</summary>
+	/// <summary>What the screen would show: the scene, the music, the fade, and each open window with
+	/// its selected button, texts and values.</summary>
 	public static string Show()
 	{
 		var s = new StringBuilder();
 		s.AppendLine("scene: " + Application.loadedLevelName);
+		MusicFader music = MusicPlayer.GetMusic();
+		if (music)
+			s.AppendLine("music: " + music.name);
+		foreach (GameObject go in Engine.Objects)
+		{
+			ScreenFader fader = go.GetComponent<ScreenFader>();
+			if (fader && fader.color.a > 0f)
+				s.AppendLine(string.Format(Inv, "fade: {0:0.00}", fader.color.a));
+			GrayscaleEffect gray = go.GetComponent<GrayscaleEffect>();
+			if (gray && gray.amount > 0f)
+				s.AppendLine(string.Format(Inv, "grayscale: {0:0.00}", gray.amount));
+			UIWindow window = go.GetComponent<UIWindow>();
+			if (!window || !window.isOpen || !go.activeInHierarchy)
+				continue;
+			bool active = GameUI.activeGameUI && GameUI.activeGameUI.activeWindow == (IWindow)window;
+			s.AppendLine("window: " + go.name + (active ? " (active)" : "") +
+				(window.currentButton != null ? " [" + window.currentButton.Identifier + "]" : ""));
+			foreach (UITextField text in go.GetComponentsInChildren<UITextField>())
+				if (!string.IsNullOrEmpty(text.text) && Owner(text) == window)
+					s.AppendLine("  " + text.name + ": " + text.text);
+			foreach (TextMesh text in go.GetComponentsInChildren<TextMesh>())
+				if (!string.IsNullOrEmpty(text.text) && Owner(text) == window)
+					s.AppendLine("  " + text.name + ": " + text.text);
+			foreach (UIScrollbar bar in go.GetComponentsInChildren<UIScrollbar>())
+				if (Owner(bar) == window)
+					s.AppendLine(string.Format(Inv, "  {0}: {1:0.00}", bar.name, bar.GetValue()));
+		}
 		return s.ToString();
+	}
+
+	static readonly System.Globalization.CultureInfo Inv = System.Globalization.CultureInfo.InvariantCulture;
+
+	/// <summary>The nearest window above a component (a window inside a window shows on its own).</summary>
+	static UIWindow Owner(Component c)
+	{
+		for (Transform t = c.transform; t != null; t = t.parent)
+		{
+			UIWindow w = t.GetComponent<UIWindow>();
+			if (w)
+				return w;
+		}
+		return null;
 	}
 }

@@ -1,16 +1,33 @@
 using UnityEngine;
 
 /// <summary>
-/// The scenes and prefabs that the Unity editor would hold, built in code.
-/// Scenes whose own scripts are not part of this code load empty.
+/// The scenes and prefabs that the Unity editor would hold, built in code. Scenes whose own
+/// scripts are not part of this code (IntroComic, Loader) load empty.
 /// </summary>
 public static class Scenes
 {
 	public static void Register()
 	{
-		Engine.RegisterScene("Splash", delegate { });
-		Engine.RegisterScene("Menu", delegate { });
 		Engine.RegisterScene("IntroComic", delegate { });
 		Engine.RegisterScene("Loader", delegate { });
+		MenuScenes.Register();
+		LevelScenes.Register();
+		CatcherScene.Register();
+		Engine.RegisterAsset(UIController.PrefabPath, UIControllerPrefab());
+	}
+
+	/// <summary>
+	/// The UIController prefab: one GameUI per GameState below it (main menu, level HUD, catcher
+	/// HUD), all switched off until SetState.
+	/// </summary>
+	static GameObject UIControllerPrefab()
+	{
+		GameObject prefab = Engine.CreatePrefab("UIController");
+		Transform root = prefab.transform;
+		GameUI[] uis = { MenuScenes.MainMenu(root), LevelScenes.Hud(root), CatcherScene.Hud(root) };
+		foreach (GameUI ui in uis)
+			ui.gameObject.SetActive(false);
+		prefab.AddComponent<UIController>().stateUIs = uis;
+		return prefab;
 	}
 }

@@ -17,6 +17,7 @@ public sealed class GameRun : IDisposable
 	public readonly List<string> Lines = new List<string>();
 	readonly AssemblyLoadContext context;
 	readonly MethodInfo run, show;
+	readonly Assembly game, engine;
 
 	public GameRun(string scene, string saveFolder = null)
 	{
@@ -29,7 +30,8 @@ public sealed class GameRun : IDisposable
 			string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
 			return File.Exists(path) ? c.LoadFromAssemblyPath(path) : null;
 		};
-		Assembly engine = context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "UnityEngine.dll"));
+		engine = context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "UnityEngine.dll"));
+		game = context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "Game.dll"));
 		Type host = context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "Host.dll")).GetType("Host");
 		run = host.GetMethod("Run");
 		show = host.GetMethod("Show");
@@ -56,6 +58,51 @@ public sealed class GameRun : IDisposable
 	public string Show()
 	{
 		return (string)show.Invoke(null, null);
+	}
+
+	/// <summary>
+	/// Makes a public call that nothing in the game's code makes (a level script's part): a static
+	/// method of a game type, else the method of the first live component of that type.
+	/// </summary>
+	public object Call(string type, string method, params object[] args)
+	{
+		Type t = TypeOf(type);
+		foreach (MethodInfo m in t.GetMethods())
+			if (m.Name == method && m.GetParameters().Length == args.Length)
+				return m.Invoke(m.IsStatic ? null : Live(t), args);
+		throw new MissingMethodException(type, method);
+	}
+
+	/// <summary>Reads a field or property of a game type (static), or of its first live component.</summary>
+	public object Get(string type, string member)
+	{
+		Type t = TypeOf(type);
+		const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
+		FieldInfo f = t.GetField(member, all);
+		if (f != null)
+			return f.GetValue(f.IsStatic ? null : Live(t));
+		PropertyInfo p = t.GetProperty(member, all);
+		return p.GetValue(p.GetGetMethod(true).IsStatic ? null : Live(t));
+	}
+
+	Type TypeOf(string name)
+	{
+		return game.GetType(name) ?? engine.GetType("UnityEngine." + name) ?? engine.GetType(name);
+	}
+
+	/// <summary>The first component of the type on a live scene object.</summary>
+	public object Live(Type t)
+	{
+		Type loop = engine.GetType("UnityEngine.Engine");
+		var objects = (System.Collections.IEnumerable)loop.GetProperty("Objects").GetValue(null);
+		MethodInfo get = engine.GetType("UnityEngine.GameObject").GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(t);
+		foreach (object go in objects)
+		{
+			object c = get.Invoke(go, null);
+			if (c != null)
+				return c;
+		}
+		return null;
 	}
 
 	public bool Saw(string line)
