@@ -85,6 +85,12 @@ public sealed class GameRun : IDisposable
 		return p.GetValue(p.GetGetMethod(true).IsStatic ? null : Live(t));
 	}
 
+	/// <summary>A value of a game enum, e.g. Enum("PauseManager+EntityMask", "Player").</summary>
+	public object Enum(string type, string value)
+	{
+		return System.Enum.Parse(TypeOf(type), value);
+	}
+
 	Type TypeOf(string name)
 	{
 		return game.GetType(name) ?? engine.GetType("UnityEngine." + name) ?? engine.GetType(name);
