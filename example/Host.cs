@@ -90,11 +90,25 @@ public static class Host
 			foreach (UIScrollbar bar in go.GetComponentsInChildren<UIScrollbar>())
 				if (Owner(bar) == window)
 					s.AppendLine(string.Format(Inv, "  {0}: {1:0.00}", bar.name, bar.GetValue()));
+			foreach (UIIcon icon in go.GetComponentsInChildren<UIIcon>())
+				if (icon.image && Owner(icon) == window)
+					s.AppendLine("  " + icon.name + ": " + icon.image.name);
+			foreach (SpriteRenderer r in go.GetComponentsInChildren<SpriteRenderer>())
+				if (r.sprite && Owner(r) == window)
+					s.AppendLine("  " + r.name + ": " + r.sprite.name + Placed(r));
 		}
 		return s.ToString();
 	}
 
 	static readonly System.Globalization.CultureInfo Inv = System.Globalization.CultureInfo.InvariantCulture;
+
+	/// <summary>A sprite drawn at another size than its own or moved on its parent shows its scale and offset.</summary>
+	static string Placed(SpriteRenderer r)
+	{
+		float scale = r.bounds.size.x / r.sprite.size.x;
+		Vector3 p = r.transform.localPosition;
+		return scale == 1f && p == Vector3.zero ? "" : string.Format(Inv, " x{0:0.00} at ({1:0.00}, {2:0.00})", scale, p.x, p.y);
+	}
 
 	/// <summary>The nearest window above a component (a window inside a window shows on its own).</summary>
 	static UIWindow Owner(Component c)

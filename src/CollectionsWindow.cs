@@ -55,9 +55,9 @@ public class CollectionsWindow : SubMenuWindow
 
 	private void UpdateText()
 	{
-		// Each counter reads collected/capacity, e.g. 3 of 12 art pieces shows "3/12".
-		int artCapacity = this.gameCollection.ArtCollection.Capacity;
-		int musicCapacity = this.gameCollection.MusicCollection.Capacity;
+		// Each counter reads collected/total, e.g. 3 of 12 art pieces shows "3/12".
+		int artCapacity = this.gameCollection.ArtCollection.Count;
+		int musicCapacity = this.gameCollection.MusicCollection.Count;
 		int artCount = GameCollection.GetNumCollections(GameCollection.CollectionType.Art);
 		int musicCount = GameCollection.GetNumCollections(GameCollection.CollectionType.Music);
 

@@ -65,15 +65,14 @@ public class LevelInfo : MonoBehaviour
 	public LevelBounds levelBounds = new LevelBounds();
 
 	/// <summary>
-	/// The settings of the current level.
+	/// The settings of the current level (the defaults until a level scene has woken: the level HUD
+	/// starts as soon as the UI goes to the Loader state, before the level loads).
 	/// </summary>
-	public static Settings LevelData
-	{
-		get { return singleton.levelData; }
-	}
+	public static Settings LevelData = new Settings();
 
 	void Awake()
 	{
 		singleton = this;
+		LevelData = levelData;
 	}
 }

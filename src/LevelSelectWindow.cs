@@ -89,5 +89,7 @@ public class LevelSelectWindow : SubMenuWindow
 	public override void OnClose()
 	{
 		base.OnClose();
+		for (int i = 1; i <= 5; i++)
+			ClearButtonListeners("L" + i + "Button", HitPhase.up);
 	}
 }

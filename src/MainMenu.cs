@@ -453,6 +453,7 @@ public class MainMenu : GameUI {
 		menuState = 10;
 		UIPopupWindow popup = PopupUtilities.OpenYesNoPrompt("$MenuDeleteData", KillData);
 		popup.useMouseHitZone = false;
+		popup.RegisterForCancel(ShowMainMenu);
 	}
 		
 		/// <summary>
@@ -506,7 +507,6 @@ public class MainMenu : GameUI {
 		// Escape is unregistered while the prompt is open and registered again on cancel, so a
 		// second Escape does not open another prompt.
 		UnregisterKeypress(KeyCode.Escape, QuitGame);
-		menuState = 10;
 		UIPopupWindow popup = PopupUtilities.OpenYesNoPrompt("$PromptExitGame", RunQuit);
 		popup.RegisterForCancel(delegate {
 			RegisterKeypress(KeyCode.Escape, QuitGame);

@@ -15,7 +15,10 @@ public class UITextField : MonoBehaviour, IElement
 
     public string Identifier { get { return name; } }
 
-    void Awake()
+    /// <summary>
+    /// Shows the text when the field starts, after the menu has loaded the saved language.
+    /// </summary>
+    void Start()
     {
         Refresh();
     }

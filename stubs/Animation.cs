@@ -86,6 +86,8 @@ namespace UnityEngine
 			transitions = new List<Transition>(transitions);
 			parameters = new Dictionary<string, object>(parameters);
 			triggers = new HashSet<string>(triggers);
+			// A new instance starts in its first state now.
+			if (states.Count > 0) { current = states[0]; enteredAt = changedAt = Time.time; }
 		}
 
 		object Get(string name) { object v; parameters.TryGetValue(name, out v); return v; }
