@@ -75,6 +75,10 @@ public static class Host
 			GrayscaleEffect gray = go.GetComponent<GrayscaleEffect>();
 			if (gray && gray.amount > 0f)
 				s.AppendLine(string.Format(Inv, "grayscale: {0:0.00}", gray.amount));
+			PlayerController player = go.GetComponent<PlayerController>();
+			if (player)
+				s.AppendLine(string.Format(Inv, "player: {0} at {1:0.0} health {2:0} wonder {3:0} {4}{5}", player.name, player.transform.position.x,
+					player.baseStats.health, player.wonderMeter, PlayerForms.FormNames[player.CurrentForm], player.projectile ? " with hoop" : ""));
 			UIWindow window = go.GetComponent<UIWindow>();
 			if (!window || !window.isOpen || !go.activeInHierarchy)
 				continue;
