@@ -70,8 +70,8 @@ public static class MenuScenes
 		credits.mCreditsText.lines = new[] { "Staff", "Direction", "Programming", "Art", "Music", "Thank you for playing" };
 		Build.YesNo(ui);
 
-		MenuOptions.Build(menu);
-		MenuCollections.Build(menu);
+		MenuOptions.AddTo(menu);
+		MenuCollections.AddTo(menu);
 		return menu;
 	}
 }

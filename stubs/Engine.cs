@@ -90,9 +90,6 @@ namespace UnityEngine
 			if (down) Input.held.Add(key); else Input.held.Remove(key);
 		}
 
-		/// <summary>Where Input.mousePosition points (screen pixels); the screen centre until set.</summary>
-		public static void SetMousePosition(Vector3 position) { Input.mouse = position; }
-
 		/// <summary>The live scene objects.</summary>
 		public static IEnumerable<GameObject> Objects { get { return scene.FindAll(go => !go.destroyed); } }
 

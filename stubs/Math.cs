@@ -247,9 +247,6 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random();
 
-		/// <summary>Restarts the generator from a seed, so a run can be repeated.</summary>
-		public static void InitState(int seed) { rng = new System.Random(seed); }
-
 		/// <summary>A number in [0, 1], both ends included.</summary>
 		public static float value { get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); } }
 

@@ -20,7 +20,6 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> state = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		internal static Vector3? mouse;
 
 		internal static void NextFrame()
 		{
@@ -30,14 +29,14 @@ namespace UnityEngine
 			state.Clear(); state.UnionWith(held);
 		}
 
-		internal static void Reset() { held.Clear(); state.Clear(); down.Clear(); up.Clear(); mouse = null; }
+		internal static void Reset() { held.Clear(); state.Clear(); down.Clear(); up.Clear(); }
 
 		public static bool GetKey(KeyCode key) { return state.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool anyKey { get { return state.Count > 0; } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
-		public static Vector3 mousePosition { get { return mouse ?? new Vector3(Screen.width / 2f, Screen.height / 2f, 0f); } }
+		public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0f); } }
 		public static string[] GetJoystickNames() { return new string[0]; }
 	}
 
