@@ -7,14 +7,8 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		string name;
-		public float length, normalizedTime;
 
-		internal AnimatorStateInfo(string name, float length, float elapsed)
-		{
-			this.name = name;
-			this.length = length;
-			normalizedTime = length > 0f ? elapsed / length : 0f;
-		}
+		internal AnimatorStateInfo(string name) { this.name = name; }
 
 		/// <summary>True for the state's name, bare or as "Base Layer.name".</summary>
 		public bool IsName(string stateName) { return stateName == name || stateName == "Base Layer." + name; }
@@ -68,15 +62,12 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { Set(name, value); }
 		public void SetInteger(string name, int value) { Set(name, value); }
-		public void SetFloat(string name, float value) { Set(name, value); }
 		public void SetTrigger(string name) { triggers.Add(name); Set(name, true); }
-		public bool GetBool(string name) { Advance(); return Get(name) is bool && (bool)Get(name); }
-		public int GetInteger(string name) { Advance(); return Get(name) is int ? (int)Get(name) : 0; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			Advance();
-			return current == null ? new AnimatorStateInfo() : new AnimatorStateInfo(current.name, current.length, Time.time - enteredAt);
+			return current == null ? new AnimatorStateInfo() : new AnimatorStateInfo(current.name);
 		}
 
 		protected internal override void OnCloned()

@@ -34,11 +34,5 @@ namespace UnityEngine
 		}
 
 		public void Stop() { playing = false; }
-
-		/// <summary>Plays a clip once on top of the source's own; only printed.</summary>
-		public void PlayOneShot(AudioClip sound)
-		{
-			Engine.Log("audio: " + sound.name);
-		}
 	}
 }

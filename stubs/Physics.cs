@@ -16,7 +16,6 @@ namespace UnityEngine
 			return layerName == "" ? -1 : System.Array.IndexOf(names, layerName);
 		}
 
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
 	}
 
 	/// <summary>A world-space shape: a box of half-size h around c, grown by radius r (a box has r 0, a circle or sphere has h 0).</summary>
@@ -118,14 +117,6 @@ namespace UnityEngine
 	}
 
 	/// <summary>A 3D sphere.</summary>
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-
-		internal override Shape shape { get { return Shape.Ball(transform, center, radius, false); } }
-	}
-
 	/// <summary>A 3D body. Nothing pushes it (no gravity or forces); its velocity is how fast it moved over the last fixed step.</summary>
 	public class Rigidbody : Component
 	{

@@ -83,7 +83,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Engine.Log(Text(message)); }
 		public static void LogWarning(object message) { Engine.Log("warning: " + Text(message)); }
-		public static void LogError(object message) { Engine.Log("error: " + Text(message)); }
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 	}
