@@ -124,9 +124,9 @@ public class BattleSequencer : MonoBehaviour
 	{
 		GoIndicatorWindow.Instance.enableIndicator = true;
 		
-		if (currentWave < battleSequence.Count)
+		foreach (BattleWave wave in battleSequence)
 		{
-			battleSequence[currentWave].ResetBattle();
+			wave.ResetBattle();
 		}
 		
 		if (exitAction != null)

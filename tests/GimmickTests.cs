@@ -1,0 +1,361 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+/// <summary>
+/// The level gimmicks (example/GimmickScenes.cs): X kicks, V shoots, A poses, arrows walk. Every
+/// level has a battle that StartBattle begins where the players stand, a laser gate at x = 32 (on
+/// at tick 4, off at tick 8) with spike balls at 32, 33.5 and 35 and a guarded enemy (3 health)
+/// between them; 2-1 has enemies at 0.8, 0.8, 2.5 and a guarded one at 5.5; 3-1 a pit past -100
+/// with the battle at its edge, and an exit at 9; 5-1 the endless spawner.
+/// </summary>
+public class GimmickTests
+{
+	const string Beep = "audio: momo_laser_trap_beep", Activate = "audio: momo_laser_trap_activate", Hit = "audio: momo_hit_land";
+
+	static object Of(object o, string member)
+	{
+		const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(member, all | BindingFlags.DeclaredOnly);
+			if (f != null)
+				return f.GetValue(o);
+			PropertyInfo p = t.GetProperty(member, all | BindingFlags.DeclaredOnly);
+			if (p != null)
+				return p.GetValue(o);
+		}
+		throw new MissingMemberException(member);
+	}
+
+	static float F(object o, params string[] path)
+	{
+		foreach (string m in path)
+			o = Of(o, m);
+		return (float)o;
+	}
+
+	/// <summary>The live scene objects with that name.</summary>
+	static List<object> Named(GameRun g, string name)
+	{
+		return ((IEnumerable)g.Get("Engine", "Objects")).Cast<object>().Where(o => (string)Of(o, "name") == name).ToList();
+	}
+
+	static float X(object go)
+	{
+		return F(go, "transform", "position", "x");
+	}
+
+	/// <summary>A type of the game or the engine stand-in loaded for this run.</summary>
+	static Type T(GameRun g, string name)
+	{
+		Assembly engine = g.Get("Engine", "Objects").GetType().GetGenericArguments()[0].Assembly;
+		return engine.GetType("UnityEngine." + name) ?? engine.GetType(name) ?? g.Get("PlayerSpawner", "_spawner").GetType().Assembly.GetType(name);
+	}
+
+	/// <summary>The first component of the type on the object or below it.</summary>
+	static object In(GameRun g, object go, string type)
+	{
+		return go.GetType().GetMethod("GetComponentInChildren", Type.EmptyTypes).MakeGenericMethod(T(g, type)).Invoke(go, null);
+	}
+
+	static float Health(GameRun g, object go)
+	{
+		return F(In(g, go, "Entity"), "baseStats", "health");
+	}
+
+	static int Count(GameRun g, string line)
+	{
+		return g.Lines.Count(l => l == line);
+	}
+
+	static void NoErrors(GameRun g)
+	{
+		Assert.DoesNotContain(g.Lines, l => l.StartsWith("error:"));
+	}
+
+	[Fact]
+	public void Attacks_KickHurtsEnemiesCountingKillsPerSwing_GuardBlocks_ShootUpToThree_Effects()
+	{
+		using (var g = new GameRun("2-1"))
+		{
+			g.Do("wait 0.5", "press X", "wait 0.5");
+			// Both enemies beside the player fall to one swing: 10 wonder a kill, the hit sounds for each.
+			Assert.Single(Named(g, "Enemy(Clone)"));
+			Assert.Equal(20f, (float)g.Get("PlayerController", "wonderMeter"));
+			Assert.Equal(2, Count(g, Hit));
+			Assert.Equal(2, Count(g, "audio: momo_voice_hit"));
+			Assert.Single(Named(g, "Fx_Momo_St_Kick_Arc(Clone)"));
+
+			g.Do("hold RightArrow", "wait 0.5", "release RightArrow", "press X", "wait 0.5");
+			Assert.Empty(Named(g, "Enemy(Clone)"));
+			Assert.Equal(30f, (float)g.Get("PlayerController", "wonderMeter"));
+
+			// The guard in front of the last enemy takes the kick: no harm, no hit sound.
+			g.Do("hold RightArrow", "wait 0.75", "release RightArrow", "press X", "wait 0.5");
+			Assert.Equal(3f, Health(g, Named(g, "GuardEnemy(Clone)").First(e => X(e) < 10f)));
+			Assert.Equal(3, Count(g, Hit));
+
+			g.Do("press V", "press V", "press V", "press V", "press A");
+			Assert.Equal(3, Named(g, "Projectile(Clone)").Count);
+			Assert.Equal(3, Named(g, "Fx_Wonder_Wave_Flash(Clone)").Count);
+			Assert.Single(Named(g, "Fx_Pose_1_Trigger(Clone)"));
+			NoErrors(g);
+		}
+	}
+
+	[Fact]
+	public void Guard_BlocksOnlyWhileInsideTheKick_AndOnlyForThatSwing()
+	{
+		using (var g = new GameRun("2-1"))
+		{
+			g.Do("hold RightArrow", "wait 1.25", "release RightArrow", "press X", "wait 0.5");
+			object guarded = Named(g, "GuardEnemy(Clone)").First(e => X(e) < 10f);
+			Assert.Equal(3f, Health(g, guarded));
+			g.Do("hold RightArrow", "wait 0.2", "release RightArrow", "press X", "wait 0.5");
+			Assert.Equal(2f, Health(g, guarded));
+			Assert.Equal(1, Count(g, Hit));
+			NoErrors(g);
+		}
+	}
+
+	static float Bound(GameRun g, string side)
+	{
+		return F(g.Get("LevelInfo", "levelBounds"), side);
+	}
+
+	[Fact]
+	public void ScreenLockBattle_LocksAndPlaysMusic_WavesComeAndFall_ThenPoseClearAndUnlock()
+	{
+		using (var g = new GameRun("1-1"))
+		{
+			g.Do("wait 1");
+			g.Call("BattleSequencer", "StartBattle", (object)null);
+			Assert.Equal(-8.889f, Bound(g, "leftBounds"), 3);
+			Assert.Equal(8.889f, Bound(g, "rightBounds"), 3);
+			Assert.Equal(new[] { -8.639f, 8.639f }, Named(g, "BarrierEffect(Clone)").Select(b => (float)Math.Round(X(b), 3)).OrderBy(x => x));
+			Assert.Contains("music: Battle(Clone)", g.Show());
+
+			g.Do("frames 2");
+			Assert.Single(Named(g, "Enemy(Clone)"));
+			// Starting it again while it runs changes nothing.
+			g.Call("BattleSequencer", "StartBattle", (object)null);
+			Assert.Equal(2, Named(g, "BarrierEffect(Clone)").Count);
+			g.Do("wait 1");
+			Assert.Equal(2, Named(g, "Enemy(Clone)").Count);
+			g.Do("wait 2");
+			List<object> wave = Named(g, "Enemy(Clone)");
+			Assert.Equal(new[] { -0.5f, 0.5f }, wave.Select(e => (float)Math.Round(X(e), 2)).OrderBy(x => x));
+			Assert.All(wave, e => Assert.Equal(3f, F(In(g, e, "Enemies.Enemy"), "moveSpeed")));
+
+			g.Do("press X", "wait 0.4");
+			Assert.Empty(Named(g, "Enemy(Clone)"));
+			g.Do("wait 0.2");
+			Assert.Single(Named(g, "Enemy(Clone)"));
+			g.Do("wait 1.5", "press X", "frames 3");
+			Assert.Empty(Named(g, "BattleSequencer"));
+			Assert.Single(Named(g, "Fx_Pose_1_Trigger(Clone)"));
+			Assert.Equal(2, Count(g, "audio: Stage1-1"));
+			Assert.All(Named(g, "BarrierEffect(Clone)"), b => Assert.False((bool)Of(In(g, b, "Particles2D"), "emitting")));
+
+			g.Do("wait 0.9");
+			Assert.False(g.Saw("audio: momo_screenlock_clear"));
+			g.Do("wait 0.2");
+			Assert.True(g.Saw("audio: momo_screenlock_clear"));
+			Assert.Equal(8.889f, Bound(g, "rightBounds"), 3);
+			g.Do("wait 1");
+			Assert.Equal(10f, Bound(g, "rightBounds"));
+			Assert.Empty(Named(g, "BarrierEffect(Clone)"));
+			NoErrors(g);
+		}
+	}
+
+	[Fact]
+	public void ScreenLockBattle_PitFallInTheSecondWaveResetsEveryWave_SoItStartsAgainFromTheFirst()
+	{
+		using (var g = new GameRun("3-1"))
+		{
+			g.Do("hold LeftArrow", "wait 24", "release LeftArrow");
+			g.Call("BattleSequencer", "StartBattle", (object)null);
+			Assert.InRange(Bound(g, "leftBounds"), -106f, -104f);
+			g.Do("wait 3", "press X", "wait 0.7");
+			Assert.Single(Named(g, "Enemy(Clone)"));
+			// Walking on, the player falls past the ground's end at -100, and comes back at the spawner.
+			g.Do("hold LeftArrow", "wait 2.5", "release LeftArrow");
+			Assert.InRange(X(g.Get("PlayerSpawner", "playerOne")), -10f, 0f);
+			Assert.Empty(Named(g, "Enemy(Clone)"));
+			Assert.Equal(-110f, Bound(g, "leftBounds"));
+			Assert.Equal(2, Count(g, "audio: Stage3-1"));
+			Assert.All(Named(g, "BarrierEffect(Clone)"), b => Assert.False((bool)Of(In(g, b, "Particles2D"), "emitting")));
+			g.Call("BattleSequencer", "StartBattle", (object)null);
+			g.Do("frames 2");
+			Assert.Single(Named(g, "Enemy(Clone)"));
+			Assert.Equal(2, Count(g, "audio: Battle"));
+			Assert.Equal(17.778f, Bound(g, "rightBounds") - Bound(g, "leftBounds"), 3);
+			NoErrors(g);
+		}
+	}
+
+	[Fact]
+	public void EndlessSpawner_SpawnsInItsStripUntil75_The75thDefeatPosesFadesAndLoadsTheCinema()
+	{
+		using (var g = new GameRun("5-1"))
+		{
+			g.Do("wait 0.95");
+			Assert.Equal(0, (int)g.Get("SequenceCounter", "enemiesSpawned"));
+			g.Do("wait 1");
+			Assert.Equal(10, (int)g.Get("SequenceCounter", "enemiesSpawned"));
+			var kinds = new HashSet<string>();
+			while ((int)g.Get("SequenceCounter", "enemiesDefeated") < 75)
+			{
+				g.Do("frames 1");
+				foreach (string kind in new[] { "Enemy(Clone)", "GuardEnemy(Clone)" })
+					foreach (object e in Named(g, kind).Where(e => X(e) < 34f))
+					{
+						Assert.InRange(X(e), 31.8f, 32.2f);
+						kinds.Add(kind);
+					}
+				Assert.InRange((float)g.Get("Time", "time"), 0f, 30f);
+			}
+			Assert.Equal(2, kinds.Count);
+			Assert.Equal(75, (int)g.Get("SequenceCounter", "enemiesSpawned"));
+			Assert.Equal("CinemaTrueAmazona", g.Get("GameInfo", "_nextLevel"));
+			Assert.False((bool)g.Get("PlayerController", "hasControl"));
+			Assert.Single(Named(g, "Fx_Pose_1_Trigger(Clone)"));
+			g.Do("wait 1");
+			Assert.Contains("fade: ", g.Show());
+			g.Do("wait 2.2");
+			Assert.True(g.Saw("level loaded: Loader"));
+			Assert.True(g.Saw("level loaded: CinemaTrueAmazona"));
+			NoErrors(g);
+		}
+	}
+
+	[Fact]
+	public void LaserGate_BeepsAndWarnsATickAhead_SwitchesAtItsTicks_BeamSizedToTheGround_StopsAtTheLevelsEnd()
+	{
+		using (var g = new GameRun("3-1"))
+		{
+			g.Do("wait 1.6");
+			object gate = g.Live(T(g, "LaserGate"));
+			Assert.Equal(3, Count(g, Beep));
+			Assert.Equal(1, Count(g, Activate));
+			Assert.False((bool)Of(gate, "isOn"));
+			Assert.False((bool)Of(Of(gate, "colliderOn"), "enabled"));
+
+			g.Do("wait 0.5");
+			Assert.True((bool)Of(gate, "isOn"));
+			Assert.True((bool)Of(Of(gate, "colliderOn"), "enabled"));
+			Assert.True((bool)Of(Of(gate, "beamRenderer"), "enabled"));
+			Assert.Equal(4, Count(g, Beep));
+			Assert.Equal(0f, F(gate, "raycastEnd", "position", "y"));
+			Assert.Equal(200f, F(gate, "beamRenderer", "transform", "localScale", "y"), 3);
+			Assert.Equal(4f, F(gate, "colliderOn", "size", "y"), 3);
+			Assert.Equal(0.15f, F(gate, "colliderOn", "size", "x"));
+			Assert.Equal(2f, F(gate, "colliderOn", "transform", "position", "y"), 3);
+
+			g.Do("wait 1.5");
+			Assert.Equal(1, Count(g, "audio: momo_laser_trap_deactivate"));
+			Assert.True((bool)Of(gate, "isOn"));
+			g.Do("wait 0.5");
+			Assert.False((bool)Of(gate, "isOn"));
+			Assert.Equal(4, Count(g, Beep));
+
+			// 3-1's exit at x = 9 finishes the level: the gate stays off and its clock stops.
+			g.Do("hold RightArrow", "wait 2.5", "release RightArrow");
+			int beeps = Count(g, Beep);
+			g.Do("wait 4.5");
+			Assert.False((bool)Of(gate, "isOn"));
+			Assert.False((bool)Of(gate, "enabled"));
+			Assert.Equal(beeps, Count(g, Beep));
+			NoErrors(g);
+		}
+	}
+
+	[Fact]
+	public void LaserGate_FarFromTheCamerasTarget_IsSilentButKeepsItsClock()
+	{
+		using (var g = new GameRun("1-1"))
+		{
+			g.Do("hold LeftArrow", "wait 2.5", "release LeftArrow");
+			object gate = g.Live(T(g, "LaserGate"));
+			int beeps = Count(g, Beep), warnings = Count(g, Activate);
+			var states = new HashSet<bool>();
+			for (int i = 0; i < 10; i++)
+			{
+				g.Do("wait 0.5");
+				states.Add((bool)Of(gate, "isOn"));
+			}
+			Assert.Equal(2, states.Count);
+			Assert.Equal(beeps, Count(g, Beep));
+			Assert.Equal(warnings, Count(g, Activate));
+			Assert.Equal(0, Count(g, "audio: momo_laser_trap_deactivate"));
+			NoErrors(g);
+		}
+	}
+
+	[Fact]
+	public void SpikeBalls_Rock_TheBeamSetsOneOff_EachExplosionHitsAnEntityOnceAndSetsOffTheNext()
+	{
+		using (var g = new GameRun("1-1"))
+		{
+			g.Do("wait 1");
+			float[] before = Named(g, "SpikeBall").Select(b => F(b, "transform", "localRotation", "z")).ToArray();
+			g.Do("wait 0.2");
+			float[] after = Named(g, "SpikeBall").Select(b => F(b, "transform", "localRotation", "z")).ToArray();
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.NotEqual(before[i], after[i]);
+				Assert.InRange(Math.Abs(after[i]), 0f, (float)Math.Sin(5 * Math.PI / 180));
+			}
+
+			g.Do("wait 0.85");
+			Assert.Equal(new[] { 33.5f, 35f }, Named(g, "SpikeBall").Select(X));
+			Assert.Single(Named(g, "SpikeBallExplosion(Clone)"));
+			g.Do("wait 0.1");
+			Assert.Equal(2, Named(g, "SpikeBall").Count);
+			g.Do("wait 0.1");
+			Assert.Equal(new[] { 35f }, Named(g, "SpikeBall").Select(X));
+			g.Do("wait 0.25");
+			Assert.Empty(Named(g, "SpikeBall"));
+			Assert.Equal(3, Named(g, "SpikeBallExplosion(Clone)").Count);
+			// The guarded enemy stood in the last two blasts with both its colliders: hit once by each.
+			Assert.Equal(1f, Health(g, Named(g, "GuardEnemy(Clone)").Single()));
+			NoErrors(g);
+		}
+	}
+
+	[Fact]
+	public void Cameras_BackgroundLetterboxAndParallax_AspectViewport_FullScreenColliderOnTheCamera()
+	{
+		using (var g = new GameRun("1-1"))
+		{
+			g.Do("frames 2");
+			object bg = g.Get("BackgroundCamera", "singleton");
+			Assert.Equal(2.3f, F(bg, "camera", "aspect"), 3);
+			Assert.Equal(0.1135f, F(bg, "camera", "rect", "y"), 4);
+			Assert.Equal(-8.539f, F(bg, "leftBounds"), 3);
+			Assert.Equal(8.539f, F(bg, "rightBounds"), 3);
+			Assert.Equal(0.6171f, F(bg, "movePercent"), 3);
+			Assert.Equal("(x:0.00, y:0.00, width:1.00, height:1.00)", Of(g.Get("CameraAspect", "camera"), "rect").ToString());
+
+			object screen = g.Live(T(g, "FullScreenProxyCollider"));
+			Assert.Equal(8.889f, F(In(g, screen, "CircleCollider2D"), "radius"), 3);
+			g.Do("hold RightArrow", "wait 1", "release RightArrow");
+			Assert.Equal(1.111f, F(screen, "transform", "position", "x"), 3);
+			Assert.Equal("GameCamera", Of(Of(Of(screen, "transform"), "parent"), "name"));
+
+			g.Call("Screen", "SetResolution", 1920, 1200, false);
+			g.Do("frames 1", "load 1-1", "frames 2");
+			Assert.Equal("(x:0.00, y:0.05, width:1.00, height:0.90)", Of(g.Get("CameraAspect", "camera"), "rect").ToString());
+			bg = g.Get("BackgroundCamera", "singleton");
+			Assert.Equal(0.1522f, F(bg, "camera", "rect", "y"), 3);
+			Assert.Equal(-7.65f, F(bg, "leftBounds"), 3);
+			Assert.Equal(8f, F(In(g, g.Live(T(g, "FullScreenProxyCollider")), "CircleCollider2D"), "radius"), 3);
+			NoErrors(g);
+		}
+	}
+}
