@@ -7,7 +7,7 @@ using UnityEngine;
 /// edges; a laser gate at x = 32 whose beam hurts what it touches, with a spike ball in the beam
 /// and two more in a row beside it, and an enemy with a guard between them; the background
 /// camera, an overlay camera with CameraAspect and the full-screen collider. 2-1 also has enemies
-/// to kick next to the players, 3-1 a pit and an exit, and 5-1 the endless spawner, its enemies
+/// to kick next to the players, and 5-1 the endless spawner, its enemies
 /// entering in the gate's beam.
 /// </summary>
 public static class GimmickScenes
@@ -58,14 +58,6 @@ public static class GimmickScenes
 			foreach (float x in new[] { 0.8f, 0.8f, 2.5f })
 				Place(enemy, x);
 			Place(guardEnemy, 5.5f);
-		}
-		if (level == "3-1")
-		{
-			// 3-1 runs out over a pit at its far left, where its battle is, and its exit comes before
-			// the spikes at the right end.
-			LevelInfo info = GameObject.Find(level).GetComponent<LevelInfo>();
-			info.levelBounds.leftBounds = -110f;
-			info.levelData.exitPosition = 9f;
 		}
 		if (level == "5-1")
 			Spawner();

@@ -35,6 +35,13 @@ public static class LevelScenes
 		LevelInfo info = Build.Add<LevelInfo>(name);
 		info.levelBounds.leftBounds = -10f;
 		info.levelBounds.rightBounds = 10f;
+		if (name == "3-1")
+		{
+			// 3-1 runs out over a pit at its far left, where its battle is, and its exit comes before
+			// the spikes at the right end.
+			info.levelBounds.leftBounds = -110f;
+			info.levelData.exitPosition = 9f;
+		}
 		Box(Build.Obj("Ground", null, 0f, -1f), 200f, 1f, false).gameObject.layer = LayerMask.NameToLayer("Ground");
 		for (int i = 0; i < 3; i++)
 		{
