@@ -9,29 +9,19 @@ public class ButtonMap
     public IButton right;
 
     /// <summary>
-    /// The horizontal pair (left, right); setting null clears both.
+    /// The horizontal pair (left, right); the code only sets it to null, which clears both.
     /// </summary>
     public IButton[] xControl
     {
-        get { return new IButton[] { left, right }; }
-        set
-        {
-            left = value == null ? null : value[0];
-            right = value == null ? null : value[1];
-        }
+        set { left = right = null; }
     }
 
     /// <summary>
-    /// The vertical pair (up, down); setting null clears both.
+    /// The vertical pair (up, down); the code only sets it to null, which clears both.
     /// </summary>
     public IButton[] yControl
     {
-        get { return new IButton[] { up, down }; }
-        set
-        {
-            up = value == null ? null : value[0];
-            down = value == null ? null : value[1];
-        }
+        set { up = down = null; }
     }
 
     /// <summary>

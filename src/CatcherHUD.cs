@@ -2,7 +2,6 @@
  * The catcher's HUD: a dialog window for the machine's prompts and a token display with the
  * token wallet and the inserted credits, kept in step with GameInfo.
  */
-using UnityEngine;
 
 /// <summary>
 /// The UI of the MomoCatcher state.
@@ -12,14 +11,13 @@ public class CatcherHUD : GameUI {
     const string tokenInfoWindow = "TokenInfo";
 
     int dialogCount;
-    int shownTokens = -1;
-    int shownCredits = -1;
 
+    /// <summary>
+    /// The token display follows GameInfo every frame.
+    /// </summary>
     protected override void Update() {
         base.Update();
-        if (shownTokens != GameInfo.credits || shownCredits != GameInfo.CreditCount) {
-            ForceUpdateTokens();
-        }
+        ForceUpdateTokens();
     }
 
     /// <summary>
@@ -52,10 +50,8 @@ public class CatcherHUD : GameUI {
     /// Writes the token wallet and the credits to the token display now.
     /// </summary>
     public void ForceUpdateTokens() {
-        shownTokens = GameInfo.credits;
-        shownCredits = GameInfo.CreditCount;
         IWindow tokenInfo = GetWindow(tokenInfoWindow);
-        tokenInfo.SetValue("Tokens", shownTokens.ToString());
-        tokenInfo.SetValue("Credits", shownCredits.ToString());
+        tokenInfo.SetValue("Tokens", GameInfo.credits.ToString());
+        tokenInfo.SetValue("Credits", GameInfo.CreditCount.ToString());
     }
 }

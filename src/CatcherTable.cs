@@ -5,7 +5,6 @@
  * level once all of them are caught.
  */
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// This script holds the prize table of the catcher.

@@ -57,9 +57,9 @@ public class Entity : MonoBehaviour
   }
 
   /// <summary>
-  /// The entity guarded against the attacker's attack; a plain entity takes nothing from it.
+  /// The entity guarded against the attacker's attack: it takes nothing from it.
   /// </summary>
-  public virtual void BlockAttack(Attack a, Entity attacker)
+  public void BlockAttack(Attack a, Entity attacker)
   {
   }
 

@@ -21,12 +21,10 @@ public static class GameInfo
 
     private const int maxCredits = 9;
 
-    private static GameMode _mode;
     private static int _playerCount = 1;
     private static int _tokens = 4;
     private static int _credits;
     private static string _nextLevel;
-    private static bool _skipLoader;
     private static int _lastLevel = -1;
 
     /// <summary>
@@ -67,9 +65,11 @@ public static class GameInfo
         PlayerSpawner.ResetStats();
     }
 
+    /// <summary>
+    /// The kind of run; Story is the only one and nothing reads it back, so nothing is kept.
+    /// </summary>
     public static void SetCurrentMode(GameMode mode)
     {
-        _mode = mode;
     }
 
     public static void SetTokensAndCredits(int tokens, int credits)
@@ -118,12 +118,12 @@ public static class GameInfo
     }
 
     /// <summary>
-    /// Queues the scene to load next; with skipLoader LevelEnd loads it without the Loader scene.
+    /// Queues the scene to load next. Every caller passes false for skipLoader, so the Loader scene
+    /// always shows first.
     /// </summary>
     public static void SetNextLevel(string scene, bool skipLoader)
     {
         _nextLevel = scene;
-        _skipLoader = skipLoader;
     }
 
     /// <summary>
@@ -168,10 +168,7 @@ public static class GameInfo
 
         Save();
         UIController.Instance.SetState(GameState.Loader);
-        if (_skipLoader)
-            LoadNextLevel();
-        else
-            LoadLoaderScene();
+        LoadLoaderScene();
     }
 
     /// <summary>

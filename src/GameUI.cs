@@ -50,7 +50,7 @@ public class GameUI : MonoBehaviour
 
     private Dictionary<string, UIWindow> windows = new Dictionary<string, UIWindow>();
     private Dictionary<KeyCode, System.Action> keypresses = new Dictionary<KeyCode, System.Action>();
-    private System.Action<Vector2>[] pointerCallbacks = new System.Action<Vector2>[2];
+    private System.Action<Vector2> pointerCallbacks;
     private IButton pressedButton;
     private UIWindow backWindow;
 
@@ -151,23 +151,14 @@ public class GameUI : MonoBehaviour
     }
 
     /// <summary>
-    /// A tap or click anywhere (the primary mouse button) goes to the pointer callbacks with its
-    /// screen position. Done here because subclasses may replace Update.
+    /// The release of a tap or click anywhere (the primary mouse button) goes to the pointer
+    /// callbacks with its screen position. Done here because subclasses may replace Update.
     /// </summary>
     void LateUpdate()
     {
-        if (activeGameUI != this)
+        if (activeGameUI == this && Input.GetKeyUp(KeyCode.Mouse0) && pointerCallbacks != null)
         {
-            return;
-        }
-        Vector2 position = Input.mousePosition;
-        if (Input.GetKeyDown(KeyCode.Mouse0) && pointerCallbacks[(int)HitPhase.down] != null)
-        {
-            pointerCallbacks[(int)HitPhase.down](position);
-        }
-        if (Input.GetKeyUp(KeyCode.Mouse0) && pointerCallbacks[(int)HitPhase.up] != null)
-        {
-            pointerCallbacks[(int)HitPhase.up](position);
+            pointerCallbacks(Input.mousePosition);
         }
     }
 
@@ -233,14 +224,17 @@ public class GameUI : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Runs the callback when a tap or click is released (every caller passes HitPhase.up).
+    /// </summary>
     public void RegisterCallback(HitPhase phase, System.Action<Vector2> callback)
     {
-        pointerCallbacks[(int)phase] += callback;
+        pointerCallbacks += callback;
     }
 
     public void UnregisterCallback(HitPhase phase, System.Action<Vector2> callback)
     {
-        pointerCallbacks[(int)phase] -= callback;
+        pointerCallbacks -= callback;
     }
 
     /// <summary>

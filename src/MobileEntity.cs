@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// An entity that moves; its movement runs in the fixed physics step.
 /// </summary>

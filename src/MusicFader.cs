@@ -11,7 +11,6 @@ public class MusicFader : MonoBehaviour
     private float _level = 1f;
     // Change of the fade level per second: above 0 fading in, below 0 fading out.
     private float _speed;
-    private bool _destroyWhenSilent;
 
     private void Awake()
     {
@@ -30,12 +29,11 @@ public class MusicFader : MonoBehaviour
     }
 
     /// <summary>
-    /// Fades the track to silence over the given time (at once for 0), then stops it, or
-    /// destroys the music object if asked.
+    /// Fades the track to silence over the given time (at once for 0), then stops it and destroys
+    /// the music object (every caller passes true for destroy).
     /// </summary>
     public void FadeOut(float time, bool destroy)
     {
-        _destroyWhenSilent = destroy;
         if (time > 0f)
         {
             _speed = -1f / time;
@@ -70,8 +68,7 @@ public class MusicFader : MonoBehaviour
     {
         _speed = 0f;
         _source.Stop();
-        if (_destroyWhenSilent)
-            Destroy(gameObject);
+        Destroy(gameObject);
     }
 
     private void Apply()

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Voice of a Wonder form: DI_Wonder is Momoko's (player one), DI_WonderMom is Mama's (player two).
 /// </summary>

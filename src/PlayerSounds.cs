@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Names of the sounds and voice lines played for player actions; SoundPlayer plays them by name.
 /// </summary>

@@ -14,18 +14,11 @@ public class ScreenFader : MonoBehaviour
     /// The overlay's colour now.
     /// </summary>
     public Color color = Color.clear;
-    /// <summary>
-    /// Image drawn in the colour; none gives a plain colour.
-    /// </summary>
-    public Texture texture;
 
     private Color _from;
     private Color _to;
     private float _seconds;
     private float _time;
-    private float _start;
-    private float _end;
-    private AnimationCurve _curve;
     private System.Action _onComplete;
     private bool _fading;
 
@@ -64,9 +57,9 @@ public class ScreenFader : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts a fade on this overlay, replacing the one running. The fade covers the part of the
-    /// way from one colour to the other between the two percentages, eased by the curve if one is
-    /// given; onComplete runs when it is done.
+    /// Starts a fade on this overlay, replacing the one running, the whole way from one colour to
+    /// the other at an even pace (every caller passes no texture, 0 to 100 percent and no curve);
+    /// onComplete runs when it is done.
     /// </summary>
     public void CustomFade(Color from, Color to, float seconds, Texture texture, int startPercent, int endPercent, AnimationCurve curve, System.Action onComplete)
     {
@@ -74,10 +67,6 @@ public class ScreenFader : MonoBehaviour
         _to = to;
         _seconds = seconds;
         _time = 0f;
-        this.texture = texture;
-        _start = startPercent / 100f;
-        _end = endPercent / 100f;
-        _curve = curve;
         _onComplete = onComplete;
         _fading = true;
         Apply(0f);
@@ -89,7 +78,6 @@ public class ScreenFader : MonoBehaviour
     public void EndFade()
     {
         _fading = false;
-        _onComplete = null;
     }
 
     private void Update()
@@ -103,17 +91,14 @@ public class ScreenFader : MonoBehaviour
 
         if (progress >= 1f)
         {
-            System.Action done = _onComplete;
             EndFade();
-            if (done != null)
-                done();
+            if (_onComplete != null)
+                _onComplete();
         }
     }
 
     private void Apply(float progress)
     {
-        if (_curve != null)
-            progress = _curve.Evaluate(progress);
-        color = Color.Lerp(_from, _to, Mathf.Lerp(_start, _end, progress));
+        color = Color.Lerp(_from, _to, progress);
     }
 }

@@ -12,17 +12,17 @@ public class Timer : MonoBehaviour
     private bool _modal;
     private System.Action _callback;
 
-    public static Timer CreateTimer(float seconds, System.Action callback)
+    public static void CreateTimer(float seconds, System.Action callback)
     {
-        return Create(seconds, callback, false);
+        Create(seconds, callback, false);
     }
 
-    public static Timer CreateModalTimer(float seconds, System.Action callback)
+    public static void CreateModalTimer(float seconds, System.Action callback)
     {
-        return Create(seconds, callback, true);
+        Create(seconds, callback, true);
     }
 
-    private static Timer Create(float seconds, System.Action callback, bool modal)
+    private static void Create(float seconds, System.Action callback, bool modal)
     {
         var go = new GameObject("Timer");
         DontDestroyOnLoad(go);
@@ -30,7 +30,6 @@ public class Timer : MonoBehaviour
         timer._timeLeft = seconds;
         timer._callback = callback;
         timer._modal = modal;
-        return timer;
     }
 
     // A new behaviour gets its first Update in the frame after it was made.

@@ -12,7 +12,6 @@ public class UIButton : MonoBehaviour, IButton
     public float buttonOffsetY = 1.0f;
 
     private ButtonStates state = ButtonStates.Normal;
-    private ButtonModes mode = ButtonModes.Up;
     private ButtonMap map;
 
     public string Identifier { get { return name; } }
@@ -39,8 +38,11 @@ public class UIButton : MonoBehaviour, IButton
         return state == checkState;
     }
 
+    /// <summary>
+    /// Shows the button pressed (Down) or released (Up). Only its look changes, which nothing here
+    /// draws or reads, so nothing is kept.
+    /// </summary>
     public void SetMode(ButtonModes newMode)
     {
-        mode = newMode;
     }
 }

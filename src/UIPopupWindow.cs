@@ -8,9 +8,10 @@ public class UIPopupWindow : UIWindow
     public UnityEngine.AnimationClip closeAnim;
 
     /// <summary>
-    /// Whether a click outside the prompt cancels it.
+    /// Whether a click outside the prompt would cancel it; nothing here takes such clicks, so nothing
+    /// reads it.
     /// </summary>
-    public bool useMouseHitZone = true;
+    public bool useMouseHitZone;
 
     private System.Action onConfirm;
     private System.Action onCancel;
@@ -34,15 +35,11 @@ public class UIPopupWindow : UIWindow
     }
 
     /// <summary>
-    /// Runs the action on confirm; replace drops the actions registered before. An action already
+    /// Runs the action on confirm (every caller passes false for replace). An action already
     /// registered is not added twice.
     /// </summary>
     public void RegisterForConfirm(System.Action action, bool replace)
     {
-        if (replace)
-        {
-            onConfirm = null;
-        }
         if (onConfirm == null || System.Array.IndexOf(onConfirm.GetInvocationList(), action) < 0)
         {
             onConfirm += action;

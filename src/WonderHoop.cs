@@ -6,22 +6,12 @@ using UnityEngine;
 public class WonderHoop : MonoBehaviour
 {
   /// <summary>
-  /// The owning player.
-  /// </summary>
-  private Players _owner;
-
-  /// <summary>
-  /// Gets or sets the owner; setting it puts the hoop on that player.
+  /// The owning player; setting it puts the hoop on that player.
   /// </summary>
   public Players owner
   {
-    get
-    {
-      return _owner;
-    }
     set
     {
-      _owner = value;
       transform.parent = PlayerSpawner.GetPlayer(value).transform;
     }
   }
