@@ -100,8 +100,14 @@ public class GimmickTests
 			Assert.Equal(3, Count(g, Hit));
 
 			g.Do("press V", "press V", "press V", "press V", "press A");
-			Assert.Equal(3, Named(g, "Projectile(Clone)").Count);
+			List<object> shots = Named(g, "Projectile(Clone)");
+			Assert.Equal(3, shots.Count);
 			Assert.Equal(3, Named(g, "Fx_Wonder_Wave_Flash(Clone)").Count);
+			// A shot that is done switches itself off (its own script is not part of this code); the next one reuses it.
+			shots[1].GetType().GetMethod("SetActive").Invoke(shots[1], new object[] { false });
+			g.Do("press V");
+			Assert.Equal(3, Named(g, "Projectile(Clone)").Count);
+			Assert.True((bool)Of(shots[1], "activeSelf"));
 			Assert.Single(Named(g, "Fx_Pose_1_Trigger(Clone)"));
 			NoErrors(g);
 		}
