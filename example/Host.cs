@@ -70,10 +70,10 @@ public static class Host
 		foreach (GameObject go in Engine.Objects)
 		{
 			ScreenFader fader = go.GetComponent<ScreenFader>();
-			if (fader && fader.color.a > 0f)
+			if (fader && fader.color.a >= 0.005f)
 				s.AppendLine(string.Format(Inv, "fade: {0:0.00}", fader.color.a));
 			GrayscaleEffect gray = go.GetComponent<GrayscaleEffect>();
-			if (gray && gray.amount > 0f)
+			if (gray && gray.amount >= 0.005f)
 				s.AppendLine(string.Format(Inv, "grayscale: {0:0.00}", gray.amount));
 			PlayerController player = go.GetComponent<PlayerController>();
 			if (player)
