@@ -32,11 +32,6 @@ public class CatcherTests
 		return cards;
 	}
 
-	static int Count(GameRun g, string line)
-	{
-		return g.Lines.FindAll(l => l == line).Count;
-	}
-
 	[Fact]
 	public void Catcher_ATokenPaysForAPlayThatCatchesPrizesAndScoresThem()
 	{
@@ -90,9 +85,9 @@ public class CatcherTests
 			Assert.Contains("window: YesNoPrompt (active) [YesButton]\n  Message: Leave the catcher?", g.Show());
 			g.Do("press Z", "press RightArrow", "press Space", "press Z");
 			Assert.DoesNotContain("window: YesNoPrompt", g.Show());
-			Assert.Equal(0, Count(g, "audio: momo_cant_transform"));
+			Assert.Equal(0, g.Count("audio: momo_cant_transform"));
 			g.Do("wait 0.1", "press Z");
-			Assert.Equal(1, Count(g, "audio: momo_cant_transform"));
+			Assert.Equal(1, g.Count("audio: momo_cant_transform"));
 
 			g.Do("press Backspace", "press Space", "wait 1.9");
 			Assert.False(g.Saw("level loaded: Loader"));

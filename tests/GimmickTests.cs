@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The level gimmicks (example/GimmickScenes.cs): X kicks, V shoots, A poses, arrows walk. Every
@@ -15,21 +16,6 @@ using Xunit;
 public class GimmickTests
 {
 	const string Beep = "audio: momo_laser_trap_beep", Activate = "audio: momo_laser_trap_activate", Hit = "audio: momo_hit_land";
-
-	static object Of(object o, string member)
-	{
-		const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(member, all | BindingFlags.DeclaredOnly);
-			if (f != null)
-				return f.GetValue(o);
-			PropertyInfo p = t.GetProperty(member, all | BindingFlags.DeclaredOnly);
-			if (p != null)
-				return p.GetValue(o);
-		}
-		throw new MissingMemberException(member);
-	}
 
 	static float F(object o, params string[] path)
 	{
@@ -67,16 +53,6 @@ public class GimmickTests
 		return F(In(g, go, "Entity"), "baseStats", "health");
 	}
 
-	static int Count(GameRun g, string line)
-	{
-		return g.Lines.Count(l => l == line);
-	}
-
-	static void NoErrors(GameRun g)
-	{
-		Assert.DoesNotContain(g.Lines, l => l.StartsWith("error:"));
-	}
-
 	[Fact]
 	public void Attacks_KickHurtsEnemiesCountingKillsPerSwing_GuardBlocks_ShootUpToThree_Effects()
 	{
@@ -86,8 +62,8 @@ public class GimmickTests
 			// Both enemies beside the player fall to one swing: 10 wonder a kill, the hit sounds for each.
 			Assert.Single(Named(g, "Enemy(Clone)"));
 			Assert.Equal(20f, (float)g.Get("PlayerController", "wonderMeter"));
-			Assert.Equal(2, Count(g, Hit));
-			Assert.Equal(2, Count(g, "audio: momo_voice_hit"));
+			Assert.Equal(2, g.Count(Hit));
+			Assert.Equal(2, g.Count("audio: momo_voice_hit"));
 			Assert.Single(Named(g, "Fx_Momo_St_Kick_Arc(Clone)"));
 
 			g.Do("hold RightArrow", "wait 0.5", "release RightArrow", "press X", "wait 0.5");
@@ -97,7 +73,7 @@ public class GimmickTests
 			// The guard in front of the last enemy takes the kick: no harm, no hit sound.
 			g.Do("hold RightArrow", "wait 0.75", "release RightArrow", "press X", "wait 0.5");
 			Assert.Equal(3f, Health(g, Named(g, "GuardEnemy(Clone)").First(e => X(e) < 10f)));
-			Assert.Equal(3, Count(g, Hit));
+			Assert.Equal(3, g.Count(Hit));
 
 			g.Do("press V", "press V", "press V", "press V", "press A");
 			List<object> shots = Named(g, "Projectile(Clone)");
@@ -109,7 +85,7 @@ public class GimmickTests
 			Assert.Equal(3, Named(g, "Projectile(Clone)").Count);
 			Assert.True((bool)Of(shots[1], "activeSelf"));
 			Assert.Single(Named(g, "Fx_Pose_1_Trigger(Clone)"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -123,8 +99,8 @@ public class GimmickTests
 			Assert.Equal(3f, Health(g, guarded));
 			g.Do("hold RightArrow", "wait 0.2", "release RightArrow", "press X", "wait 0.5");
 			Assert.Equal(2f, Health(g, guarded));
-			Assert.Equal(1, Count(g, Hit));
-			NoErrors(g);
+			Assert.Equal(1, g.Count(Hit));
+			g.NoErrors();
 		}
 	}
 
@@ -164,7 +140,7 @@ public class GimmickTests
 			g.Do("wait 1.5", "press X", "frames 3");
 			Assert.Empty(Named(g, "BattleSequencer"));
 			Assert.Single(Named(g, "Fx_Pose_1_Trigger(Clone)"));
-			Assert.Equal(2, Count(g, "audio: Stage1-1"));
+			Assert.Equal(2, g.Count("audio: Stage1-1"));
 			Assert.All(Named(g, "BarrierEffect(Clone)"), b => Assert.False((bool)Of(In(g, b, "Particles2D"), "emitting")));
 
 			g.Do("wait 0.9");
@@ -175,7 +151,7 @@ public class GimmickTests
 			g.Do("wait 1");
 			Assert.Equal(10f, Bound(g, "rightBounds"));
 			Assert.Empty(Named(g, "BarrierEffect(Clone)"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -194,14 +170,14 @@ public class GimmickTests
 			Assert.InRange(X(g.Get("PlayerSpawner", "playerOne")), -10f, 0f);
 			Assert.Empty(Named(g, "Enemy(Clone)"));
 			Assert.Equal(-110f, Bound(g, "leftBounds"));
-			Assert.Equal(2, Count(g, "audio: Stage3-1"));
+			Assert.Equal(2, g.Count("audio: Stage3-1"));
 			Assert.All(Named(g, "BarrierEffect(Clone)"), b => Assert.False((bool)Of(In(g, b, "Particles2D"), "emitting")));
 			g.Call("BattleSequencer", "StartBattle", (object)null);
 			g.Do("frames 2");
 			Assert.Single(Named(g, "Enemy(Clone)"));
-			Assert.Equal(2, Count(g, "audio: Battle"));
+			Assert.Equal(2, g.Count("audio: Battle"));
 			Assert.Equal(17.778f, Bound(g, "rightBounds") - Bound(g, "leftBounds"), 3);
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -236,7 +212,7 @@ public class GimmickTests
 			g.Do("wait 2.2");
 			Assert.True(g.Saw("level loaded: Loader"));
 			Assert.True(g.Saw("level loaded: CinemaTrueAmazona"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -247,8 +223,8 @@ public class GimmickTests
 		{
 			g.Do("wait 1.6");
 			object gate = g.Live(T(g, "LaserGate"));
-			Assert.Equal(3, Count(g, Beep));
-			Assert.Equal(1, Count(g, Activate));
+			Assert.Equal(3, g.Count(Beep));
+			Assert.Equal(1, g.Count(Activate));
 			Assert.False((bool)Of(gate, "isOn"));
 			Assert.False((bool)Of(Of(gate, "colliderOn"), "enabled"));
 
@@ -256,7 +232,7 @@ public class GimmickTests
 			Assert.True((bool)Of(gate, "isOn"));
 			Assert.True((bool)Of(Of(gate, "colliderOn"), "enabled"));
 			Assert.True((bool)Of(Of(gate, "beamRenderer"), "enabled"));
-			Assert.Equal(4, Count(g, Beep));
+			Assert.Equal(4, g.Count(Beep));
 			Assert.Equal(0f, F(gate, "raycastEnd", "position", "y"));
 			Assert.Equal(200f, F(gate, "beamRenderer", "transform", "localScale", "y"), 3);
 			Assert.Equal(4f, F(gate, "colliderOn", "size", "y"), 3);
@@ -264,20 +240,20 @@ public class GimmickTests
 			Assert.Equal(2f, F(gate, "colliderOn", "transform", "position", "y"), 3);
 
 			g.Do("wait 1.5");
-			Assert.Equal(1, Count(g, "audio: momo_laser_trap_deactivate"));
+			Assert.Equal(1, g.Count("audio: momo_laser_trap_deactivate"));
 			Assert.True((bool)Of(gate, "isOn"));
 			g.Do("wait 0.5");
 			Assert.False((bool)Of(gate, "isOn"));
-			Assert.Equal(4, Count(g, Beep));
+			Assert.Equal(4, g.Count(Beep));
 
 			// 3-1's exit at x = 9 finishes the level: the gate stays off and its clock stops.
 			g.Do("hold RightArrow", "wait 2.5", "release RightArrow");
-			int beeps = Count(g, Beep);
+			int beeps = g.Count(Beep);
 			g.Do("wait 4.5");
 			Assert.False((bool)Of(gate, "isOn"));
 			Assert.False((bool)Of(gate, "enabled"));
-			Assert.Equal(beeps, Count(g, Beep));
-			NoErrors(g);
+			Assert.Equal(beeps, g.Count(Beep));
+			g.NoErrors();
 		}
 	}
 
@@ -288,7 +264,7 @@ public class GimmickTests
 		{
 			g.Do("hold LeftArrow", "wait 2.5", "release LeftArrow");
 			object gate = g.Live(T(g, "LaserGate"));
-			int beeps = Count(g, Beep), warnings = Count(g, Activate);
+			int beeps = g.Count(Beep), warnings = g.Count(Activate);
 			var states = new HashSet<bool>();
 			for (int i = 0; i < 10; i++)
 			{
@@ -296,10 +272,10 @@ public class GimmickTests
 				states.Add((bool)Of(gate, "isOn"));
 			}
 			Assert.Equal(2, states.Count);
-			Assert.Equal(beeps, Count(g, Beep));
-			Assert.Equal(warnings, Count(g, Activate));
-			Assert.Equal(0, Count(g, "audio: momo_laser_trap_deactivate"));
-			NoErrors(g);
+			Assert.Equal(beeps, g.Count(Beep));
+			Assert.Equal(warnings, g.Count(Activate));
+			Assert.Equal(0, g.Count("audio: momo_laser_trap_deactivate"));
+			g.NoErrors();
 		}
 	}
 
@@ -330,7 +306,7 @@ public class GimmickTests
 			Assert.Equal(3, Named(g, "SpikeBallExplosion(Clone)").Count);
 			// The guarded enemy stood in the last two blasts with both its colliders: hit once by each.
 			Assert.Equal(1f, Health(g, Named(g, "GuardEnemy(Clone)").Single()));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -361,7 +337,7 @@ public class GimmickTests
 			Assert.Equal(0.1522f, F(bg, "camera", "rect", "y"), 3);
 			Assert.Equal(-7.65f, F(bg, "leftBounds"), 3);
 			Assert.Equal(8f, F(In(g, g.Live(T(g, "FullScreenProxyCollider")), "CircleCollider2D"), "radius"), 3);
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 }

@@ -111,6 +111,34 @@ public sealed class GameRun : IDisposable
 		return null;
 	}
 
+	/// <summary>How many times the line was logged.</summary>
+	public int Count(string line)
+	{
+		return Lines.FindAll(l => l == line).Count;
+	}
+
+	/// <summary>No script error was logged.</summary>
+	public void NoErrors()
+	{
+		Assert.DoesNotContain(Lines, l => l.StartsWith("error:"));
+	}
+
+	/// <summary>A field or property (public or not, declared on the type or a base) of an object got through Get or Call.</summary>
+	public static object Of(object o, string member)
+	{
+		const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(member, all | BindingFlags.DeclaredOnly);
+			if (f != null)
+				return f.GetValue(o);
+			PropertyInfo p = t.GetProperty(member, all | BindingFlags.DeclaredOnly);
+			if (p != null)
+				return p.GetValue(o);
+		}
+		throw new MissingMemberException(member);
+	}
+
 	public bool Saw(string line)
 	{
 		return Lines.Contains(line);

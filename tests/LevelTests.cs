@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// A story level as a player plays it: arrows move, Z jumps, X kicks, C henshins, S inserts a
@@ -13,18 +14,6 @@ public class LevelTests
 	static readonly string[] Spikes = { "hold RightArrow", "wait 3.5", "release RightArrow" };
 	static readonly string[] Die = Spikes.Concat(OutAndIn).Concat(OutAndIn).Concat(OutAndIn).ToArray();
 	static readonly string[] KickCrate = { "hold LeftArrow", "wait 0.6", "release LeftArrow", "press X", "wait 0.5" };
-
-	static void NoErrors(GameRun g)
-	{
-		Assert.DoesNotContain(g.Lines, l => l.StartsWith("error:"));
-	}
-
-	/// <summary>A field or property of a game object got through Get or Call.</summary>
-	static object Of(object o, string member)
-	{
-		var f = o.GetType().GetField(member);
-		return f != null ? f.GetValue(o) : o.GetType().GetProperty(member).GetValue(o);
-	}
 
 	/// <summary>Unity's test: a destroyed object counts as none.</summary>
 	static bool Alive(object o)
@@ -87,7 +76,7 @@ public class LevelTests
 			s = g.Show();
 			Assert.Contains("window: YesNoPrompt (active) [YesButton]", s);
 			Assert.Contains("Message: Return to the main menu?", s);
-			NoErrors(g);
+			g.NoErrors();
 			g.Do("press Space", "wait 1.2");
 			Assert.True(g.Saw("level loaded: Menu"));
 		}
@@ -145,7 +134,7 @@ public class LevelTests
 			Assert.Contains("Message: Stage clear!", g.Show());
 			g.Do("wait 1.6");
 			Assert.DoesNotContain("PlayerMessagePrompt", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -180,7 +169,7 @@ public class LevelTests
 			g.Do("wait 3");
 			Assert.True(g.Saw("audio: m_game_over"));
 			Assert.Contains("GameOverText: Game over", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 			g.Do("wait 10");
 			Assert.True(g.Saw("level loaded: Menu"));
 		}
@@ -202,7 +191,7 @@ public class LevelTests
 			Assert.Equal(1, g.Lines.Count(l => l == "audio: HUD_Go"));
 			g.Do("wait 14");
 			Assert.Equal(2, g.Lines.Count(l => l == "audio: HUD_Go"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -250,7 +239,7 @@ public class LevelTests
 			Assert.Equal(0, heard);
 			g.Do("release S");
 			Assert.Equal(1, heard);
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -277,7 +266,7 @@ public class LevelTests
 			g.Do("wait 0.2");
 			Assert.True(Alive(g.Get("PlayerController", "projectile")));
 			Assert.False(g.Saw("audio: momo_transform_flash"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -288,7 +277,7 @@ public class LevelTests
 		{
 			g.Do("wait 0.5", "load 2-1", "wait 0.5").Do(Die).Do("frames 2");
 			Assert.Contains("window: GameOverWindow", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 }

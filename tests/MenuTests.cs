@@ -17,11 +17,6 @@ public class MenuTests
 		return g.Do("wait 2", "press Space", "wait 7");
 	}
 
-	static void NoErrors(GameRun g)
-	{
-		Assert.DoesNotContain(g.Lines, l => l.StartsWith("error:"));
-	}
-
 	[Fact]
 	public void Splash_ShowsEachIconWithItsSound_EscapeSkipsOne_TapFadesToMenu()
 	{
@@ -40,7 +35,7 @@ public class MenuTests
 			Assert.False(g.Saw("level loaded: Menu"));
 			g.Do("wait 1.1");
 			Assert.True(g.Saw("level loaded: Menu"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -53,7 +48,7 @@ public class MenuTests
 			Assert.False(g.Saw("level loaded: Menu"));
 			g.Do("wait 2.2");
 			Assert.Equal(1, g.Lines.Count(l => l == "level loaded: Menu"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -75,7 +70,7 @@ public class MenuTests
 			Assert.Equal(0, g.Get("MainMenu", "menuState"));
 			AtMainMenu(g);
 			Assert.Contains("window: MenuWindow (active)", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -93,7 +88,7 @@ public class MenuTests
 			Assert.False(g.Saw("level loaded: IntroComic"));
 			g.Do("wait 1");
 			Assert.True(g.Saw("level loaded: IntroComic"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -117,7 +112,7 @@ public class MenuTests
 			Assert.Equal("3-1", g.Get("GameInfo", "_nextLevel"));
 			Assert.Equal(2, g.Get("GameInfo", "PlayerCount"));
 			Assert.False(g.Saw("level loaded: IntroComic"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -154,7 +149,7 @@ public class MenuTests
 			Assert.Equal(4, g.Call("SaveManager", "Load", "Tokens"));
 			Assert.Equal(0, g.Call("SaveManager", "Load", "Credits"));
 			Assert.Equal("Z", g.Call("cInput", "GetText", "Jump1", 1));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -173,7 +168,7 @@ public class MenuTests
 			Assert.Contains("fade: 0.9", g.Show());
 			g.Do("wait 0.2");
 			Assert.True(g.Saw("quit"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -187,7 +182,7 @@ public class MenuTests
 			g.Do("press RightArrow", "press Space", "press Backspace", "wait 1");
 			Assert.DoesNotContain("MenuWindow", g.Show());
 			Assert.Equal(0, g.Get("MainMenu", "menuState"));
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -209,7 +204,7 @@ public class MenuTests
 			Assert.DoesNotContain("CreditsWindow", g.Show());
 			g.Do("press Backspace");
 			Assert.Contains("window: MenuWindow (active)", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 }

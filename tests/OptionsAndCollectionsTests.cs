@@ -19,11 +19,6 @@ public class OptionsAndCollectionsTests
 		return new GameRun("Menu", save).Do("wait 2", "press Space", "wait 7");
 	}
 
-	static void NoErrors(GameRun g)
-	{
-		Assert.DoesNotContain(g.Lines, l => l.StartsWith("error:"));
-	}
-
 	/// <summary>The lines logged by the commands.</summary>
 	static string[] Logged(GameRun g, params string[] commands)
 	{
@@ -48,12 +43,12 @@ public class OptionsAndCollectionsTests
 			Assert.Contains("BackLabel: もどる", g.Show());
 			g.Do("press Backspace");
 			Assert.Contains("window: OptionsWindow (active) [AudioOptions]", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 		using (var g = AtMainMenu(save).Do(ToSoundAndVideo))
 		{
 			Assert.Contains("LanguageLabel: 日本語\n  BackLabel: もどる\n  MusicVolumeScroller: 0.80\n  SoundVolumeScroller: 0.90", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -67,12 +62,12 @@ public class OptionsAndCollectionsTests
 			Assert.Contains("MusicVolumeScroller: 1.00\n  SoundVolumeScroller: 0.00", g.Show());
 			g.Do("press UpArrow", "press UpArrow", "press UpArrow", "press Space", "press Backspace", "press Space", "frames 1");
 			Assert.Contains("LanguageLabel: English\n  BackLabel: Back", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 		using (var g = AtMainMenu(save).Do(ToSoundAndVideo))
 		{
 			Assert.Contains("LanguageLabel: English\n  BackLabel: Back\n  MusicVolumeScroller: 1.00\n  SoundVolumeScroller: 0.00", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -108,7 +103,7 @@ public class OptionsAndCollectionsTests
 			Assert.Contains("MenuInputJumpLabel: Z", g.Show());
 			g.Do("press Backspace");
 			Assert.Contains("window: OptionsWindow (active)", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -133,7 +128,7 @@ public class OptionsAndCollectionsTests
 		using (var g = AtMainMenu(save).Do(ToInput))
 		{
 			Assert.Contains("MenuInputJumpLabel: Q", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -181,7 +176,7 @@ public class OptionsAndCollectionsTests
 			Assert.Contains("window: CollectionsWindow (active)", g.Show());
 			g.Do("press Backspace");
 			Assert.Contains("window: MenuWindow (active)", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 
@@ -204,7 +199,7 @@ public class OptionsAndCollectionsTests
 			Assert.Contains("ArtSprite: ncomic_01 x0.25", g.Show());
 			g.Do("hold PageUp", "wait 40", "release PageUp");
 			Assert.Contains("ArtSprite: ncomic_01 x4.00", g.Show());
-			NoErrors(g);
+			g.NoErrors();
 		}
 	}
 }
