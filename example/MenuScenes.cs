@@ -38,12 +38,17 @@ public static class MenuScenes
 		menu.anyButton = Build.Add<SpriteRenderer>("AnyButton", splash.transform).gameObject;
 
 		// The background follows MenuState: 1 pans to the main menu, 3 to the collections, 5 back, -1 to the splash.
+		// The move to the collections lasts as long as its camera pan (7 + 13.5 units at 2 a second, and the two
+		// frames that float steps add), so the hub opens as the pan arrives. The hub's Back shows the main menu at
+		// once (state 2), and the other moves open no window: they take no time.
 		Animator background = Build.Window<UIWindow>("MenuBackground", ui, true).gameObject.AddComponent<Animator>();
 		foreach (string state in new[] { "Splash", "Main", "Collections" })
 			background.AddState(state);
+		background.AddState("Main_to_Collections", 10.3f, "Collections");
 		background.AddTransition("Splash", "Main", "MenuState", 1);
-		background.AddTransition("Main", "Collections", "MenuState", 3);
+		background.AddTransition("Main", "Main_to_Collections", "MenuState", 3);
 		background.AddTransition("Collections", "Main", "MenuState", 5);
+		background.AddTransition("Collections", "Main", "MenuState", 2);
 		background.AddTransition("Main", "Splash", "MenuState", -1);
 		// The big character comes in (2 s) and waits in "done"; Finished sends it off, and it comes back in.
 		Animator momo = Build.Add<Animator>("MomoBig", background.transform);

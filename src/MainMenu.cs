@@ -495,7 +495,7 @@ public class MainMenu : GameUI {
 	}
 	
 	private void ReturnToSplash() {
-		HideWindow("MenuWindow");
+		HideMainMenu();
 		OpenWindow(SplashScreen);
 		activeWindow = splashWindow;
 		ChangeMenuState(-1);

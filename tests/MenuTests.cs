@@ -187,6 +187,25 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void Collections_KeysWaitForThePan_ThenTheArtGridKeepsItsKeys_BackReturnsToHub()
+	{
+		using (var g = AtMainMenu(new GameRun("Menu")))
+		{
+			g.Do("press DownArrow", "press DownArrow", "press Space", "wait 1", "press Space", "wait 11");
+			Assert.Contains("window: CollectionsWindow (active) [CollectionsArt]", g.Show());
+			g.Do("press Space", "wait 1");
+			Assert.Contains("window: CollectionsArtWindow (active)", g.Show());
+			Assert.Contains("CollectionLabel: $C21_COMIC001\n", g.Show());
+			g.Do("press RightArrow");
+			Assert.Contains("CollectionLabel: $C21_COMIC002\n", g.Show());
+			g.Do("press Backspace");
+			Assert.Contains("window: CollectionsWindow (active)", g.Show());
+			Assert.DoesNotContain("CollectionsArtWindow", g.Show());
+			g.NoErrors();
+		}
+	}
+
+	[Fact]
 	public void Extras_ComicOnlyAfterYes_StaffRollAndBack()
 	{
 		using (var g = AtMainMenu(new GameRun("Menu")))

@@ -11,8 +11,8 @@ public class OptionsAndCollectionsTests
 	// first, and Down, Down leads to input.
 	static readonly string[] ToSoundAndVideo = { "press UpArrow", "press Space", "press Space", "frames 1" };
 	static readonly string[] ToInput = { "press UpArrow", "press Space", "press DownArrow", "press DownArrow", "press Space", "frames 1" };
-	// From the main menu: Down, Down selects Collections; the hub opens as the camera pans there.
-	static readonly string[] ToCollections = { "press DownArrow", "press DownArrow", "press Space", "wait 1" };
+	// From the main menu: Down, Down selects Collections; the hub opens once the camera has panned there (10.25 s).
+	static readonly string[] ToCollections = { "press DownArrow", "press DownArrow", "press Space", "wait 10.5" };
 
 	static GameRun AtMainMenu(string save)
 	{
