@@ -58,8 +58,9 @@ public static class Host
 		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 	}
 
-	/// <summary>What the screen would show: the scene, the music, the fade, and each open window with
-	/// its selected button, texts and values.</summary>
+	/// <summary>What the screen would show: the scene, the music, the fade, the players, each open window
+	/// with its selected button, texts and values, then the other entities, the cameras and the
+	/// full-screen collider.</summary>
 	public static string Show()
 	{
 		var s = new StringBuilder();
@@ -100,6 +101,24 @@ public static class Host
 			foreach (SpriteRenderer r in go.GetComponentsInChildren<SpriteRenderer>())
 				if (r.sprite && Owner(r) == window)
 					s.AppendLine("  " + r.name + ": " + r.sprite.name + Placed(r));
+		}
+		foreach (GameObject go in Engine.Objects)
+		{
+			if (!go.activeInHierarchy)
+				continue;
+			Entity entity = go.GetComponent<Entity>();
+			if (entity && !(entity is PlayerController))
+			{
+				double z = Math.Round(go.transform.eulerAngles.z, 1) % 360;
+				s.AppendLine(string.Format(Inv, "entity: {0} at {1:0.0} health {2:0}", go.name, go.transform.position.x, entity.baseStats.health) +
+					(z != 0 ? string.Format(Inv, " rotation {0:0.0}", z > 180 ? z - 360 : z) : ""));
+			}
+			Camera camera = go.GetComponent<Camera>();
+			if (camera && camera.enabled)
+				s.AppendLine(string.Format(Inv, "camera: {0} at {1:0.0} rect {2}", go.name, go.transform.position.x, camera.rect));
+			FullScreenProxyCollider screen = go.GetComponent<FullScreenProxyCollider>();
+			if (screen)
+				s.AppendLine(string.Format(Inv, "full-screen collider: radius {0:0.00}", go.GetComponent<CircleCollider2D>().radius));
 		}
 		return s.ToString();
 	}

@@ -164,7 +164,18 @@ public static class LevelScenes
 			Engine.RegisterAsset("Prefabs/Player/" + name, hoop);
 		}
 		foreach (string name in new[] { "Projectile", "Projectile_2P" })
-			Engine.RegisterAsset("Prefabs/Player/" + name, Engine.CreatePrefab(name));
+		{
+			GameObject shot = Engine.CreatePrefab(name);
+			CircleCollider2D body = shot.AddComponent<CircleCollider2D>();
+			body.center = new Vector2(0f, 0.5f);
+			body.radius = 0.25f;
+			body.isTrigger = true;
+			ProjectileAttack fire = shot.AddComponent<ProjectileAttack>();
+			fire.player = name == "Projectile" ? Players.One : Players.Two;
+			fire.hitboxes = new[] { shot.AddComponent<ProxyCollider>() };
+			fire.currentAttack = new Attack { attackName = "Shot" };
+			Engine.RegisterAsset("Prefabs/Player/" + name, shot);
+		}
 		foreach (string path in effects)
 			Engine.RegisterAsset("FX/" + path, Engine.CreatePrefab(path.Substring(path.IndexOf('/') + 1)));
 		transformFX = Engine.CreatePrefab("Fx_Wonder_Transform");

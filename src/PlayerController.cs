@@ -45,6 +45,11 @@ public class PlayerController : MobileEntity
   /// </summary>
   public float levelTime;
 
+  /// <summary>
+  /// The way the player last walked: 1 for right, -1 for left. Its shots fly this way.
+  /// </summary>
+  public float facing = 1f;
+
   public float walkSpeed = 4f;
   public float jumpSpeed = 10f;
   public float gravity = 30f;
@@ -234,6 +239,8 @@ public class PlayerController : MobileEntity
         move += 1f;
     }
 
+    if (move != 0f)
+      facing = move;
     Move(move);
 
     if (hasControl)

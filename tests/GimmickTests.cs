@@ -54,7 +54,7 @@ public class GimmickTests
 	}
 
 	[Fact]
-	public void Attacks_KickHurtsEnemiesCountingKillsPerSwing_GuardBlocks_ShootUpToThree_Effects()
+	public void Attacks_KickHurtsEnemiesCountingKillsPerSwing_GuardBlocks_ShotsFlyHurtAndAreReusedUpToThree_Effects()
 	{
 		using (var g = new GameRun("2-1"))
 		{
@@ -75,15 +75,23 @@ public class GimmickTests
 			Assert.Equal(3f, Health(g, Named(g, "GuardEnemy(Clone)").First(e => X(e) < 10f)));
 			Assert.Equal(3, g.Count(Hit));
 
+			// A shot flies the way the player last walked and is spent on what it hurts: three take the guarded enemy's 3 health.
+			g.Do("press V", "wait 0.3", "press V", "wait 0.3", "press V", "wait 0.3");
+			Assert.DoesNotContain(Named(g, "GuardEnemy(Clone)"), e => X(e) < 10f);
+
+			// Three fly at once at most; each one out of view is fired again by a later Shoot.
 			g.Do("press V", "press V", "press V", "press V", "press A");
 			List<object> shots = Named(g, "Projectile(Clone)");
 			Assert.Equal(3, shots.Count);
-			Assert.Equal(3, Named(g, "Fx_Wonder_Wave_Flash(Clone)").Count);
-			// A shot that is done switches itself off (its own script is not part of this code); the next one reuses it.
-			shots[1].GetType().GetMethod("SetActive").Invoke(shots[1], new object[] { false });
-			g.Do("press V");
+			Assert.Equal(6, Named(g, "Fx_Wonder_Wave_Flash(Clone)").Count);
+			float x = X(g.Get("PlayerSpawner", "playerOne"));
+			for (int i = 0; i < 10; i++)
+			{
+				g.Do("wait 0.75", "press V", "wait 0.2");
+				Assert.Single(shots, s => (bool)Of(s, "activeSelf") && X(s) > x + 2f);
+			}
 			Assert.Equal(3, Named(g, "Projectile(Clone)").Count);
-			Assert.True((bool)Of(shots[1], "activeSelf"));
+			Assert.Equal(16, Named(g, "Fx_Wonder_Wave_Flash(Clone)").Count);
 			Assert.Single(Named(g, "Fx_Pose_1_Trigger(Clone)"));
 			g.NoErrors();
 		}
@@ -279,33 +287,40 @@ public class GimmickTests
 		}
 	}
 
+	/// <summary>The spike balls that show lists: each one's x and rotation (0 when none is shown).</summary>
+	static List<float[]> Balls(GameRun g)
+	{
+		return g.Show().Split('\n').Where(l => l.StartsWith("entity: SpikeBall at ")).Select(l => l.Split(' '))
+			.Select(w => new[] { float.Parse(w[3], Inv), w.Length > 7 ? float.Parse(w[7], Inv) : 0f }).ToList();
+	}
+
+	static readonly System.Globalization.CultureInfo Inv = System.Globalization.CultureInfo.InvariantCulture;
+
 	[Fact]
 	public void SpikeBalls_Rock_TheBeamSetsOneOff_EachExplosionHitsAnEntityOnceAndSetsOffTheNext()
 	{
 		using (var g = new GameRun("1-1"))
 		{
 			g.Do("wait 1");
-			float[] before = Named(g, "SpikeBall").Select(b => F(b, "transform", "localRotation", "z")).ToArray();
+			List<float[]> before = Balls(g);
 			g.Do("wait 0.2");
-			float[] after = Named(g, "SpikeBall").Select(b => F(b, "transform", "localRotation", "z")).ToArray();
-			for (int i = 0; i < 3; i++)
-			{
-				Assert.NotEqual(before[i], after[i]);
-				Assert.InRange(Math.Abs(after[i]), 0f, (float)Math.Sin(5 * Math.PI / 180));
-			}
+			List<float[]> after = Balls(g);
+			Assert.Equal(new[] { 32f, 33.5f, 35f }, after.Select(b => b[0]));
+			Assert.NotEqual(before.Select(b => b[1]), after.Select(b => b[1]));
+			Assert.All(after, b => Assert.InRange(b[1], -10f, 10f));
 
 			g.Do("wait 0.85");
-			Assert.Equal(new[] { 33.5f, 35f }, Named(g, "SpikeBall").Select(X));
+			Assert.Equal(new[] { 33.5f, 35f }, Balls(g).Select(b => b[0]));
 			Assert.Single(Named(g, "SpikeBallExplosion(Clone)"));
 			g.Do("wait 0.1");
-			Assert.Equal(2, Named(g, "SpikeBall").Count);
+			Assert.Equal(2, Balls(g).Count);
 			g.Do("wait 0.1");
-			Assert.Equal(new[] { 35f }, Named(g, "SpikeBall").Select(X));
+			Assert.Equal(new[] { 35f }, Balls(g).Select(b => b[0]));
 			g.Do("wait 0.25");
-			Assert.Empty(Named(g, "SpikeBall"));
+			Assert.Empty(Balls(g));
 			Assert.Equal(3, Named(g, "SpikeBallExplosion(Clone)").Count);
 			// The guarded enemy stood in the last two blasts with both its colliders: hit once by each.
-			Assert.Equal(1f, Health(g, Named(g, "GuardEnemy(Clone)").Single()));
+			Assert.Contains("entity: GuardEnemy(Clone) at 34.2 health 1\n", g.Show());
 			g.NoErrors();
 		}
 	}
@@ -316,27 +331,28 @@ public class GimmickTests
 		using (var g = new GameRun("1-1"))
 		{
 			g.Do("frames 2");
+			string show = g.Show();
+			Assert.Contains("camera: BackgroundCamera at 2.0 rect (x:0.00, y:0.11, width:1.00, height:0.77)\n", show);
+			Assert.Contains("camera: OverlayCamera at 0.0 rect (x:0.00, y:0.00, width:1.00, height:1.00)\n", show);
+			Assert.Contains("full-screen collider: radius 8.89\n", show);
 			object bg = g.Get("BackgroundCamera", "singleton");
 			Assert.Equal(2.3f, F(bg, "camera", "aspect"), 3);
-			Assert.Equal(0.1135f, F(bg, "camera", "rect", "y"), 4);
 			Assert.Equal(-8.539f, F(bg, "leftBounds"), 3);
 			Assert.Equal(8.539f, F(bg, "rightBounds"), 3);
 			Assert.Equal(0.6171f, F(bg, "movePercent"), 3);
-			Assert.Equal("(x:0.00, y:0.00, width:1.00, height:1.00)", Of(g.Get("CameraAspect", "camera"), "rect").ToString());
 
 			object screen = g.Live(T(g, "FullScreenProxyCollider"));
-			Assert.Equal(8.889f, F(In(g, screen, "CircleCollider2D"), "radius"), 3);
 			g.Do("hold RightArrow", "wait 1", "release RightArrow");
 			Assert.Equal(1.111f, F(screen, "transform", "position", "x"), 3);
 			Assert.Equal("GameCamera", Of(Of(Of(screen, "transform"), "parent"), "name"));
 
 			g.Call("Screen", "SetResolution", 1920, 1200, false);
 			g.Do("frames 1", "load 1-1", "frames 2");
-			Assert.Equal("(x:0.00, y:0.05, width:1.00, height:0.90)", Of(g.Get("CameraAspect", "camera"), "rect").ToString());
-			bg = g.Get("BackgroundCamera", "singleton");
-			Assert.Equal(0.1522f, F(bg, "camera", "rect", "y"), 3);
-			Assert.Equal(-7.65f, F(bg, "leftBounds"), 3);
-			Assert.Equal(8f, F(In(g, g.Live(T(g, "FullScreenProxyCollider")), "CircleCollider2D"), "radius"), 3);
+			show = g.Show();
+			Assert.Contains("camera: OverlayCamera at 0.0 rect (x:0.00, y:0.05, width:1.00, height:0.90)\n", show);
+			Assert.Contains("camera: BackgroundCamera at 2.0 rect (x:0.00, y:0.15, width:1.00, height:0.70)\n", show);
+			Assert.Contains("full-screen collider: radius 8.00\n", show);
+			Assert.Equal(-7.65f, F(g.Get("BackgroundCamera", "singleton"), "leftBounds"), 3);
 			g.NoErrors();
 		}
 	}
