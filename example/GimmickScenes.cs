@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The level gimmicks. Every level: a screen-lock battle that a level script starts (StartBattle)
-/// where the players stand (in 3-1, at the edge of the pit), its enemies entering from the screen
+/// The level gimmicks. Every level: a screen-lock battle at x = 20 (in 3-1, at the edge of the pit)
+/// that starts when player one walks into its trigger, its enemies entering from the screen
 /// edges; a laser gate at x = 32 whose beam hurts what it touches, with a spike ball in the beam
 /// and two more in a row beside it, and an enemy with a guard between them; the background
 /// camera, an overlay camera with CameraAspect and the full-screen collider. 2-1 also has enemies
@@ -16,10 +16,9 @@ public static class GimmickScenes
 
 	static GameObject enemy, guardEnemy, explosion, barrier, battleMusic;
 
-	/// <summary>The prefabs the gimmicks use, and the scene the endless battle queues (its video is not part of this code).</summary>
+	/// <summary>The prefabs the gimmicks use.</summary>
 	public static void Register()
 	{
-		Engine.RegisterScene("CinemaTrueAmazona", delegate { });
 		explosion = Engine.CreatePrefab("SpikeBallExplosion");
 		explosion.layer = LayerMask.NameToLayer("Explosion");
 		CircleCollider2D blast = explosion.AddComponent<CircleCollider2D>();
@@ -36,21 +35,29 @@ public static class GimmickScenes
 	public static void Populate()
 	{
 		string level = Application.loadedLevelName;
-		BattleSequencer battle = Build.Add<BattleSequencer>("BattleSequencer", Build.Obj("BattleArea", null, level == "3-1" ? -96f : 0f).transform);
+		BattleSequencer battle = Build.Add<BattleSequencer>("BattleSequencer", Build.Obj("BattleArea", null, level == "3-1" ? -96f : 20f).transform);
+		LevelScenes.Box(battle.gameObject, 1f, 2f, true);
 		battle.barrierEffects = barrier;
 		battle.battleMusic = battleMusic;
-		battle.battleSequence = new List<BattleWave> { Wave(Entry(9.1f, 0.5f, 0f), Entry(-12f, -0.5f, 1f)), Wave(Entry(9.1f, 0.5f, 0.5f)) };
+		battle.battleSequence = new List<BattleWave> { Wave(Entry(9.1f, 0.5f, 0f), Entry(-9.1f, -0.5f, 1f)), Wave(Entry(9.1f, 0.5f, 0.5f)) };
 
 		Gate();
 		for (int i = 0; i < 3; i++)
 			SpikeBall(GateX + 1.5f * i);
+		// Two more on the way to the gate, out of the beam's reach, for the players to kick.
+		SpikeBall(GateX - 6f);
+		SpikeBall(GateX - 4.5f);
 		Place(guardEnemy, GateX + 2.2f);
 
 		Camera background = Build.Add<Camera>("BackgroundCamera", null, 2f, 3f);
 		background.orthographicSize = background.gameObject.AddComponent<BackgroundCamera>().fixedHeight;
 		Build.Add<CameraAspect>("OverlayCamera");
 		GameObject screen = Build.Obj("FullScreenCollider", null, GateX);
-		screen.AddComponent<CircleCollider2D>().isTrigger = true;
+		CircleCollider2D circle = screen.AddComponent<CircleCollider2D>();
+		circle.isTrigger = true;
+		// Switched off: nothing takes its trigger messages, and in Unity it meets no spike ball (neither
+		// has the rigidbody a trigger needs), where here it would touch and set off each one coming into view.
+		circle.enabled = false;
 		screen.AddComponent<FullScreenProxyCollider>();
 
 		if (level == "2-1")

@@ -7,11 +7,10 @@ using UnityEngine;
 /// </summary>
 public static class Host
 {
-	/// <summary>Registers the scenes and prefabs, sets the default key bindings, then loads the first scene.</summary>
+	/// <summary>Registers the scenes and prefabs, then loads the first scene.</summary>
 	public static void Start(string scene)
 	{
 		Engine.Reset();
-		MomoInput.InitDefaults();
 		Scenes.Register();
 		Engine.LoadScene(scene);
 	}

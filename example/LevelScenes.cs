@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The story levels GameInfo queues, the level HUD under the UIController prefab, and the player,
-/// hoop, projectile and effect prefabs. A level: ground, the players' area from x = -10 to 10 with
-/// crates to kick (for wonder) at the left and spikes at the right end, the camera, the spawner and
-/// the level's music; gimmicks lie beyond x = 30.
+/// hoop, projectile and effect prefabs. A level: ground, the players' area from x = -10 to 40 with
+/// crates to kick (for wonder) at the left, spikes at x = 9.75, the gimmicks beyond x = 30 and the
+/// exit at x = 38; the camera, the spawner and the level's music, which the LevelInfo starts.
 /// </summary>
 public static class LevelScenes
 {
@@ -33,15 +33,14 @@ public static class LevelScenes
 	static void Level(string name, GameObject music)
 	{
 		LevelInfo info = Build.Add<LevelInfo>(name);
+		info.music = music;
 		info.levelBounds.leftBounds = -10f;
-		info.levelBounds.rightBounds = 10f;
+		info.levelBounds.rightBounds = 40f;
+		// 3-1 runs out over a pit at its far left, where its battle is; 5-1 has no exit: its endless battle ends it.
 		if (name == "3-1")
-		{
-			// 3-1 runs out over a pit at its far left, where its battle is, and its exit comes before
-			// the spikes at the right end.
 			info.levelBounds.leftBounds = -110f;
-			info.levelData.exitPosition = 9f;
-		}
+		if (name != "5-1")
+			info.levelData.exitPosition = 38f;
 		Box(Build.Obj("Ground", null, 0f, -1f), 200f, 1f, false).gameObject.layer = LayerMask.NameToLayer("Ground");
 		for (int i = 0; i < 3; i++)
 		{
@@ -63,20 +62,6 @@ public static class LevelScenes
 		TokenCounter tokens = Build.Add<TokenCounter>("TokenCounter");
 		tokens.tokenText = Build.Add<TextMesh>("Tokens", tokens.transform);
 		tokens.creditText = Build.Add<TextMesh>("Credits", tokens.transform);
-		// The level fades in, and its music starts on the first frame (once the music object can be awake).
-		ScreenFader.FadeScreen(Color.white, 1f, null);
-		Timer.CreateTimer(0f, delegate { MusicPlayer.PlayMusic(music, 0f); });
-
-		// Each level gets the HUD afresh, so that it starts with this level's players.
-		if (UIController.instance)
-		{
-			UIController.instance.gameObject.SetActive(false);
-			Object.Destroy(UIController.instance.gameObject);
-		}
-		UIController ui = ((GameObject)Object.Instantiate(Resources.Load(UIController.PrefabPath))).GetComponent<UIController>();
-		ui.SetState(GameState.Loader);
-		ui.stateUIs[(int)GameState.Loader].transform.FindChild("GoIndicatorWindow").gameObject.SetActive(true);
-
 		GimmickScenes.Populate();
 	}
 
@@ -182,7 +167,7 @@ public static class LevelScenes
 	}
 
 	/// <summary>A box collider standing on the object's position (centred on it when it is a trigger).</summary>
-	static BoxCollider2D Box(GameObject go, float width, float height, bool trigger)
+	public static BoxCollider2D Box(GameObject go, float width, float height, bool trigger)
 	{
 		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(width, height);

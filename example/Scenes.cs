@@ -2,13 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// The scenes and prefabs that the Unity editor would hold, built in code. Scenes whose own
-/// scripts are not part of this code (IntroComic, Loader) load empty.
+/// scripts are not part of this code: Loader loads empty (GameInfo moves on from it); IntroComic and
+/// CinemaTrueAmazona are plain stand-ins that hand on when done.
 /// </summary>
 public static class Scenes
 {
 	public static void Register()
 	{
-		Engine.RegisterScene("IntroComic", delegate { });
+		StandInScene.Register();
 		Engine.RegisterScene("Loader", delegate { });
 		MenuScenes.Register();
 		LevelScenes.Register();

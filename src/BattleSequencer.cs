@@ -4,7 +4,8 @@
  * both screen edges and starts temporary music. Update then ticks the current wave on each
  * unpaused frame and advances when that wave completes. Past the last wave, EndBattle invokes the
  * exit callback, schedules the clear cue and the unlock, and destroys this object. A pit fall
- * calls ResetBattle, which undoes all of this so the battle can be started again.
+ * calls ResetBattle, which undoes all of this so the battle can be started again. Player one
+ * walking into the sequencer's trigger calls StartBattle.
  */
 using UnityEngine;
 using System;
@@ -53,6 +54,14 @@ public class BattleSequencer : MonoBehaviour
 			{
 				AdvanceBattleSequence();
 			}
+		}
+	}
+	
+	private void OnTriggerEnter2D(Collider2D other)
+	{
+		if (other.gameObject == PlayerSpawner.playerOne.gameObject)
+		{
+			StartBattle(null);
 		}
 	}
 	

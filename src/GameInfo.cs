@@ -79,8 +79,8 @@ public static class GameInfo
     }
 
     /// <summary>
-    /// Inserts a token: one token becomes a credit and the players hear TokensChanged. Refused
-    /// with no tokens left or with 9 credits.
+    /// Inserts a token: one token becomes a credit (saved at once) and the players hear
+    /// TokensChanged. Refused with no tokens left or with 9 credits.
     /// </summary>
     public static bool UseToken()
     {
@@ -89,6 +89,7 @@ public static class GameInfo
 
         _tokens--;
         _credits++;
+        Save();
         // The wallet is shared: player one's events carry it to every listener, those registered
         // for Any included.
         if (PlayerSpawner._spawner)
@@ -97,7 +98,7 @@ public static class GameInfo
     }
 
     /// <summary>
-    /// Spends a credit; false if there is none.
+    /// Spends a credit (saved at once); false if there is none.
     /// </summary>
     public static bool UseCredit()
     {
@@ -105,6 +106,7 @@ public static class GameInfo
             return false;
 
         _credits--;
+        Save();
         return true;
     }
 

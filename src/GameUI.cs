@@ -53,9 +53,18 @@ public class GameUI : MonoBehaviour
     private System.Action<Vector2> pointerCallbacks;
     private IButton pressedButton;
     private UIWindow backWindow;
+    private static bool gameStarted;
 
     void Awake()
     {
+        // The game starts with whichever GameUI wakes first (splash, menu, level HUD or catcher
+        // HUD): the save and the key bindings are loaded once.
+        if (!gameStarted)
+        {
+            gameStarted = true;
+            GameInfo.Load();
+            MomoInput.InitDefaults();
+        }
         foreach (UIWindow window in GetComponentsInChildren<UIWindow>())
         {
             windows[window.name] = window;

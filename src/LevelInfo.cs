@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Per-level settings and the horizontal bounds that the camera and the players stay within. One
-/// per level scene; it must wake before the scripts that read it in their Awake.
+/// per level scene; it must wake before the scripts that read it in their Awake. It starts the
+/// level (fade-in, music, a fresh HUD, the intro) and ends it when player one reaches the exit.
 /// </summary>
 public class LevelInfo : MonoBehaviour
 {
@@ -65,6 +66,13 @@ public class LevelInfo : MonoBehaviour
 	public LevelBounds levelBounds = new LevelBounds();
 
 	/// <summary>
+	/// The level's music prefab.
+	/// </summary>
+	public GameObject music;
+
+	private GameHUDBase hud;
+
+	/// <summary>
 	/// The settings of the current level (the defaults until a level scene has woken: the level HUD
 	/// starts as soon as the UI goes to the Loader state, before the level loads).
 	/// </summary>
@@ -74,5 +82,35 @@ public class LevelInfo : MonoBehaviour
 	{
 		singleton = this;
 		LevelData = levelData;
+
+		ScreenFader.FadeScreen(Color.white, 1f, null);
+		MusicPlayer.PlayMusic(music, 0f);
+
+		// Each level gets the HUD afresh, so that it starts with this level's players.
+		if (UIController.instance)
+		{
+			UIController.instance.gameObject.SetActive(false);
+			Destroy(UIController.instance.gameObject);
+			UIController.instance = null;
+		}
+		UIController.Instance.SetState(GameState.Loader);
+		hud = (GameHUDBase)GameUI.Instance;
+		hud.transform.FindChild(GameHUDBase.goIndicatorWindow).gameObject.SetActive(true);
+	}
+
+	void Start()
+	{
+		if (levelData.enableLevelIntro)
+			hud.BeginLevel();
+		PlayerSpawner.RegisterForEvent(Players.One, PlayerMessages.FinishedLevel, EndLevel);
+	}
+
+	/// <summary>
+	/// Shows the end message, then fades out and goes on to the next level.
+	/// </summary>
+	private void EndLevel()
+	{
+		hud.EndLevel();
+		ScreenFader.FadeScreen(Color.clear, 2f, GameInfo.LevelEnd);
 	}
 }

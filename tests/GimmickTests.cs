@@ -8,10 +8,11 @@ using static GameRun;
 
 /// <summary>
 /// The level gimmicks (example/GimmickScenes.cs): X kicks, V shoots, A poses, arrows walk. Every
-/// level has a battle that StartBattle begins where the players stand, a laser gate at x = 32 (on
-/// at tick 4, off at tick 8) with spike balls at 32, 33.5 and 35 and a guarded enemy (3 health)
-/// between them; 2-1 has enemies at 0.8, 0.8, 2.5 and a guarded one at 5.5; 3-1 a pit past -100
-/// with the battle at its edge, and an exit at 9; 5-1 the endless spawner.
+/// level runs from -10 to 40 and has a battle that starts when player one walks into it at x = 20,
+/// spikes at 9.75, spike balls at 26 and 27.5, a laser gate at x = 32 (on at tick 4, off at tick 8)
+/// with spike balls at 32, 33.5 and 35 and a guarded enemy (3 health) between them, and the exit at
+/// 38; 2-1 has enemies at 0.8, 0.8, 2.5 and a guarded one at 5.5; 3-1 a pit past -100 with the
+/// battle at its edge; 5-1 the endless spawner and no exit.
 /// </summary>
 public class GimmickTests
 {
@@ -118,27 +119,27 @@ public class GimmickTests
 	}
 
 	[Fact]
-	public void ScreenLockBattle_LocksAndPlaysMusic_WavesComeAndFall_ThenPoseClearAndUnlock()
+	public void ScreenLockBattle_StartsWhenPlayerOneWalksIn_LocksAndPlaysMusic_WavesComeAndFall_ThenPoseClearAndUnlock()
 	{
 		using (var g = new GameRun("1-1"))
 		{
-			g.Do("wait 1");
-			g.Call("BattleSequencer", "StartBattle", (object)null);
-			Assert.Equal(-8.889f, Bound(g, "leftBounds"), 3);
-			Assert.Equal(8.889f, Bound(g, "rightBounds"), 3);
-			Assert.Equal(new[] { -8.639f, 8.639f }, Named(g, "BarrierEffect(Clone)").Select(b => (float)Math.Round(X(b), 3)).OrderBy(x => x));
+			g.Do("hold RightArrow", "wait 5", "release RightArrow");
+			Assert.Equal(1, g.Count("audio: Battle"));
+			float left = Bound(g, "leftBounds"), right = Bound(g, "rightBounds");
+			Assert.Equal(17.778f, right - left, 3);
+			Assert.InRange(left, 10f, 11f);
+			Assert.Equal(new[] { left + 0.25f, right - 0.25f }, Named(g, "BarrierEffect(Clone)").Select(X).OrderBy(x => x));
 			Assert.Contains("music: Battle(Clone)", g.Show());
-
-			g.Do("frames 2");
 			Assert.Single(Named(g, "Enemy(Clone)"));
-			// Starting it again while it runs changes nothing.
-			g.Call("BattleSequencer", "StartBattle", (object)null);
+
+			// Walking out of its trigger and back in while it runs changes nothing.
+			g.Do("hold LeftArrow", "wait 0.5", "release LeftArrow", "hold RightArrow", "wait 0.5", "release RightArrow");
 			Assert.Equal(2, Named(g, "BarrierEffect(Clone)").Count);
-			g.Do("wait 1");
+			Assert.Equal(1, g.Count("audio: Battle"));
 			Assert.Equal(2, Named(g, "Enemy(Clone)").Count);
 			g.Do("wait 2");
 			List<object> wave = Named(g, "Enemy(Clone)");
-			Assert.Equal(new[] { -0.5f, 0.5f }, wave.Select(e => (float)Math.Round(X(e), 2)).OrderBy(x => x));
+			Assert.Equal(new[] { 19.5f, 20.5f }, wave.Select(e => (float)Math.Round(X(e), 2)).OrderBy(x => x));
 			Assert.All(wave, e => Assert.Equal(3f, F(In(g, e, "Enemies.Enemy"), "moveSpeed")));
 
 			g.Do("press X", "wait 0.4");
@@ -155,9 +156,9 @@ public class GimmickTests
 			Assert.False(g.Saw("audio: momo_screenlock_clear"));
 			g.Do("wait 0.2");
 			Assert.True(g.Saw("audio: momo_screenlock_clear"));
-			Assert.Equal(8.889f, Bound(g, "rightBounds"), 3);
+			Assert.Equal(right, Bound(g, "rightBounds"));
 			g.Do("wait 1");
-			Assert.Equal(10f, Bound(g, "rightBounds"));
+			Assert.Equal(40f, Bound(g, "rightBounds"));
 			Assert.Empty(Named(g, "BarrierEffect(Clone)"));
 			g.NoErrors();
 		}
@@ -169,7 +170,6 @@ public class GimmickTests
 		using (var g = new GameRun("3-1"))
 		{
 			g.Do("hold LeftArrow", "wait 24", "release LeftArrow");
-			g.Call("BattleSequencer", "StartBattle", (object)null);
 			Assert.InRange(Bound(g, "leftBounds"), -106f, -104f);
 			g.Do("wait 3", "press X", "wait 0.7");
 			Assert.Single(Named(g, "Enemy(Clone)"));
@@ -180,8 +180,7 @@ public class GimmickTests
 			Assert.Equal(-110f, Bound(g, "leftBounds"));
 			Assert.Equal(2, g.Count("audio: Stage3-1"));
 			Assert.All(Named(g, "BarrierEffect(Clone)"), b => Assert.False((bool)Of(In(g, b, "Particles2D"), "emitting")));
-			g.Call("BattleSequencer", "StartBattle", (object)null);
-			g.Do("frames 2");
+			g.Do("hold LeftArrow", "wait 24", "release LeftArrow");
 			Assert.Single(Named(g, "Enemy(Clone)"));
 			Assert.Equal(2, g.Count("audio: Battle"));
 			Assert.Equal(17.778f, Bound(g, "rightBounds") - Bound(g, "leftBounds"), 3);
@@ -190,7 +189,7 @@ public class GimmickTests
 	}
 
 	[Fact]
-	public void EndlessSpawner_SpawnsInItsStripUntil75_The75thDefeatPosesFadesAndLoadsTheCinema()
+	public void EndlessSpawner_SpawnsInItsStripUntil75_The75thDefeatPosesFadesAndLoadsTheCinema_ThenTheMenuWithLevelSelectUnlocked()
 	{
 		using (var g = new GameRun("5-1"))
 		{
@@ -220,6 +219,9 @@ public class GimmickTests
 			g.Do("wait 2.2");
 			Assert.True(g.Saw("level loaded: Loader"));
 			Assert.True(g.Saw("level loaded: CinemaTrueAmazona"));
+			g.Do("wait 4.1");
+			Assert.True(g.Saw("level loaded: Menu"));
+			Assert.Equal(true, g.Call("SaveManager", "Load", "LevelSelectUnlocked"));
 			g.NoErrors();
 		}
 	}
@@ -254,10 +256,10 @@ public class GimmickTests
 			Assert.False((bool)Of(gate, "isOn"));
 			Assert.Equal(4, g.Count(Beep));
 
-			// 3-1's exit at x = 9 finishes the level: the gate stays off and its clock stops.
-			g.Do("hold RightArrow", "wait 2.5", "release RightArrow");
+			// The exit at x = 38 finishes the level: the gate goes off and its clock stops.
+			g.Do("hold RightArrow", "wait 9.6", "release RightArrow");
 			int beeps = g.Count(Beep);
-			g.Do("wait 4.5");
+			g.Do("wait 1.5");
 			Assert.False((bool)Of(gate, "isOn"));
 			Assert.False((bool)Of(gate, "enabled"));
 			Assert.Equal(beeps, g.Count(Beep));
@@ -287,11 +289,11 @@ public class GimmickTests
 		}
 	}
 
-	/// <summary>The spike balls that show lists: each one's x and rotation (0 when none is shown).</summary>
-	static List<float[]> Balls(GameRun g)
+	/// <summary>The spike balls that show lists from x on: each one's x and rotation (0 when none is shown).</summary>
+	static List<float[]> Balls(GameRun g, float from = 30f)
 	{
 		return g.Show().Split('\n').Where(l => l.StartsWith("entity: SpikeBall at ")).Select(l => l.Split(' '))
-			.Select(w => new[] { float.Parse(w[3], Inv), w.Length > 7 ? float.Parse(w[7], Inv) : 0f }).ToList();
+			.Select(w => new[] { float.Parse(w[3], Inv), w.Length > 7 ? float.Parse(w[7], Inv) : 0f }).Where(b => b[0] >= from).ToList();
 	}
 
 	static readonly System.Globalization.CultureInfo Inv = System.Globalization.CultureInfo.InvariantCulture;
@@ -326,6 +328,22 @@ public class GimmickTests
 	}
 
 	[Fact]
+	public void SpikeBalls_OnTheWayToTheGate_AJumpKickSetsOneOff_ItsBlastTheNext()
+	{
+		using (var g = new GameRun("3-1"))
+		{
+			g.Do("hold RightArrow", "wait 6.25", "release RightArrow");
+			Assert.Equal(new[] { 26f, 27.5f }, Balls(g, 0f).Select(b => b[0]));
+			g.Do("press Z", "wait 0.1", "press X", "wait 0.1");
+			Assert.Equal(1, g.Count(Hit));
+			Assert.Equal(new[] { 27.5f }, Balls(g, 0f).Select(b => b[0]));
+			g.Do("wait 0.2");
+			Assert.Empty(Balls(g, 0f));
+			g.NoErrors();
+		}
+	}
+
+	[Fact]
 	public void Cameras_BackgroundLetterboxAndParallax_AspectViewport_FullScreenColliderOnTheCamera()
 	{
 		using (var g = new GameRun("1-1"))
@@ -338,12 +356,13 @@ public class GimmickTests
 			object bg = g.Get("BackgroundCamera", "singleton");
 			Assert.Equal(2.3f, F(bg, "camera", "aspect"), 3);
 			Assert.Equal(-8.539f, F(bg, "leftBounds"), 3);
-			Assert.Equal(8.539f, F(bg, "rightBounds"), 3);
-			Assert.Equal(0.6171f, F(bg, "movePercent"), 3);
+			Assert.Equal(38.539f, F(bg, "rightBounds"), 3);
+			Assert.Equal(0.2239f, F(bg, "movePercent"), 3);
 
 			object screen = g.Live(T(g, "FullScreenProxyCollider"));
 			g.Do("hold RightArrow", "wait 1", "release RightArrow");
-			Assert.Equal(1.111f, F(screen, "transform", "position", "x"), 3);
+			Assert.Equal(F(g.Get("GameCamera", "singleton"), "transform", "position", "x"), F(screen, "transform", "position", "x"));
+			Assert.InRange(F(screen, "transform", "position", "x"), 3f, 5f);
 			Assert.Equal("GameCamera", Of(Of(Of(screen, "transform"), "parent"), "name"));
 
 			g.Call("Screen", "SetResolution", 1920, 1200, false);

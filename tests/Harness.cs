@@ -46,6 +46,26 @@ public sealed class GameRun : IDisposable
 		return dir;
 	}
 
+	static string lastLevelPlayed;
+
+	/// <summary>
+	/// A new save folder holding the save of a run that played the last level (5-1) to its end, which
+	/// unlocks level select; that run is played once.
+	/// </summary>
+	public static string SaveAfterTheLastLevel()
+	{
+		if (lastLevelPlayed == null)
+		{
+			lastLevelPlayed = NewSaveFolder();
+			using (var g = new GameRun("5-1", lastLevelPlayed))
+				g.Do("wait 30");
+		}
+		string dir = NewSaveFolder();
+		foreach (string file in Directory.GetFiles(lastLevelPlayed))
+			File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+		return dir;
+	}
+
 	/// <summary>Types each command, as at the host's prompt.</summary>
 	public GameRun Do(params string[] commands)
 	{

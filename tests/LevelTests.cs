@@ -6,13 +6,14 @@ using static GameRun;
 /// <summary>
 /// A story level as a player plays it: arrows move, Z jumps, X kicks, C henshins, S inserts a
 /// token, Return pauses; in menus Space confirms and Backspace goes back. The level has crates to
-/// kick at the left (10 wonder each) and spikes at the right end (1 of 3 health a touch).
+/// kick at the left (10 wonder each), spikes at 9.75 (1 of 3 health a touch), a battle at 20 and
+/// the exit at 38.
 /// </summary>
 public class LevelTests
 {
 	static readonly string[] OutAndIn = { "hold LeftArrow", "wait 0.3", "release LeftArrow", "hold RightArrow", "wait 0.3", "release RightArrow" };
 	static readonly string[] Spikes = { "hold RightArrow", "wait 3.5", "release RightArrow" };
-	static readonly string[] Die = Spikes.Concat(OutAndIn).Concat(OutAndIn).Concat(OutAndIn).ToArray();
+	static readonly string[] Die = new[] { "hold RightArrow", "wait 2.4", "release RightArrow" }.Concat(OutAndIn).Concat(OutAndIn).Concat(OutAndIn).ToArray();
 	static readonly string[] KickCrate = { "hold LeftArrow", "wait 0.6", "release LeftArrow", "press X", "wait 0.5" };
 
 	/// <summary>Unity's test: a destroyed object counts as none.</summary>
@@ -95,7 +96,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Dialog_PortraitsVoiceTextAndCallback_BeginAndEndLevelMessages()
+	public void Dialog_PortraitsVoiceTextAndCallback()
 	{
 		using (var g = new GameRun("1-1"))
 		{
@@ -119,29 +120,49 @@ public class LevelTests
 			Assert.Contains("DialogText: Mama: Do your best, Momoko!", s);
 			Assert.Equal(0.8f, Pan(g, "Momo/Momo_07_B"));
 
-			g.Call("GameHUDBase", "BeginLevel");
-			Assert.Contains("window: PlayerMessagePrompt\n  Message: Stage 1", g.Show());
-			g.Do("wait 1.6");
-			Assert.DoesNotContain("PlayerMessagePrompt", g.Show());
-			g.Do("wait 1");
-			Assert.Contains("Message: Ready... Go!", g.Show());
-			Assert.True((bool)g.Get("GameHUDBase", "displayingMessage"));
-			g.Do("wait 2.1");
-			Assert.DoesNotContain("PlayerMessagePrompt", g.Show());
-			Assert.False((bool)g.Get("GameHUDBase", "displayingMessage"));
-
-			g.Call("GameHUDBase", "EndLevel");
-			Assert.Contains("Message: Stage clear!", g.Show());
-			g.Do("wait 1.6");
-			Assert.DoesNotContain("PlayerMessagePrompt", g.Show());
 			g.NoErrors();
 		}
 	}
 
 	[Fact]
-	public void Death_CountdownTokenBecomesCreditContinueThenGameOverToMenu()
+	public void Level_StartsWithNameAndBeginMessage_AtTheExitEndMessageFadeLoaderAndTheNextLevel()
 	{
 		using (var g = new GameRun("1-1"))
+		{
+			g.Do("frames 1");
+			string s = g.Show();
+			Assert.Contains("music: Stage1-1(Clone)", s);
+			Assert.Contains("fade: ", s);
+			Assert.Contains("window: GoIndicatorWindow", s);
+			Assert.Contains("window: PlayerMessagePrompt\n  Message: Stage 1", s);
+			g.Do("wait 2.6");
+			Assert.Contains("Message: Ready... Go!", g.Show());
+			Assert.True((bool)g.Get("GameHUDBase", "displayingMessage"));
+
+			// Through the battle at 20 (two kicks) to the exit.
+			g.Do("hold RightArrow", "wait 5", "release RightArrow", "wait 2.5", "press X", "wait 2", "press X", "wait 3");
+			Assert.True(g.Saw("audio: momo_screenlock_clear"));
+			g.Do("hold RightArrow", "wait 4.6", "release RightArrow");
+			s = g.Show();
+			Assert.Contains("Message: Stage clear!", s);
+			Assert.False((bool)g.Get("PlayerController", "hasControl"));
+			g.Do("wait 1.5");
+			Assert.Contains("fade: ", g.Show());
+			Assert.False(g.Saw("level loaded: Loader"));
+			g.Do("wait 0.6");
+			Assert.True(g.Saw("level loaded: Loader"));
+			g.Do("wait 1");
+			Assert.True(g.Saw("level loaded: 2-1"));
+			Assert.Contains("Message: Stage 2", g.Show());
+			g.NoErrors();
+		}
+	}
+
+	[Fact]
+	public void Death_CountdownTokenBecomesCreditContinueThenGameOverToMenu_TheSpentTokenStaysSpent()
+	{
+		string save = NewSaveFolder();
+		using (var g = new GameRun("1-1", save))
 		{
 			g.Do(Die).Do("frames 2");
 			string s = g.Show();
@@ -173,6 +194,8 @@ public class LevelTests
 			g.Do("wait 10");
 			Assert.True(g.Saw("level loaded: Menu"));
 		}
+		using (var g = new GameRun("Menu", save))
+			Assert.Equal(3, g.Get("GameInfo", "credits"));
 	}
 
 	[Fact]

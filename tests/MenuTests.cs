@@ -75,7 +75,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void OnePlayer_UnlocksComicAndTrack_FadesToLoaderStateAndIntroComic()
+	public void OnePlayer_UnlocksComicAndTrack_FadesToLoaderStateAndIntroComic_ThenTheLoaderAndTheFirstLevel()
 	{
 		using (var g = AtMainMenu(new GameRun("Menu")))
 		{
@@ -88,15 +88,18 @@ public class MenuTests
 			Assert.False(g.Saw("level loaded: IntroComic"));
 			g.Do("wait 1");
 			Assert.True(g.Saw("level loaded: IntroComic"));
+			g.Do("wait 3.2");
+			Assert.True(g.Saw("level loaded: Loader"));
+			g.Do("wait 1");
+			Assert.True(g.Saw("level loaded: 1-1"));
+			Assert.Contains("player: One at 0.0 health 3", g.Show());
 			g.NoErrors();
 		}
 	}
 
 	static GameRun WithLevelSelect()
 	{
-		var g = new GameRun("Menu");
-		g.Call("SaveManager", "Save", "LevelSelectUnlocked", true);
-		return AtMainMenu(g);
+		return AtMainMenu(new GameRun("Menu", GameRun.SaveAfterTheLastLevel()));
 	}
 
 	[Fact]

@@ -108,7 +108,7 @@ public class OptionsAndCollectionsTests
 	}
 
 	[Fact]
-	public void Input_ResetTouchesOnlyTheShownPlayer_RebindingsAreKeptForTheNextStart()
+	public void Input_ResetTouchesOnlyTheShownPlayer_RebindingsAreKeptForTheNextStartAndWorkInALevel()
 	{
 		string save = GameRun.NewSaveFolder();
 		using (var g = AtMainMenu(save).Do(ToInput))
@@ -128,6 +128,13 @@ public class OptionsAndCollectionsTests
 		using (var g = AtMainMenu(save).Do(ToInput))
 		{
 			Assert.Contains("MenuInputJumpLabel: Q", g.Show());
+			g.NoErrors();
+		}
+		// A level started on that save jumps on Q.
+		using (var g = new GameRun("1-1", save))
+		{
+			g.Do("wait 0.5", "press Q", "frames 5");
+			Assert.True((float)GameRun.Of(GameRun.Of(GameRun.Of(g.Get("PlayerSpawner", "playerOne"), "transform"), "position"), "y") > 0.5f);
 			g.NoErrors();
 		}
 	}
