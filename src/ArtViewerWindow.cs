@@ -133,7 +133,7 @@ public class ArtViewerWindow : UIWindow {
 	}
 	
 	public override void OnClose () {
-		if(spritePath != null) {
+		if(artSprite != null) {
 			// Unloads the sprite loaded in OnOpen so the texture does not stay in memory after
 			// closing.
 			Resources.UnloadAsset(artSprite);

@@ -199,6 +199,7 @@ public class BattleSequencer : MonoBehaviour
 		
 		RemoveBarrier();
 		MusicPlayer.ResetMusic(0.5f);
+		PlayerSpawner.UnregisterForEvent(Players.One, PlayerMessages.Pit, ResetBattle);
 		// destroy self
 		Destroy(this.gameObject);
 	}

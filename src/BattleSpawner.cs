@@ -108,8 +108,6 @@ public class BattleSpawner : MonoBehaviour
 			return;
 		}
 
-		SequenceCounter.SpawnEnemy();
-
 		// The first threshold above the roll picks the enemy; with thresholds 0.25, 0.5 and 1, a
 		// roll of 0.3 picks index 1.
 		float ch = Random.value;
@@ -125,6 +123,7 @@ public class BattleSpawner : MonoBehaviour
 					return;
 				}
 
+				SequenceCounter.SpawnEnemy();
 				SpawnEnemy(i);
 				break;
 			}

@@ -508,8 +508,9 @@ public class CatcherClaw : MonoBehaviour
 
     void DetachPrizes() {
         // Walks the children of grabPoint, not capturedPrizes, restoring physics and clearing each
-        // follow target.
-        foreach (Transform item in grabPoint) {
+        // follow target; last first, as each unparented child leaves the list.
+        for (int i = grabPoint.childCount - 1; i >= 0; i--) {
+            Transform item = grabPoint.GetChild(i);
             item.parent = null;
             if (item.rigidbody != null) {
                 item.rigidbody.isKinematic = false;
@@ -521,7 +522,7 @@ public class CatcherClaw : MonoBehaviour
 
     #region Interaction
     void OnTriggerEnter(Collider item) {
-        if (item.gameObject.CompareTag("MomoPrize") && m_state == ClawState.Descending || m_state == ClawState.Grab) {
+        if (item.gameObject.CompareTag("MomoPrize") && (m_state == ClawState.Descending || m_state == ClawState.Grab && !grabbing)) {
             item.GetComponent<CatcherPrize>().Shake();
         } else if (item.CompareTag("MomoPrize") && m_state == ClawState.Grab && grabbing) {
             AttachPrize(item.transform);

@@ -113,6 +113,7 @@ public class CollectionsWindow : SubMenuWindow
 		base.OnClose();
 		ClearButtonListeners("CollectionsArt", HitPhase.up);
 		ClearButtonListeners("CollectionsMusic", HitPhase.up);
+		ClearButtonListeners("CollectionsNVidia", HitPhase.up);
 		// Only leaving to something other than a collection sub-window sends the UI back to the
 		// main menu state.
 		if (!(this.gameUI.activeWindow is SubCollectionsWindow))

@@ -66,6 +66,7 @@ public class ExtrasWindow : SubMenuWindow
 		ClearButtonListeners("FacebookButton", HitPhase.up);
 		ClearButtonListeners("ShiftyButton", HitPhase.up);
 		ClearButtonListeners("ComicButton", HitPhase.up);
+		ClearButtonListeners("StaffRollButton", HitPhase.up);
 	}
 
 	/// <summary>

@@ -266,12 +266,12 @@ public class LaserGate : MobileEntity
   /// </summary>
   void OnDrawGizmos()
   {
+    if (raycastSource == null || raycastEnd == null)
+      return;
+
     // Runs the raycast in the editor too, so the gizmo and colliders follow the level geometry
     // while editing.
     InitLaser();
-
-    if (raycastSource == null || raycastEnd == null)
-      return;
 
     Gizmos.color = Color.red;
     Gizmos.DrawLine(raycastEnd.position, raycastSource.position);

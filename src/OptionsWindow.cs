@@ -89,13 +89,14 @@ public class OptionsWindow : SubMenuWindow {
     }
 
     /// <summary>
-    /// Listeners are removed after the base close; the AudioOptions listener added for sound and
-    /// video is not among those removed.
+    /// Listeners are removed after the base close, the AudioOptions listener added for sound and
+    /// video among them.
     /// </summary>
     public override void OnClose() {
         base.OnClose();
         RemoveButtonListener("InputOptions", OpenInputSettings, HitPhase.up);
         RemoveButtonListener("VideoOptions", OpenVideoSettings, HitPhase.up);
         RemoveButtonListener("AudioOptions", OpenAudioSettings, HitPhase.up);
+        RemoveButtonListener("AudioOptions", OpenSoundAndVideoSettings, HitPhase.up);
     }
 }

@@ -98,7 +98,6 @@ public class OptionsWindowBase : UIWindow
 
         resolutions = Screen.resolutions.Clone() as Resolution[];
 
-        // With a single resolution maxResolutionIndex is 0 and the ratio divides by zero.
         resolutionScroller.SetValue(currentResolutionRatio);
 
         applyButton = GetButton("ApplyButton") as IButton;
@@ -308,12 +307,12 @@ public class OptionsWindowBase : UIWindow
     }
 
     /// <summary>
-    /// Maps an index onto 0..1, e.g. index 2 of 5 entries (max 4) gives 0.5.
+    /// Maps an index onto 0..1, e.g. index 2 of 5 entries (max 4) gives 0.5; a single entry gives 0.
     /// </summary>
     protected float GetResolutionRatio(Resolution refRes)
     {
         float index = GetResolutionIndex(refRes);
-        return index / (maxResolutionIndex);
+        return maxResolutionIndex > 0 ? index / (maxResolutionIndex) : 0f;
     }
 
     /// <summary>

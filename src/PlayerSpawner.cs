@@ -153,7 +153,7 @@ public class PlayerSpawner : MonoBehaviour
 	/// </summary>
 	private void SetStats()
 	{
-		if (_playerStats == null)
+		if (_playerStats == null && playerOne)
             InitializeStats();
 
         // 1P

@@ -103,8 +103,8 @@ public class Splash : GameUI
     }
     void CloseSplash()
     {
-        // Unhooking first and clearing canCancel keep a second tap or Escape from starting another
-        // fade.
+        // Unhooking first and clearing canCancel keep a second tap, Escape or the slide timer from
+        // starting another fade.
         GameUI.Instance.UnregisterCallback(HitPhase.up, CloseSplash);
         canCancel = false;
         Color c = Color.white;
@@ -124,7 +124,7 @@ public class Splash : GameUI
         delay -= Time.deltaTime;
 
         // Change icon every few seconds.
-        if (delay <= 0)
+        if (canCancel && delay <= 0)
         {
             // Adds rather than resets so leftover time carries into the next slide.
             delay += fullDelay;

@@ -198,9 +198,9 @@ public class SubCollectionsWindow : UIWindow
         pageHelper.name = "Page Master";
         pageHelper.transform.parent = gameObject.transform;
 
-        // Integer division already floors; an exact multiple gets one extra empty page, e.g. 12
-        // items at 12 per page gives 2 pages.
-        int maxPages = Mathf.FloorToInt(availableCollections.Length / itemsPerPage) + 1;
+        // One page per itemsPerPage items or part of them, e.g. 12 items at 12 per page give 1
+        // page and 13 give 2; an empty list still gets one page.
+        int maxPages = Mathf.FloorToInt((availableCollections.Length - 1) / itemsPerPage) + 1;
 
         // This loop auto-generates a number of empty pages based on the number of Collections to be displayed
         for(int i = 0; i < maxPages; i++)

@@ -337,6 +337,8 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) { return children[index]; }
 
+		public int childCount { get { return children.Count; } }
+
 		/// <summary>The direct child with that name ("a/b" goes down a path), or null.</summary>
 		public Transform FindChild(string name)
 		{
@@ -351,8 +353,9 @@ namespace UnityEngine
 			return at;
 		}
 
-		/// <summary>Walks a snapshot of the children, so the loop may reparent them.</summary>
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+		/// <summary>Walks the children by index as they stand, as Unity does: a child reparented during the
+		/// walk moves the next one into its place, and the walk skips that one.</summary>
+		public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 
 		Vector3 ToWorld(Vector3 p)
 		{

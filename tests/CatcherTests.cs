@@ -113,9 +113,23 @@ public class CatcherTests
 
 			g.Do("press S", "press Z", "wait 1.5", "press Z");
 			WaitFor(g, "Grab");
-			float x = (float)((dynamic)g.Get("CatcherClaw", "transform")).position.x;
+			dynamic claw = g.Get("CatcherClaw", "transform");
+			float x = (float)claw.position.x;
 			foreach (dynamic[] c in Cards(g))
 				Assert.Equal(Math.Abs((float)c[0].transform.position.x - x) < 0.8f, Math.Abs((float)c[2].rotation.w) < 0.5f);
+
+			// Something that is no card touching the closing claw is let be.
+			Type go = ((object)claw).GetType().Assembly.GetType("UnityEngine.GameObject");
+			dynamic stray = Activator.CreateInstance(go, "Stray");
+			go.GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(go.Assembly.GetType("UnityEngine.BoxCollider")).Invoke(stray, null);
+			stray.transform.position = claw.position;
+			g.Do("frames 2");
+			g.NoErrors();
+
+			// Released, every caught card leaves the claw.
+			WaitFor(g, "Release");
+			Assert.InRange(((ICollection)g.Get("CatcherClaw", "capturedPrizes")).Count, 2, 4);
+			Assert.Equal(0, (int)((dynamic)g.Get("CatcherClaw", "grabPoint")).childCount);
 		}
 	}
 

@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 /// <summary>
@@ -58,6 +59,24 @@ public class CoreTests
 			g.Call("GameCollection", "AddCollection", art, "C21_COMIC002");
 			Assert.Equal(2, g.Call("GameCollection", "GetNumCollections", art));
 			Assert.Equal(0, g.Call("GameCollection", "GetNumCollections", g.Enum("GameCollection+CollectionType", "Music")));
+		}
+	}
+
+	[Fact]
+	public void PlayerSpawner_WithoutAutoInit_WakesWithNoPlayersOnAFirstScene()
+	{
+		using (var g = new GameRun("Loader"))
+		{
+			Type go = g.Get("Engine", "Objects").GetType().GetGenericArguments()[0];
+			Type spawner = g.Enum("Players", "One").GetType().Assembly.GetType("PlayerSpawner");
+			dynamic holder = Activator.CreateInstance(go, "PlayerSpawner");
+			holder.SetActive(false);
+			object component = go.GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(spawner).Invoke(holder, null);
+			spawner.GetField("AutoInit").SetValue(component, false);
+			holder.SetActive(true);
+			g.Do("frames 1");
+			Assert.Null(g.Get("PlayerSpawner", "playerOne"));
+			g.NoErrors();
 		}
 	}
 

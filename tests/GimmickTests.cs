@@ -189,6 +189,34 @@ public class GimmickTests
 	}
 
 	[Fact]
+	public void ScreenLockBattle_AfterItEnds_APitFallLeavesTheLevelMusicPlaying()
+	{
+		using (var g = new GameRun("3-1"))
+		{
+			g.Do("hold LeftArrow", "wait 24", "release LeftArrow", "wait 3", "press X", "wait 2.2", "press X", "frames 3");
+			Assert.Empty(Named(g, "BattleSequencer"));
+			g.Do("wait 2.5", "hold LeftArrow", "wait 2.5", "release LeftArrow", "wait 1");
+			Assert.InRange(X(g.Get("PlayerSpawner", "playerOne")), -10f, 0f);
+			Assert.Equal(2, g.Count("audio: Stage3-1"));
+			g.NoErrors();
+		}
+	}
+
+	[Fact]
+	public void EndlessSpawner_WithUniqueEnemies_CountsEachEnemyOnce()
+	{
+		using (var g = new GameRun("5-1"))
+		{
+			Type spawner = T(g, "BattleSpawner");
+			spawner.GetField("uniqueEnemies").SetValue(g.Live(spawner), true);
+			g.Do("wait 2");
+			int alive = Named(g, "Enemy(Clone)").Concat(Named(g, "GuardEnemy(Clone)")).Count(e => In(g, e, "SequenceCounter") != null);
+			Assert.Equal((int)g.Get("SequenceCounter", "enemiesDefeated") + alive, (int)g.Get("SequenceCounter", "enemiesSpawned"));
+			g.NoErrors();
+		}
+	}
+
+	[Fact]
 	public void EndlessSpawner_SpawnsInItsStripUntil75_The75thDefeatPosesFadesAndLoadsTheCinema_ThenTheMenuWithLevelSelectUnlocked()
 	{
 		using (var g = new GameRun("5-1"))

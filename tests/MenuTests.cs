@@ -224,6 +224,8 @@ public class MenuTests
 			g.Do("press Backspace");
 			Assert.Contains("window: ExtrasWindow (active)", g.Show());
 			Assert.DoesNotContain("CreditsWindow", g.Show());
+			// Opened again, the page has one staff roll listener.
+			Assert.Single(((System.Delegate)((System.Collections.IDictionary)GameRun.Of(g.Get("MainMenu", "extrasWindow"), "listeners"))["StaffRollButtonup"]).GetInvocationList());
 			g.Do("press Backspace");
 			Assert.Contains("window: MenuWindow (active)", g.Show());
 			g.NoErrors();
