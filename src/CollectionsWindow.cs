@@ -13,10 +13,6 @@ public class CollectionsWindow : SubMenuWindow
 
 	public TextMesh mArtCounterText;
 
-	public CollectionsWindow()
-	{
-	}
-
 	protected override void OnAwake()
 	{
 		base.OnAwake();

@@ -8,10 +8,6 @@ public class ControlBindingPrompt : UIWindow
 
 	public float bindTime = 5f;
 
-	public ControlBindingPrompt()
-	{
-	}
-
 	protected override void OnAwake()
 	{
 		base.OnAwake();

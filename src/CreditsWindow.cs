@@ -7,10 +7,6 @@ public class CreditsWindow : UIWindow
 
 	public Credits mCreditsText;
 
-	public CreditsWindow()
-	{
-	}
-
 	public override void OnOpen()
 	{
 		this.gameUI = GameUI.Instance;

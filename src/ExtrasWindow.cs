@@ -5,10 +5,6 @@ using System;
 /// </summary>
 public class ExtrasWindow : SubMenuWindow
 {
-	public ExtrasWindow()
-	{
-	}
-
 	protected override void OnAwake()
 	{
 		base.OnAwake();

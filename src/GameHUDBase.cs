@@ -8,8 +8,6 @@ using System.Collections;
 /// </summary>
 public class GameHUDBase : GameUI
 {
-    public GameHUDBase() { }
-
     protected const string dialogWindow = "DialogWindow";
     protected const string leftPortraitWindow = "PortraitLeft";
     protected const string rightPortraitWindow = "PortraitRight";

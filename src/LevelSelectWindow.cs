@@ -7,10 +7,6 @@ public class LevelSelectWindow : SubMenuWindow
 {
 	public int chosenMode;
 
-	public LevelSelectWindow()
-	{
-	}
-
 	public override void OnOpen()
 	{
 		base.OnOpen();

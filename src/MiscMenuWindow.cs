@@ -3,10 +3,6 @@
 /// </summary>
 public class MiscMenuWindow : UnityEngine.MonoBehaviour
 {
-	public MiscMenuWindow()
-	{
-	}
-
 	private void Start()
 	{
 	}

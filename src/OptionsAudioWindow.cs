@@ -3,10 +3,6 @@
 /// </summary>
 public class OptionsAudioWindow : SubOptionsWindow
 {
-	public OptionsAudioWindow()
-	{
-	}
-
 	public override void OnOpen()
 	{
 		base.OnOpen();

@@ -256,8 +256,6 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 
-		public MonoBehaviour() { }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
