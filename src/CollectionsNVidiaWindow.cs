@@ -78,7 +78,7 @@ public class CollectionsNVidiaWindow : SubCollectionsWindow {
 		base.ActivatePanel (spritePath, panelToActivate);
 		mainmenu.activeWindow = mainmenu.artViewerWindow;
 		// Paths are relative to Resources under Collections/special.
-		artViewer.spritePath = "Collections/special/" + (spritePath as string);
+		artViewer.spritePath = "Collections/special/" + spritePath;
 		mainmenu.OpenWindow(MainMenu.ArtViewer);
 		CloseWindow();
 	}

@@ -22,7 +22,7 @@ public class CollectionsWindow : SubMenuWindow
 	{
 		base.OnOpen();
 		IButton button;
-		button = GetButton("CollectionsNVidia") as IButton;
+		button = GetButton("CollectionsNVidia");
 		if (!this.gameUI.IsWindowOpen("MenuBackground"))
 		{
 			this.gameUI.OpenWindow("MenuBackground");
@@ -31,7 +31,7 @@ public class CollectionsWindow : SubMenuWindow
 		// menu scene, which presumably has its own music.
 		if (!SubCollectionsWindow.sOpenInGame && UIWindow.CurrentSceneName != "MenuWindow")
 		{
-			MusicPlayer.PlayMusic((UnityEngine.Resources.Load("Prefabs/Music/MenuMusic") as UnityEngine.GameObject), 1f);
+			MusicPlayer.PlayMusic(Resources.Load("Prefabs/Music/MenuMusic") as GameObject, 1f);
 		}
 		this.gameUI.activeWindow = this;
 		AddButtonListener("CollectionsArt", new System.Action(this.OpenArtCollectionsWindow), HitPhase.up);

@@ -75,7 +75,7 @@ public class ControlBindingPrompt : UIWindow
 		MainMenu mainMenu = GameUI.Instance as MainMenu;
 		mainMenu.OpenWindow("OptionsInputWindow");
 		mainMenu.activeWindow = mainMenu.optionsInputWindow;
-		(((UIWindow)mainMenu.optionsInputWindow) as OptionsInputWindow).SetInputNames();
+		(mainMenu.optionsInputWindow as OptionsInputWindow).SetInputNames();
 		CloseWindow();
 	}
 }

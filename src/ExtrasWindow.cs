@@ -14,11 +14,11 @@ public class ExtrasWindow : SubMenuWindow
 	{
 		base.OnOpen();
 		IButton comicButton;
-		comicButton = GetButton("ComicButton") as IButton;
+		comicButton = GetButton("ComicButton");
 		IButton staffRollButton;
-		staffRollButton = GetButton("StaffRollButton") as IButton;
+		staffRollButton = GetButton("StaffRollButton");
 		IButton backButton;
-		backButton = GetButton("BackButton") as IButton;
+		backButton = GetButton("BackButton");
 
 		// Builds vertical controller navigation around the back button, which links to both
 		// neighbours; later assignments overwrite earlier ones on the same side.

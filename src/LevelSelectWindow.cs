@@ -17,12 +17,12 @@ public class LevelSelectWindow : SubMenuWindow
 		AddButtonListener("L4Button", new System.Action(() => { RunLevel(4); }), HitPhase.up);
 		AddButtonListener("L5Button", new System.Action(() => { RunLevel(5); }), HitPhase.up);
 
-		IButton backButton = GetButton("BackButton") as IButton;
-		IButton levelButton01 = GetButton("L1Button") as IButton;
-		IButton levelButton02 = GetButton("L2Button") as IButton;
-		IButton levelButton03 = GetButton("L3Button") as IButton;
-		IButton levelButton04 = GetButton("L4Button") as IButton;
-		IButton levelButton05 = GetButton("L5Button") as IButton;
+		IButton backButton = GetButton("BackButton");
+		IButton levelButton01 = GetButton("L1Button");
+		IButton levelButton02 = GetButton("L2Button");
+		IButton levelButton03 = GetButton("L3Button");
+		IButton levelButton04 = GetButton("L4Button");
+		IButton levelButton05 = GetButton("L5Button");
 
 
 		// Navigation is vertical only: level 1 and the back button link to each other, level 5

@@ -376,13 +376,13 @@ public class MainMenu : GameUI {
 		OpenWindow("MenuWindow");
 		RegisterKeypress(KeyCode.Escape, QuitGame);
 		
-		IButton ob = mainWindow.GetButton("OnePlayerButton") as IButton;
-		IButton tb = mainWindow.GetButton("TwoPlayerButton") as IButton;
-		IButton cb = mainWindow.GetButton("CollectionsButton") as IButton;
-		IButton xb = mainWindow.GetButton("OptionsButton") as IButton;
-		IButton db = mainWindow.GetButton("CreditsButton") as IButton;
-		IButton eb = mainWindow.GetButton("ExtrasButton") as IButton;
-		IButton qb = mainWindow.GetButton(QuitButton) as IButton;
+		IButton ob = mainWindow.GetButton("OnePlayerButton");
+		IButton tb = mainWindow.GetButton("TwoPlayerButton");
+		IButton cb = mainWindow.GetButton("CollectionsButton");
+		IButton xb = mainWindow.GetButton("OptionsButton");
+		IButton db = mainWindow.GetButton("CreditsButton");
+		IButton eb = mainWindow.GetButton("ExtrasButton");
+		IButton qb = mainWindow.GetButton(QuitButton);
 		
 		// Navigation is rewired on every show, so it wraps from the bottom entries back to the
 		// one-player button. The two-player button's own up and down links are left as they are.

@@ -46,7 +46,7 @@ public class OptionsInputWindow : SubOptionsWindow {
     /// </summary>
     public override void PostOpen() {
         if(!buttonsInitialized) {
-            SetActiveButton(GetButton(startingButtonName) as IButton);
+            SetActiveButton(GetButton(startingButtonName));
             currentButton.SetState(ButtonStates.Selected);
         }
     }
@@ -55,7 +55,7 @@ public class OptionsInputWindow : SubOptionsWindow {
         var keyboardButton = GetButton("KeyboardButton") as UIButton;
         var gamepadButton = GetButton("GamepadButton") as UIButton;
         var playerButton = GetButton("PlayerButton") as UIButton;
-        var resetButton = GetButton("ResetButton") as IButton;
+        var resetButton = GetButton("ResetButton");
         // Only the switch button for the other device is put back to Up; the one for the current
         // device keeps its mode.
         if (activeInput == HardwareInputType.Gamepad) {
@@ -143,7 +143,7 @@ public class OptionsInputWindow : SubOptionsWindow {
         activeInput = hwInput;
         SetInputNames();
         ToggleInputButtons(true);
-        SetActiveButton(GetButton("InputUpButton") as IButton);
+        SetActiveButton(GetButton("InputUpButton"));
     }
 
     public void SetInputNames() {
@@ -282,11 +282,11 @@ public class OptionsInputWindow : SubOptionsWindow {
     /// left neighbour.
     /// </summary>
     private void SetMainButtonMap() {
-        var r = GetButton("ResetButton") as IButton;
-        var b = GetButton("BackButton") as IButton;
-        var g = GetButton("GamepadButton") as IButton;
-        var k = GetButton("KeyboardButton") as IButton;
-        var a = GetButton("PlayerButton") as IButton;
+        var r = GetButton("ResetButton");
+        var b = GetButton("BackButton");
+        var g = GetButton("GamepadButton");
+        var k = GetButton("KeyboardButton");
+        var a = GetButton("PlayerButton");
         r.buttonMap.up = b;
         r.buttonMap.down = b;
         b.buttonMap.left = null;
@@ -302,19 +302,19 @@ public class OptionsInputWindow : SubOptionsWindow {
     }
 
     private void SetInputButtonMap() {
-        var b = GetButton("InputPauseButton") as IButton;
+        var b = GetButton("InputPauseButton");
         b.buttonMap.down = null;
-        var player = GetButton("PlayerButton") as IButton;
-        var reset = GetButton("ResetButton") as IButton;
-        var left = GetButton("InputLeftButton") as IButton;
-        var right = GetButton("InputRightButton") as IButton;
-        var up = GetButton("InputUpButton") as IButton;
-        var down = GetButton("InputDownButton") as IButton;
-        var jump = GetButton("InputJumpButton") as IButton;
-        var kick = GetButton("InputKickButton") as IButton;
-        var transform = GetButton("InputTransformButton") as IButton;
-        var pose = GetButton("InputPoseButton") as IButton;
-        var token = GetButton("InputTokenButton") as IButton;
+        var player = GetButton("PlayerButton");
+        var reset = GetButton("ResetButton");
+        var left = GetButton("InputLeftButton");
+        var right = GetButton("InputRightButton");
+        var up = GetButton("InputUpButton");
+        var down = GetButton("InputDownButton");
+        var jump = GetButton("InputJumpButton");
+        var kick = GetButton("InputKickButton");
+        var transform = GetButton("InputTransformButton");
+        var pose = GetButton("InputPoseButton");
+        var token = GetButton("InputTokenButton");
         // Top-row bindings move up to PlayerButton when it exists, otherwise to Reset; the lower
         // rows always move up to Reset.
         IButton focus = null;

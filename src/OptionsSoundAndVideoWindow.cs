@@ -13,7 +13,7 @@ public class OptionsSoundAndVideoWindow : OptionsWindowBase {
 
     protected override void OnAwake() {
         base.OnAwake();
-        toggleLanguageButton = GetButton("ToggleLanguageButton") as IButton;
+        toggleLanguageButton = GetButton("ToggleLanguageButton");
         closeGraphicsSettingsButton = GetButton("CloseGraphicsSettingsButton");
         bloomDropdown = GetComponentInChildren<UIDropdown>();
         DefaultButton = GetButton("DefaultButton");

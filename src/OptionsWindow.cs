@@ -22,9 +22,9 @@ public class OptionsWindow : SubMenuWindow {
 
     private void SetupPC() {
         AddButtonListener("InputOptions", OpenInputSettings, HitPhase.up);
-        var inputButton = GetButton("InputOptions") as IButton;
-        var backButton = GetButton("BackButton") as IButton;
-        var sndAndVideo = GetButton("AudioOptions") as IButton;
+        var inputButton = GetButton("InputOptions");
+        var backButton = GetButton("BackButton");
+        var sndAndVideo = GetButton("AudioOptions");
         // Vertical links go only to Back, and Back's down goes to the input button, so the pad
         // loops between them.
         inputButton.buttonMap.up = null;
@@ -40,8 +40,8 @@ public class OptionsWindow : SubMenuWindow {
 
     private void SetupAndroidAndConsole() {
         GetButton("InputOptions").gameObject.SetActive(false);
-        var sndAndVideo = GetButton("AudioOptions") as IButton;
-        var backButton = GetButton("BackButton") as IButton;
+        var sndAndVideo = GetButton("AudioOptions");
+        var backButton = GetButton("BackButton");
         sndAndVideo.buttonMap.up = backButton;
         sndAndVideo.buttonMap.down = backButton;
         sndAndVideo.buttonMap.right = backButton;

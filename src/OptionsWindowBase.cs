@@ -91,7 +91,7 @@ public class OptionsWindowBase : UIWindow
     {
         base.OnAwake();
 
-        resolutionSliderButton = GetButton("ResolutionSliderButton") as IButton;
+        resolutionSliderButton = GetButton("ResolutionSliderButton");
         useFullscreenButton = GetButton("UseFullScreenButton") as UICheckBox;
         resolutionScroller = GetValue("ResolutionScroller") as UIScrollbar;
         resolutionDisplay = GetValue("ResolutionDisplay") as UITextField;
@@ -100,11 +100,11 @@ public class OptionsWindowBase : UIWindow
 
         resolutionScroller.SetValue(currentResolutionRatio);
 
-        applyButton = GetButton("ApplyButton") as IButton;
-        backButton = GetButton("BackButton") as IButton;
+        applyButton = GetButton("ApplyButton");
+        backButton = GetButton("BackButton");
 
-        musicSliderButton = GetButton("MusicSliderButton") as IButton;
-        soundSliderButton = GetButton("SoundSliderButton") as IButton;
+        musicSliderButton = GetButton("MusicSliderButton");
+        soundSliderButton = GetButton("SoundSliderButton");
 
         musicVolumeScroller = GetValue("MusicVolumeScroller") as UIScrollbar;
         soundVolumeScroller = GetValue("SoundVolumeScroller") as UIScrollbar;
@@ -219,14 +219,14 @@ public class OptionsWindowBase : UIWindow
         // only on close.
         if (musicVolumeScroller.updated)
         {
-            MusicPlayer.musicVol = (float)musicVolumeScroller.GetValue();
+            MusicPlayer.musicVol = musicVolumeScroller.GetValue();
             if (MusicPlayer.GetMusic() != null) { MusicPlayer.GetMusic().SetVolume(MusicPlayer.musicVol); }
             SaveManager.Save("MusicVolume", MusicPlayer.musicVol);
         }
 
         if (soundVolumeScroller.updated)
         {
-            SoundPlayer.soundVol = (float)soundVolumeScroller.GetValue();
+            SoundPlayer.soundVol = soundVolumeScroller.GetValue();
             SaveManager.Save("SoundVolume", SoundPlayer.soundVol);
         }
 
@@ -373,14 +373,14 @@ public class OptionsWindowBase : UIWindow
 
     protected void AddMusicVol(float amount)
     {
-        float val = (float)musicVolumeScroller.GetValue();
+        float val = musicVolumeScroller.GetValue();
         val += amount;
         // The value is read back from the scroller after setting it, so the saved volume is
         // whatever the scroller accepted.
         val = Mathf.Clamp(val, 0.00f, 1.00f);
         musicVolumeScroller.SetValue(val);
 
-        MusicPlayer.musicVol = (float)musicVolumeScroller.GetValue();
+        MusicPlayer.musicVol = musicVolumeScroller.GetValue();
         if (MusicPlayer.GetMusic()) { MusicPlayer.GetMusic().SetVolume(MusicPlayer.musicVol); }
         SaveManager.Save("MusicVolume", MusicPlayer.musicVol);
 
@@ -388,18 +388,18 @@ public class OptionsWindowBase : UIWindow
 
     protected void AddSoundVol(float amount)
     {
-        float val = (float)soundVolumeScroller.GetValue();
+        float val = soundVolumeScroller.GetValue();
         val += amount;
         val = Mathf.Clamp(val, 0.00f, 1.00f);
 
         soundVolumeScroller.SetValue(val);
-        SoundPlayer.soundVol = (float)soundVolumeScroller.GetValue();
+        SoundPlayer.soundVol = soundVolumeScroller.GetValue();
         SaveManager.Save("SoundVolume", SoundPlayer.soundVol);
     }
 
     protected void AddResolutionVal(float amount)
     {
-        float val = (float)resolutionScroller.GetValue();
+        float val = resolutionScroller.GetValue();
         val += amount;
 
         //Clamp the slider between 0 and 1

@@ -132,8 +132,8 @@ public class SubCollectionsWindow : UIWindow
         }
 
         AddButtonListener("BackButton", Cancel, HitPhase.up);
-        (GetButton("BackButton") as IButton).buttonMap.yControl = null;
-        (GetButton("BackButton") as IButton).buttonMap.xControl = null;
+        GetButton("BackButton").buttonMap.yControl = null;
+        GetButton("BackButton").buttonMap.xControl = null;
     }
 
     /// <summary>
@@ -150,8 +150,8 @@ public class SubCollectionsWindow : UIWindow
             SetPage(getActv.pageIndex);
         } else {
             BuildButtonMap();
-            (GetButton("BackButton") as IButton).buttonMap.yControl = null;
-            (GetButton("BackButton") as IButton).buttonMap.xControl = null;
+            GetButton("BackButton").buttonMap.yControl = null;
+            GetButton("BackButton").buttonMap.xControl = null;
             SetText("$MenuBack");
         }
     }
@@ -558,8 +558,8 @@ public class SubCollectionsWindow : UIWindow
         IButton setActive = currentButton;
         BuildButtonMap();
         
-        (GetButton("BackButton") as IButton).buttonMap.yControl = null;
-        (GetButton("BackButton") as IButton).buttonMap.xControl = null;
+        GetButton("BackButton").buttonMap.yControl = null;
+        GetButton("BackButton").buttonMap.xControl = null;
         // Builder in direction-dependent part
         if (direction == 0)
         {

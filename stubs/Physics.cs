@@ -176,7 +176,7 @@ namespace UnityEngine
 		public static int OverlapAreaNonAlloc(Vector2 a, Vector2 b, Collider2D[] results, int layerMask)
 		{
 			Shape area = new Shape();
-			area.c = (Vector3)((a + b) * 0.5f);
+			area.c = (a + b) * 0.5f;
 			area.h = new Vector3(Mathf.Abs(a.x - b.x), Mathf.Abs(a.y - b.y), 0f) * 0.5f;
 			int n = 0;
 			foreach (Collider2D c in PhysicsWorld.Live<Collider2D>())
