@@ -26,15 +26,15 @@ public class ControlBindingPrompt : UIWindow
 		{
 			hardwareInt = 2;
 		}
-		bool flag = true;
-		bool ignoreModifiers = true;
+		bool allowKeyboard = true;
+		bool allowJoystick = true;
 		// Binding names are the action name plus a 1-based player number, e.g. player index 0
 		// gives suffix "1".
 		string name = action.ToString() + ((int)pl + 1);
-		base.StartCoroutine( timedChangeKey(name, hardwareInt, ignoreModifiers, flag) );
+		base.StartCoroutine( timedChangeKey(name, hardwareInt, allowJoystick, allowKeyboard) );
 	}
 
-	public IEnumerator timedChangeKey(string name, int hardwareInt, bool ignoreModifiers = true, bool isScanningModifiers = true)
+	public IEnumerator timedChangeKey(string name, int hardwareInt, bool allowJoystick = true, bool allowKeyboard = true)
 	{
 		float time = 0f;
 		// Waits about 0.1 s so the press that opened the prompt is not captured as the new
@@ -44,7 +44,7 @@ public class ControlBindingPrompt : UIWindow
 			time += Time.deltaTime;
 			yield return null;
 		}
-		cInput.ChangeKey(name, hardwareInt, false, false, ignoreModifiers, ignoreModifiers, isScanningModifiers);
+		cInput.ChangeKey(name, hardwareInt, false, false, allowJoystick, allowJoystick, allowKeyboard);
 		StartCoroutine( Countdown() );
 		yield return null;
 	}

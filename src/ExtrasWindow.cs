@@ -13,12 +13,9 @@ public class ExtrasWindow : SubMenuWindow
 	public override void OnOpen()
 	{
 		base.OnOpen();
-		IButton comicButton;
-		comicButton = GetButton("ComicButton");
-		IButton staffRollButton;
-		staffRollButton = GetButton("StaffRollButton");
-		IButton backButton;
-		backButton = GetButton("BackButton");
+		IButton comicButton = GetButton("ComicButton");
+		IButton staffRollButton = GetButton("StaffRollButton");
+		IButton backButton = GetButton("BackButton");
 
 		// Builds vertical controller navigation around the back button, which links to both
 		// neighbours; later assignments overwrite earlier ones on the same side.

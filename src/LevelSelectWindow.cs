@@ -55,8 +55,7 @@ public class LevelSelectWindow : SubMenuWindow
 		MusicPlayer.GetMusic().FadeOut(0f, true);
 		// Any level outside 1 to 5 falls back to "1-1".
 		string levelID = "1-1";
-		int num = level;
-		switch (num)
+		switch (level)
 		{
 		case 1:
 			levelID = "1-1";

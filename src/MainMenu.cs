@@ -31,10 +31,10 @@ public class MainMenu : GameUI {
 	private const string QuitButton = "QuitButton";
 	
 	/// <summary>
-	/// Despite its name, this flag is true when the camera is at rest; MoveHUDCamera clears it and
-	/// Update sets it back once the camera arrives, firing OnCameraMoveFinish once per pan.
+	/// True while the camera is at rest; MoveHUDCamera clears it and Update sets it back once the
+	/// camera arrives, firing OnCameraMoveFinish once per pan.
 	/// </summary>
-	private bool isPanning = true;
+	private bool cameraAtRest = true;
 	
 	private Transform mainCamera;
 	
@@ -120,7 +120,7 @@ public class MainMenu : GameUI {
 		base.Update();
 		// A key press only leaves the splash once the big character animation reaches its "done"
 		// state and the camera is not moving.
-		if(targetWindow == SplashScreen && Input.anyKeyDown && SplashAnimFinished() && isPanning) {
+		if(targetWindow == SplashScreen && Input.anyKeyDown && SplashAnimFinished() && cameraAtRest) {
             Transition_SplashToMain();
         }
 		
@@ -128,8 +128,8 @@ public class MainMenu : GameUI {
 		// exactly on the target value.
 		if(mainCamera.position != desiredCameraPosition) {
 			MoveHUDCamera();
-		} else if(!isPanning) {
-			isPanning = true;
+		} else if(!cameraAtRest) {
+			cameraAtRest = true;
 			OnCameraMoveFinish();
 		}
 		
@@ -174,7 +174,7 @@ public class MainMenu : GameUI {
 		}
 		
 		if(cInput.GetButtonDown("BackA") || cInput.GetButtonDown("BackB")) {
-			if(MainMenuOpen() && isPanning) {
+			if(MainMenuOpen() && cameraAtRest) {
 				// Back only returns to the splash from the idle main menu, not while a sub-window
 				// or pan is in progress.
 				if(targetWindow == MainWindow && menuState == 2) {
@@ -221,8 +221,8 @@ public class MainMenu : GameUI {
 		}
 	}
 	
-	public void ChangeMenuState(int n) {
-		menuState = n;
+	public void ChangeMenuState(int state) {
+		menuState = state;
 		OnChangeMenuState();
 	}
 	
@@ -248,11 +248,11 @@ public class MainMenu : GameUI {
 	}
 	
 	/// <summary>
-	/// When tt is true, mode is handed to the level select window instead of starting straight
-	/// away.
+	/// When showTimeTrials is true, mode is handed to the level select window instead of starting
+	/// straight away.
 	/// </summary>
-	private void StartGame(int mode, bool tt) {
-		if(tt) {
+	private void StartGame(int mode, bool showTimeTrials) {
+		if(showTimeTrials) {
 			HideMainMenu();
 			OpenWindow(LevelSelect);
 			activeWindow = levelSelectWindow;
@@ -263,7 +263,7 @@ public class MainMenu : GameUI {
 	}
 	
 	private void MoveHUDCamera() {
-		isPanning = false;
+		cameraAtRest = false;
 		if(mainCamera.position == this.desiredCameraPosition) {
 			return;
 		}
@@ -303,7 +303,7 @@ public class MainMenu : GameUI {
 		case 5:
 			ShowMainMenu();
 			break;
-		};
+		}
 	}
 	
 	private void SkipCameraMove() {
@@ -376,33 +376,33 @@ public class MainMenu : GameUI {
 		OpenWindow("MenuWindow");
 		RegisterKeypress(KeyCode.Escape, QuitGame);
 		
-		IButton ob = mainWindow.GetButton("OnePlayerButton");
-		IButton tb = mainWindow.GetButton("TwoPlayerButton");
-		IButton cb = mainWindow.GetButton("CollectionsButton");
-		IButton xb = mainWindow.GetButton("OptionsButton");
-		IButton db = mainWindow.GetButton("CreditsButton");
-		IButton eb = mainWindow.GetButton("ExtrasButton");
-		IButton qb = mainWindow.GetButton(QuitButton);
+		IButton onePlayerButton = mainWindow.GetButton("OnePlayerButton");
+		IButton twoPlayerButton = mainWindow.GetButton("TwoPlayerButton");
+		IButton collectionsButton = mainWindow.GetButton("CollectionsButton");
+		IButton optionsButton = mainWindow.GetButton("OptionsButton");
+		IButton creditsButton = mainWindow.GetButton("CreditsButton");
+		IButton extrasButton = mainWindow.GetButton("ExtrasButton");
+		IButton quitButton = mainWindow.GetButton(QuitButton);
 		
 		// Navigation is rewired on every show, so it wraps from the bottom entries back to the
 		// one-player button. The two-player button's own up and down links are left as they are.
-		ob.buttonMap.up = xb;
-		ob.buttonMap.left = null;
-		ob.buttonMap.right = null;
-		if(tb == null) {
-			ob.buttonMap.down = cb;
+		onePlayerButton.buttonMap.up = optionsButton;
+		onePlayerButton.buttonMap.left = null;
+		onePlayerButton.buttonMap.right = null;
+		if(twoPlayerButton == null) {
+			onePlayerButton.buttonMap.down = collectionsButton;
 		}
-		if(tb != null) {
-			tb.buttonMap.left = null;
-			tb.buttonMap.right = null;
+		if(twoPlayerButton != null) {
+			twoPlayerButton.buttonMap.left = null;
+			twoPlayerButton.buttonMap.right = null;
 		}
-		cb.buttonMap.left = null;
-		cb.buttonMap.right = null;
-		cb.buttonMap.down = xb;
-		qb.buttonMap.down = ob;
-		xb.buttonMap.down = ob;
-		eb.buttonMap.down = ob;
-		db.buttonMap.down = ob;
+		collectionsButton.buttonMap.left = null;
+		collectionsButton.buttonMap.right = null;
+		collectionsButton.buttonMap.down = optionsButton;
+		quitButton.buttonMap.down = onePlayerButton;
+		optionsButton.buttonMap.down = onePlayerButton;
+		extrasButton.buttonMap.down = onePlayerButton;
+		creditsButton.buttonMap.down = onePlayerButton;
 	}
 	
 	private void StartGame(byte mode) {
