@@ -28,7 +28,7 @@ public class ArtViewerWindow : UIWindow {
 	/// True right after opening; input is ignored until every key is released, so the press that
 	/// opened the viewer is not also taken as a pan, zoom or back.
 	/// </summary>
-	private bool skipFirstFrame = true;
+	private bool waitForKeyRelease = true;
 	
 	protected override void OnAwake () {
 		base.OnAwake();
@@ -40,7 +40,7 @@ public class ArtViewerWindow : UIWindow {
 		targetMenu = GameUI.activeGameUI.targetWindow;
 		// base.OnOpen runs twice here.
 		base.OnOpen();
-		skipFirstFrame = true;
+		waitForKeyRelease = true;
 		base.OnOpen();
 		mainGameUI = GameUI.activeGameUI as MainMenu;
 		
@@ -59,11 +59,11 @@ public class ArtViewerWindow : UIWindow {
 	protected override void OnUpdate ()
 	{
 		base.OnUpdate ();
-		if(skipFirstFrame) {
+		if(waitForKeyRelease) {
 			if(Input.anyKey) {
 				return;
 			} else {
-				skipFirstFrame = false;
+				waitForKeyRelease = false;
 			}
 		}
 		

@@ -45,12 +45,12 @@ public class CollectionsArtWindow : SubCollectionsWindow {
 		SetActiveButton(startingButtonName);
 	}
 	
-	public override void ActivatePanel (string spritePath, GameObject panelToActivate)
+	public override void ActivatePanel (string assetID, GameObject panelToActivate)
 	{
-		base.ActivatePanel (spritePath, panelToActivate);
+		base.ActivatePanel (assetID, panelToActivate);
 		mainmenu.activeWindow = mainmenu.artViewerWindow;
 		// Paths are relative to Resources under Collections/artwork.
-		artViewer.spritePath = "Collections/artwork/" + spritePath;
+		artViewer.spritePath = "Collections/artwork/" + assetID;
 		mainmenu.OpenWindow(MainMenu.ArtViewer);
 		// This window closes after the viewer opens; the viewer reopens it via targetMenu on
 		// cancel.

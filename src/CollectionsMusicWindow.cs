@@ -38,12 +38,11 @@ public class CollectionsMusicWindow : SubCollectionsWindow {
 		SetActiveButton(startingButtonName);
 	}
 	
-	public override void ActivatePanel (string spritePath, GameObject panelToActivate)
+	public override void ActivatePanel (string assetID, GameObject panelToActivate)
 	{
-		base.ActivatePanel (spritePath, panelToActivate);
+		base.ActivatePanel (assetID, panelToActivate);
 		playSongs = true;
 		// Plays the selected track at once, with no fade, through the shared music player.
-		GameObject go = Resources.Load("Collections/music/" + spritePath) as GameObject;
-		MusicPlayer.PlayMusic(go, 0.0f);
+		MusicPlayer.PlayMusic(Resources.Load("Collections/music/" + assetID) as GameObject, 0.0f);
 	}
 }

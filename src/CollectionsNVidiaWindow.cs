@@ -63,9 +63,7 @@ public class CollectionsNVidiaWindow : SubCollectionsWindow {
 
 		panel.UpdatePanelInfo(panelName);
 		
-		Sprite collectableSprite = GetCollectionThumb(panelName, panel.isAvailable);
-		
-		panel.thumbSprite.sprite = collectableSprite;
+		panel.thumbSprite.sprite = GetCollectionThumb(panelName, panel.isAvailable);
 
 		// Button keys are the panel name with a "k" prefix; duplicate names would make Add throw.
 		ButtonList.Add("k" + panelName, go.GetComponent<UIButton>());
@@ -74,11 +72,11 @@ public class CollectionsNVidiaWindow : SubCollectionsWindow {
 			return panel.gameObject;
 	}
 	
-	public override void ActivatePanel (string spritePath, GameObject panelToActivate) {
-		base.ActivatePanel (spritePath, panelToActivate);
+	public override void ActivatePanel (string assetID, GameObject panelToActivate) {
+		base.ActivatePanel (assetID, panelToActivate);
 		mainmenu.activeWindow = mainmenu.artViewerWindow;
 		// Paths are relative to Resources under Collections/special.
-		artViewer.spritePath = "Collections/special/" + spritePath;
+		artViewer.spritePath = "Collections/special/" + assetID;
 		mainmenu.OpenWindow(MainMenu.ArtViewer);
 		CloseWindow();
 	}

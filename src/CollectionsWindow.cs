@@ -21,8 +21,7 @@ public class CollectionsWindow : SubMenuWindow
 	public override void OnOpen()
 	{
 		base.OnOpen();
-		IButton button;
-		button = GetButton("CollectionsNVidia");
+		IButton button = GetButton("CollectionsNVidia");
 		if (!this.gameUI.IsWindowOpen("MenuBackground"))
 		{
 			this.gameUI.OpenWindow("MenuBackground");

@@ -144,10 +144,9 @@ public class SubCollectionsWindow : UIWindow
     {
         if(setActive.gameObject.GetComponent<UICollectionsPanel>())
         {
-            UICollectionsPanel getActv = setActive.gameObject.GetComponent<UICollectionsPanel>();
-            string key = getActv.localizationKey;
-            SetText(key);
-            SetPage(getActv.pageIndex);
+            UICollectionsPanel selectedPanel = setActive.gameObject.GetComponent<UICollectionsPanel>();
+            SetText(selectedPanel.localizationKey);
+            SetPage(selectedPanel.pageIndex);
         } else {
             BuildButtonMap();
             GetButton("BackButton").buttonMap.yControl = null;
@@ -282,9 +281,9 @@ public class SubCollectionsWindow : UIWindow
         // Cell 1 is upper-left, the placement starts from the top and proceeds from left to right
         // They alignment is centered for left to right, but from top to bottom is as presented
         int cell = 1;
-        foreach (GameObject r in panelList)
+        foreach (GameObject panel in panelList)
         {
-            r.transform.position = pos;
+            panel.transform.position = pos;
             pos.x += (width + panelGap);
 
             // After every row panels, starts a new line 2.5 units lower and back at spawnx.
@@ -313,8 +312,7 @@ public class SubCollectionsWindow : UIWindow
         // run once only.
         foreach(GameObject p in pageList)
         {
-            float currentChange = pageIndent * page;
-            p.transform.position += new Vector3(currentChange, 0);
+            p.transform.position += new Vector3(pageIndent * page, 0);
             p.GetComponent<CollectionPage>().Init();
             page++;
         }
@@ -329,14 +327,14 @@ public class SubCollectionsWindow : UIWindow
     /// </summary>
     public void GetCameraBounds(out float leftSide, out float rightSide, out float bottomSide, out float topSide)
     {
-        Vector3 topLeft = GameUI.SceneCamera.ScreenToWorldPoint(new Vector3(0, 0));
-        Vector3 bottomRight = GameUI.SceneCamera.ScreenToWorldPoint(new Vector3(GameUI.SceneCamera.pixelWidth,
+        Vector3 bottomLeft = GameUI.SceneCamera.ScreenToWorldPoint(new Vector3(0, 0));
+        Vector3 topRight = GameUI.SceneCamera.ScreenToWorldPoint(new Vector3(GameUI.SceneCamera.pixelWidth,
             GameUI.SceneCamera.pixelHeight));
 
-        rightSide = topLeft.y;
-        leftSide = bottomRight.y;
-        bottomSide = topLeft.x;
-        topSide = bottomRight.x;
+        rightSide = bottomLeft.y;
+        leftSide = topRight.y;
+        bottomSide = bottomLeft.x;
+        topSide = topRight.x;
     }
 
     public void SetText(string key)
@@ -347,8 +345,7 @@ public class SubCollectionsWindow : UIWindow
     
     public virtual GameObject BuildCollectionsPanel(string key)
     {
-        Vector3 startVector = Vector3.one * 1000f;
-        GameObject newPanel = Instantiate(collectionPanel, startVector, Quaternion.identity) as GameObject;
+        GameObject newPanel = Instantiate(collectionPanel, Vector3.one * 1000f, Quaternion.identity) as GameObject;
         UICollectionsPanel newScript = newPanel.GetComponent<UICollectionsPanel>();
         newPanel.transform.parent = this.transform;
         panelList.Add(newPanel);
@@ -370,8 +367,7 @@ public class SubCollectionsWindow : UIWindow
 
         newScript.UpdatePanelInfo(key);
         
-        Sprite newThumb = GetCollectionThumb(key, newScript.isAvailable);
-        newScript.thumbSprite.sprite = newThumb;
+        newScript.thumbSprite.sprite = GetCollectionThumb(key, newScript.isAvailable);
         
         // Button keys are "k" plus the collection key; a duplicate key throws when added to
         // ButtonList.
@@ -395,9 +391,8 @@ public class SubCollectionsWindow : UIWindow
         return newScript.gameObject;
     }
 
-    protected virtual Sprite GetCollectionThumb(string name, bool checkAvail)
+    protected virtual Sprite GetCollectionThumb(string name, bool isAvailable)
     {
-        Sprite thumb;
         string path = "Collections/";
         // A key with none of the C, M or N prefixes loads straight from "Collections/" with no
         // subfolder.
@@ -414,7 +409,7 @@ public class SubCollectionsWindow : UIWindow
             path += "special_thumbs/";
         }
                 
-        if(checkAvail)
+        if(isAvailable)
         {
             path += name;
         }
@@ -424,8 +419,7 @@ public class SubCollectionsWindow : UIWindow
             path += "Unknown";
         }
 		
-        thumb = Resources.Load<Sprite>(path);
-        return thumb;
+        return Resources.Load<Sprite>(path);
     }
 
     public virtual void FailActivatePanel(GameObject panel)
