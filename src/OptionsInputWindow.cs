@@ -115,10 +115,10 @@ public class OptionsInputWindow : SubOptionsWindow {
         // Clamped to 1..4, so with no joysticks attached the loop bound is still 1, but the Length
         // check keeps the index in range.
         joyCount = Mathf.Clamp(joyCount, 1, 4);
-        int r = 0;
+        int slot = 0;
         foreach(var s in joysticks) {
-            Debug.Log("Slot" + r + " " + s);
-            r++;
+            Debug.Log("Slot" + slot + " " + s);
+            slot++;
         }
         for(int j = 0; j < joysticks.Length && j < joyCount - offset; j++) {
             Debug.Log(joysticks[j]);
@@ -147,8 +147,7 @@ public class OptionsInputWindow : SubOptionsWindow {
     }
 
     public void SetInputNames() {
-        // Binding names carry a 1-based player suffix: Players.One gives "Jump1" if the enum
-        // starts at zero.
+        // Binding names carry a 1-based player suffix: Players.One (0) gives "Jump1".
         int actualPlayer = ((int)currentPlayer) + 1;
         SetValue("MenuInputJumpLabel", removeButtonFormatting(cInput.GetText("Jump" + actualPlayer, deviceIndex)));
         SetValue("MenuInputKickLabel", removeButtonFormatting(cInput.GetText("Kick" + actualPlayer, deviceIndex)));
@@ -282,28 +281,28 @@ public class OptionsInputWindow : SubOptionsWindow {
     /// left neighbour.
     /// </summary>
     private void SetMainButtonMap() {
-        var r = GetButton("ResetButton");
-        var b = GetButton("BackButton");
-        var g = GetButton("GamepadButton");
-        var k = GetButton("KeyboardButton");
-        var a = GetButton("PlayerButton");
-        r.buttonMap.up = b;
-        r.buttonMap.down = b;
-        b.buttonMap.left = null;
-        b.buttonMap.right = r;
-        g.buttonMap.left = null;
-        k.buttonMap.left = null;
-        if(a == null) {
-            k.buttonMap.right = null;
+        var resetButton = GetButton("ResetButton");
+        var backButton = GetButton("BackButton");
+        var gamepadButton = GetButton("GamepadButton");
+        var keyboardButton = GetButton("KeyboardButton");
+        var playerButton = GetButton("PlayerButton");
+        resetButton.buttonMap.up = backButton;
+        resetButton.buttonMap.down = backButton;
+        backButton.buttonMap.left = null;
+        backButton.buttonMap.right = resetButton;
+        gamepadButton.buttonMap.left = null;
+        keyboardButton.buttonMap.left = null;
+        if(playerButton == null) {
+            keyboardButton.buttonMap.right = null;
         }
-        if(a != null) {
-            a.buttonMap.right = null;
+        if(playerButton != null) {
+            playerButton.buttonMap.right = null;
         }
     }
 
     private void SetInputButtonMap() {
-        var b = GetButton("InputPauseButton");
-        b.buttonMap.down = null;
+        var pause = GetButton("InputPauseButton");
+        pause.buttonMap.down = null;
         var player = GetButton("PlayerButton");
         var reset = GetButton("ResetButton");
         var left = GetButton("InputLeftButton");
@@ -329,7 +328,7 @@ public class OptionsInputWindow : SubOptionsWindow {
         transform.buttonMap.up = reset;
         pose.buttonMap.up = reset;
         token.buttonMap.up = reset;
-        b.buttonMap.up = reset;
+        pause.buttonMap.up = reset;
         if(player != null) player.buttonMap.down = reset;
         if(player != null) reset.buttonMap.right = player;
         else reset.buttonMap.right = null;

@@ -38,8 +38,8 @@ public class OptionsSoundAndVideoWindow : OptionsWindowBase {
 
     public override void SetMobileAndConsoleMenuMap() {
         base.SetMobileAndConsoleMenuMap();
-        // SetButtonMap argument order is not shown; these links chain the close-graphics,
-        // language, apply and back buttons for gamepad and console navigation.
+        // Up and down chain the bloom dropdown, close-graphics, language, apply and back buttons
+        // for gamepad and console navigation; left and right are left null.
         closeGraphicsSettingsButton.buttonMap.SetButtonMap(null, null, bloomDropdown.dropdownButton, toggleLanguageButton);
         toggleLanguageButton.buttonMap.SetButtonMap(null, null, closeGraphicsSettingsButton, applyButton);
         applyButton.buttonMap.SetButtonMap(null, null, toggleLanguageButton, backButton);

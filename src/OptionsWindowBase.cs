@@ -297,13 +297,10 @@ public class OptionsWindowBase : UIWindow
 
     public string GetResolutionString(int newResolutionIndex)
     {
-        string resString;
         int width = resolutions[newResolutionIndex].width;
         int height = resolutions[newResolutionIndex].height;
 
-        resString = width + " x " + height;
-
-        return resString;
+        return width + " x " + height;
     }
 
     /// <summary>
@@ -413,16 +410,15 @@ public class OptionsWindowBase : UIWindow
 
     protected void IncrementResolution(int amount)
     {
-        int currentResIndex = GetResolutionIndex(newScreenResolution);
+        int newResIndex = GetResolutionIndex(newScreenResolution);
 
-        currentResIndex += amount;
-        currentResIndex = Mathf.Clamp(currentResIndex, 0, resolutions.Length - 1);
+        newResIndex += amount;
+        newResIndex = Mathf.Clamp(newResIndex, 0, resolutions.Length - 1);
 
-        newScreenResolution = resolutions[currentResIndex];
+        newScreenResolution = resolutions[newResIndex];
 
         //Now to display this
-        float scrollerVal = GetResolutionRatio(newScreenResolution);
-        resolutionScroller.SetValue(scrollerVal);
+        resolutionScroller.SetValue(GetResolutionRatio(newScreenResolution));
 
     }
 

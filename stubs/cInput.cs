@@ -83,8 +83,8 @@ public static class cInput
 	{
 		foreach (KeyCode key in Enum.GetValues(typeof(KeyCode)))
 		{
-			string kind = key.ToString();
-			bool allowed = kind.StartsWith("Mouse") ? scanMouse : kind.StartsWith("Joystick") ? scanJoystick : scanKeyboard;
+			string keyName = key.ToString();
+			bool allowed = keyName.StartsWith("Mouse") ? scanMouse : keyName.StartsWith("Joystick") ? scanJoystick : scanKeyboard;
 			if (key == KeyCode.None || !allowed || !Input.GetKeyDown(key)) continue;
 			KeyCode[] bound;
 			if (!keys.TryGetValue(scanName, out bound)) keys[scanName] = bound = new KeyCode[2];
