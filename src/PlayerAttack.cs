@@ -6,9 +6,9 @@ using UnityEngine;
 public class PlayerAttack : AttackBase
 {
   /// <summary>
-  /// The idExten.
+  /// The attacking player's ID; picks the hit voice.
   /// </summary>
-  private Players idExten;
+  private Players playerID;
 
   /// <summary>
   /// Gets or sets the attack count.
@@ -41,7 +41,7 @@ public class PlayerAttack : AttackBase
   /// </summary>
   public void Awake()
   {
-    idExten = GetComponent<PlayerController>().playerID;
+    playerID = GetComponent<PlayerController>().playerID;
   }
 
   /// <summary>
@@ -61,13 +61,13 @@ public class PlayerAttack : AttackBase
   public override void FireAttack(ProxyCollider pCol)
   {
     Rect rect = lastCollider.bounds;
-    Vector2 p = new Vector2(rect.x, rect.y);
-    Vector2 o = new Vector2(rect.xMax, rect.yMax);
+    Vector2 min = new Vector2(rect.x, rect.y);
+    Vector2 max = new Vector2(rect.xMax, rect.yMax);
 
     int guardMask = 1 << LayerMask.NameToLayer("EnemyGuard");
     // Any EnemyGuard collider inside the attack bounds blocks the hit, even a guard on a different
     // enemy.
-    int guardCount = Physics2D.OverlapAreaNonAlloc(p, o, guardCounter, guardMask);
+    int guardCount = Physics2D.OverlapAreaNonAlloc(min, max, guardCounter, guardMask);
 
     if (guardCount > 0)
     {
@@ -91,7 +91,7 @@ public class PlayerAttack : AttackBase
 
 
       SoundPlayer.PlaySound(PlayerSounds.GetActionEntrySound(PlayerSounds.PlayerSoundActions.HitLand));
-      SoundPlayer.PlaySound(PlayerSounds.GetActionEntryVoice(PlayerSounds.PlayerSoundActions.HitLand, idExten));
+      SoundPlayer.PlaySound(PlayerSounds.GetActionEntryVoice(PlayerSounds.PlayerSoundActions.HitLand, playerID));
     }
   }
 

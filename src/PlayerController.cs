@@ -165,10 +165,10 @@ public class PlayerController : MobileEntity
   {
     base.Update();
 
-    string n = ((int)playerID + 1).ToString();
+    string suffix = ((int)playerID + 1).ToString();
 
     // A token can go in at any time, the game over countdown included.
-    if (cInput.GetButtonDown("Token" + n))
+    if (cInput.GetButtonDown("Token" + suffix))
       GameInfo.UseToken();
 
     if (PauseManager.IsPaused(PauseManager.EntityMask.Player))
@@ -202,10 +202,10 @@ public class PlayerController : MobileEntity
       // The transformation pauses all but the players; it takes no pause and no second henshin.
       if (!PauseManager.IsPaused(PauseManager.EntityMask.All))
       {
-        if (cInput.GetButtonDown("Pause" + n) && !GameUI.Instance.IsWindowOpen(GameHUDBase.gameOverWindow))
+        if (cInput.GetButtonDown("Pause" + suffix) && !GameUI.Instance.IsWindowOpen(GameHUDBase.gameOverWindow))
           PauseManager.PauseEntities(PauseManager.EntityMask.Game);
 
-        if (cInput.GetButtonDown("Henshin" + n))
+        if (cInput.GetButtonDown("Henshin" + suffix))
         {
           if (PlayerForms.InWonderForm(currentForm) || wonderMeter > 0f)
             Spawner.TransformPlayer(playerID);
@@ -214,28 +214,28 @@ public class PlayerController : MobileEntity
         }
       }
 
-      if (cInput.GetButtonDown("Shoot" + n) && PlayerProjectile.Spawn(playerID))
+      if (cInput.GetButtonDown("Shoot" + suffix) && PlayerProjectile.Spawn(playerID))
         PlayerEffects.PlayEffect(PlayerEffects.PlayerEffectsActions.Shoot, transform.position);
 
-      if (cInput.GetButtonDown("Kick" + n) && kickTimer <= 0f)
+      if (cInput.GetButtonDown("Kick" + suffix) && kickTimer <= 0f)
       {
         kickTimer = kickTime;
         SetHitboxes(true);
         PlayerEffects.PlayEffect(PlayerEffects.PlayerEffectsActions.StandingKick, transform.position);
       }
 
-      if (cInput.GetButtonDown("Pose" + n))
+      if (cInput.GetButtonDown("Pose" + suffix))
         Pose();
 
-      if (cInput.GetButtonDown("Jump" + n) && grounded)
+      if (cInput.GetButtonDown("Jump" + suffix) && grounded)
       {
         verticalSpeed = jumpSpeed;
         PlayerEffects.PlayEffect(PlayerEffects.PlayerEffectsActions.Jump, transform.position);
       }
 
-      if (cInput.GetButton("Left" + n))
+      if (cInput.GetButton("Left" + suffix))
         move -= 1f;
-      if (cInput.GetButton("Right" + n))
+      if (cInput.GetButton("Right" + suffix))
         move += 1f;
     }
 

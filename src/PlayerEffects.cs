@@ -90,7 +90,6 @@ public static class PlayerEffects
 			Load();
 		
 		// A path that fails to load leaves a null slot, and instantiating it fails.
-		var flash = Object.Instantiate(_persistentEffects[(int)action], position, rotation) as GameObject;
-		return flash;
+		return Object.Instantiate(_persistentEffects[(int)action], position, rotation) as GameObject;
 	}
 }

@@ -6,18 +6,18 @@ public class PlayerEventReporter
     /// <summary>
     /// Stores player event messages and their respective corresponding actions.
     /// </summary>
-	public Dictionary<PlayerMessages, System.Action> _dict;
+	public Dictionary<PlayerMessages, System.Action> _listeners;
 
 	public PlayerEventReporter()
 	{
         // Pre-fills every message with a null action so register and fire never meet a missing
         // key.
-        this._dict = new Dictionary<PlayerMessages, System.Action>();
-        System.Array sEnumerations = System.Enum.GetValues(typeof(PlayerMessages));
+        this._listeners = new Dictionary<PlayerMessages, System.Action>();
+        System.Array enumerations = System.Enum.GetValues(typeof(PlayerMessages));
 
-        for (int ii = 0; ii < sEnumerations.Length; ii++)
+        for (int i = 0; i < enumerations.Length; i++)
         {
-            this._dict.Add((PlayerMessages)sEnumerations.GetValue(ii), null);
+            this._listeners.Add((PlayerMessages)enumerations.GetValue(i), null);
         }
 	}
 
@@ -29,7 +29,7 @@ public class PlayerEventReporter
     {
 		System.Action action;
 		// A combined flag value has no entry and fires nothing.
-		if (_dict.TryGetValue(msgs, out action) && action != null)
+		if (_listeners.TryGetValue(msgs, out action) && action != null)
 			action();
 	}
 
@@ -40,11 +40,10 @@ public class PlayerEventReporter
     /// <param name="action">Action.</param>
 	public void RegisterListener(PlayerMessages eventID, System.Action action)
 	{
-		if (_dict.ContainsKey(eventID))
+		if (_listeners.ContainsKey(eventID))
 		{
-			var currVal = _dict[eventID];
 			// Adding the same action twice makes it run twice per event.
-			_dict[eventID] = currVal + action;
+			_listeners[eventID] += action;
 		}
 	}
 
@@ -55,12 +54,11 @@ public class PlayerEventReporter
     /// <param name="action">Action.</param>
 	public void UnregisterListener(PlayerMessages eventID, System.Action action)
 	{
-		if (_dict.ContainsKey(eventID))
+		if (_listeners.ContainsKey(eventID))
 		{
-			var currVal = _dict[eventID];
 			// Removes one registration; removing an unregistered action leaves the entry
 			// unchanged.
-			_dict[eventID] = currVal - action;
+			_listeners[eventID] -= action;
 		}
 	}
 

@@ -62,13 +62,13 @@ public static class PlayerProjectile
 	public static GameObject Spawn(Players _player)
 	{
 		GameObject spawnPrefab;
-		// Players.One is taken as zero here; every other player uses the 2P prefab.
-		if (_player == 0)
+		// Every player other than Players.One uses the 2P prefab.
+		if (_player == Players.One)
 		{
 			if (_playerProj == null)
 			{
 				_playerProj = 
-					Resources.Load("Prefabs/Player/Projectile", typeof (GameObject)) as GameObject;
+					Resources.Load(PLAYER_PROJ_PATH, typeof (GameObject)) as GameObject;
 			}
 			spawnPrefab = _playerProj;
 		}

@@ -79,8 +79,8 @@ public class PlayerSpawner : MonoBehaviour
 
 	private void Awake()
 	{
-		Vector2 v2 = gameObject.transform.position;
-		_spawnPosition = new Vector3(v2.x, v2.y, 0);
+		Vector2 position = gameObject.transform.position;
+		_spawnPosition = new Vector3(position.x, position.y, 0);
 		
 		// Set before InitializePlayers and SetStats, which reach the players through the static
 		// accessors.
@@ -330,26 +330,22 @@ public class PlayerSpawner : MonoBehaviour
     /// Main routine for 1P Wonder form transformation. Performs a transformation animation,
     /// full-screen flash effect, then spawns a hoop effect.
     /// </summary>
-    /// <param name="p"></param>
-    private void RunTransformEffects(PlayerController p)
+    /// <param name="player"></param>
+    private void RunTransformEffects(PlayerController player)
     {
-        var player        = p;
         var wonderTextPos = GameUI.Hud.transform.position + new Vector3(0, -0.25f, 1);
-        var sleight       = default(GameObject);
-
-        var transparentWhite = Color.clear;
-        var transparentBlack = Color.clear;
+        GameObject sleight = null;
 
         // Start a blank screen fader to produce a sudden full-screen flash.
-        var transformFX = ScreenFader.AdvancedFade(transparentWhite, transparentBlack, 0f, null, 0, 100, null, () => { });
-        transformFX.EndFade();
+        var fader = ScreenFader.AdvancedFade(Color.clear, Color.clear, 0f, null, 0, 100, null, () => { });
+        fader.EndFade();
 
         // 1.75s turn to Wonderform. 
         Timer.CreateModalTimer(1.75f, () =>
         {
             SoundPlayer.PlaySound(PlayerSounds.GetActionEntrySound(PlayerSounds.PlayerSoundActions.TransformScreenEffect));
             // Set up and perform screen flash.
-            transformFX.CustomFade(Color.clear, new Color(0f, 0f, 0f, 0.8f), 0.15f, null, 0, 100, null, () =>
+            fader.CustomFade(Color.clear, new Color(0f, 0f, 0f, 0.8f), 0.15f, null, 0, 100, null, () =>
             {
                 sleight = Object.Instantiate(this.transformFX, wonderTextPos, Quaternion.identity) as GameObject;
 
@@ -360,13 +356,13 @@ public class PlayerSpawner : MonoBehaviour
             });
         });
 
-        var statDuration = PlayerSpawner.SpawnDuration;
+        var effectDuration = PlayerSpawner.SpawnDuration;
         // This path only runs without player two, so the 5.5s duration applies here.
         if (playerTwo)
-            statDuration = PlayerSpawner.MultiPlayerSpawnDuration;
+            effectDuration = PlayerSpawner.MultiPlayerSpawnDuration;
 
         // Wait for an additional duration.
-        Timer.CreateModalTimer(statDuration, () =>
+        Timer.CreateModalTimer(effectDuration, () =>
         {
             // Destroy the transform effect, and spawn a Hoop.
             Object.Destroy(sleight);
@@ -377,12 +373,12 @@ public class PlayerSpawner : MonoBehaviour
             GetHoopTracker(player.playerID).AssignHoop(hoop.gameObject);
 
             // Stop flashing screen, disable pauses.
-            transformFX.CustomFade(new Color(1f, 1f, 1f, 0.8f), new Color(1f, 1f, 1f, 0f), 0.25f, null, 0, 100, null, () =>
+            fader.CustomFade(new Color(1f, 1f, 1f, 0.8f), new Color(1f, 1f, 1f, 0f), 0.25f, null, 0, 100, null, () =>
             {
                 // Ends the pause begun in TransformPlayer only after the fade finishes.
                 PauseManager.UnpauseAll();
-                transformFX.EndFade();
-                Object.Destroy(transformFX.gameObject);
+                fader.EndFade();
+                Object.Destroy(fader.gameObject);
             });
         });
     }
@@ -472,14 +468,14 @@ public class PlayerSpawner : MonoBehaviour
     /// <param name="msg">Message.</param>
 	private void FireEvent(Players player, PlayerMessages msg)
     {
-		PlayerEventReporter p;
-		if (eventReporters.TryGetValue(player, out p))
+		PlayerEventReporter reporter;
+		if (eventReporters.TryGetValue(player, out reporter))
 		{
-			foreach (var a in _jukebox)
+			foreach (var message in _jukebox)
 			{
 				// Each flag in the combined value fires its own listeners, in _jukebox order.
-				if ((msg & a) > 0)
-					p.FireEvent(a);
+				if ((msg & message) > 0)
+					reporter.FireEvent(message);
 			}
 		}
 	}
@@ -488,36 +484,36 @@ public class PlayerSpawner : MonoBehaviour
     /// Registers a listener for a gamestate event that is fired in PlayerSpawner's Update for a particular player.
     /// </summary>
     /// <param name="player">Player if 1P, Players.Any if shared.</param>
-    /// <param name="listener">Listener.</param>
+    /// <param name="eventID">Event ID.</param>
     /// <param name="action">Action.</param>
-	private void RegisterListener(Players player, PlayerMessages listener, System.Action action)
+	private void RegisterListener(Players player, PlayerMessages eventID, System.Action action)
 	{
-		PlayerEventReporter p;
-		if (eventReporters.TryGetValue(player, out p))
-			p.RegisterListener(listener, action);
+		PlayerEventReporter reporter;
+		if (eventReporters.TryGetValue(player, out reporter))
+			reporter.RegisterListener(eventID, action);
 		else
 		{
 			// Any is never a dictionary key, so it fans out to both players; a missing single
 			// player is silently ignored.
 			if (player == Players.Any)
 			{
-				RegisterListener(Players.One, listener, action);
-				RegisterListener(Players.Two, listener, action);
+				RegisterListener(Players.One, eventID, action);
+				RegisterListener(Players.Two, eventID, action);
 			}
 		}
 	}
 	
-	private void UnregisterListener(Players player, PlayerMessages listener, System.Action action)
+	private void UnregisterListener(Players player, PlayerMessages eventID, System.Action action)
 	{
-		PlayerEventReporter p;
-		if (eventReporters.TryGetValue(player, out p))
-			p.UnregisterListener(listener, action);
+		PlayerEventReporter reporter;
+		if (eventReporters.TryGetValue(player, out reporter))
+			reporter.UnregisterListener(eventID, action);
 		else
 		{
 			if (player == Players.Any)
 			{
-				UnregisterListener(Players.One, listener, action);
-				UnregisterListener(Players.Two, listener, action);
+				UnregisterListener(Players.One, eventID, action);
+				UnregisterListener(Players.Two, eventID, action);
 			}
 		}
 	}
@@ -556,8 +552,7 @@ public class PlayerSpawner : MonoBehaviour
 		if (GameInfo.PlayerCount == 2)
 		{
 			// Compares squared distances to avoid square roots; a tie returns player one.
-			Vector3 dist1 = v - playerTwo.transform.position;
-			if (dist1.sqrMagnitude < (v - playerOne.transform.position).sqrMagnitude)
+			if ((v - playerTwo.transform.position).sqrMagnitude < (v - playerOne.transform.position).sqrMagnitude)
 				return playerTwo;
 		}
 
@@ -568,8 +563,7 @@ public class PlayerSpawner : MonoBehaviour
 	{
 		if (GameInfo.PlayerCount == 2)
 		{
-			Vector3 dist1 = v - playerTwo.transform.position;
-			if (dist1.sqrMagnitude > (v - playerOne.transform.position).sqrMagnitude)
+			if ((v - playerTwo.transform.position).sqrMagnitude > (v - playerOne.transform.position).sqrMagnitude)
                 return playerTwo;
 		}
 	
