@@ -110,10 +110,10 @@ public class BattleSpawner : MonoBehaviour
 
 		// The first threshold above the roll picks the enemy; with thresholds 0.25, 0.5 and 1, a
 		// roll of 0.3 picks index 1.
-		float ch = Random.value;
+		float roll = Random.value;
 		for (int i = 0; i < enemies.Length; i++)
 		{
-			if (ch < enemies[i].ratio)
+			if (roll < enemies[i].ratio)
 			{
 				// With uniqueEnemies set and more than one enemy type, a roll that repeats the
 				// last index is rolled again.

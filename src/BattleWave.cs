@@ -163,38 +163,38 @@ public class BattleWave
 		AdvanceWave();
 	}
 	
-	private GameObject DelayedSpawn(GameObject obj, Vector3 pos)
+	private GameObject DelayedSpawn(GameObject enemyPrefab, Vector3 pos)
 	{
-		Enemies.Enemy objInfo = obj.GetComponent<Enemies.Enemy>();
-		GameObject spawnObj = objInfo.respawn.spawn;
+		Enemies.Enemy prefabInfo = enemyPrefab.GetComponent<Enemies.Enemy>();
+		GameObject spawnEffect = prefabInfo.respawn.spawn;
 
 		Vector3 spawnPos = pos + Vector3.up;
-		Object.Instantiate(spawnObj, spawnPos, Quaternion.identity);
+		Object.Instantiate(spawnEffect, spawnPos, Quaternion.identity);
 
-		GameObject newObj = Object.Instantiate(obj, pos, Quaternion.identity) as GameObject;
-		newObj.SetActive(false);
-		Enemies.Enemy newObjInfo = newObj.GetComponent<Enemies.Enemy>();
+		GameObject newEnemy = Object.Instantiate(enemyPrefab, pos, Quaternion.identity) as GameObject;
+		newEnemy.SetActive(false);
+		Enemies.Enemy newEnemyInfo = newEnemy.GetComponent<Enemies.Enemy>();
 
-		newObjInfo.animManager.sprite.enabled = false;
+		newEnemyInfo.animManager.sprite.enabled = false;
 
 		// delay wake
 		Timer.CreateTimer(1f, delegate
 		{
-			if (newObj)
+			if (newEnemy)
 			{
-				newObj.SetActive(true);
+				newEnemy.SetActive(true);
 
 				Timer.CreateTimer(0.25f, delegate
 				{
-					if (newObjInfo)
+					if (newEnemyInfo)
 					{
-						newObjInfo.animManager.sprite.enabled = true;
+						newEnemyInfo.animManager.sprite.enabled = true;
 					}
 				});
 			}
 		});
 
-		return newObj;
+		return newEnemy;
 	}
 	
 	#region Update

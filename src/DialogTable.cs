@@ -18,7 +18,7 @@ public class DialogTable : ScriptableObject
 
 	public List<DialogTableNode> nodes = new List<DialogTableNode>();
 
-	private static Dictionary<string, DialogNode> dict;
+	private static Dictionary<string, DialogNode> nodesById;
 
 	private static bool initComplete;
 
@@ -26,17 +26,17 @@ public class DialogTable : ScriptableObject
 	{
 		// Replaces the whole static map, so calling this on any instance swaps the lookup
 		// contents.
-		DialogTable.dict = new Dictionary<string, DialogNode>();
+		DialogTable.nodesById = new Dictionary<string, DialogNode>();
 		for (int i = 0; i < this.nodes.Count; i++)
 		{
 			// On a duplicate ID the first entry wins; later ones only log a warning.
-			if (DialogTable.dict.ContainsKey(this.nodes[i].ID))
+			if (DialogTable.nodesById.ContainsKey(this.nodes[i].ID))
 			{
 				Debug.LogWarning("Error: Duplicate dialog found: " + this.nodes[i].ID);
 			}
 			else
 			{
-				DialogTable.dict.Add(this.nodes[i].ID, this.nodes[i].node);
+				DialogTable.nodesById.Add(this.nodes[i].ID, this.nodes[i].node);
 			}
 		}
 	}
@@ -55,9 +55,9 @@ public class DialogTable : ScriptableObject
 			DialogTable.Init();
 		}
 		// Unknown IDs return null instead of throwing.
-		if (DialogTable.dict.ContainsKey(id))
+		if (DialogTable.nodesById.ContainsKey(id))
 		{
-			return DialogTable.dict[id];
+			return DialogTable.nodesById[id];
 		}
 		return null;
 	}

@@ -18,8 +18,7 @@ public class FullScreenProxyCollider : MonoBehaviour
     {
 		if (col)
         {
-			var x = GameCamera.singleton.viewWidth;
-			col.radius = x;
+			col.radius = GameCamera.singleton.viewWidth;
         }
 	}
 }

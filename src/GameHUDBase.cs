@@ -59,11 +59,11 @@ public class GameHUDBase : GameUI
         OpenWindow(gameOverWindow);
     }
 
-    public void OnPause(ushort pV)
+    public void OnPause(ushort pausedMask)
     {
         // Only a game pause opens the menu, and never over the game over window or a yes/no
         // prompt; any other call closes the pause window.
-        if (pV == (ushort)PauseManager.EntityMask.Game &&
+        if (pausedMask == (ushort)PauseManager.EntityMask.Game &&
 			!IsWindowOpen(gameOverWindow) &&
 			!IsWindowOpen("YesNoPrompt"))
         {
@@ -90,27 +90,27 @@ public class GameHUDBase : GameUI
         }
     }
 
-    public void PlayDialog(DialogNode d, int p, System.Action callback)
+    public void PlayDialog(DialogNode node, int seconds, System.Action callback)
     {
-        if (!string.IsNullOrEmpty(d.voiceSample))
+        if (!string.IsNullOrEmpty(node.voiceSample))
         {
             float pos = 0.0f;
             // The voice pans left or right only when exactly one portrait is shown; with both or
             // neither it stays centred at 0.
-            if (d.leftPortrait && !d.rightPortrait)
+            if (node.leftPortrait && !node.rightPortrait)
             {
                 pos = -0.8f;
             }
-            else if (d.rightPortrait && !d.leftPortrait)
+            else if (node.rightPortrait && !node.leftPortrait)
             {
                 pos = 0.8f;
             }
 
-            SoundPlayer.PlayVoice(d.voiceSample, pos);
+            SoundPlayer.PlayVoice(node.voiceSample, pos);
         }
 
         // A null portrait hides its side, so each node fully sets which speakers are visible.
-        if (d.leftPortrait == null)
+        if (node.leftPortrait == null)
         {
             HideWindow(leftPortraitWindow);
         }
@@ -121,10 +121,10 @@ public class GameHUDBase : GameUI
                 OpenWindow(leftPortraitWindow);
             }
 
-            leftPortrait.SetValue("Portrait", d.leftPortrait);
+            leftPortrait.SetValue("Portrait", node.leftPortrait);
         } 
 
-        if (d.rightPortrait == null)
+        if (node.rightPortrait == null)
         {
             HideWindow(rightPortraitWindow);
         }
@@ -135,13 +135,13 @@ public class GameHUDBase : GameUI
                 OpenWindow(rightPortraitWindow);
             }
 
-            rightPortrait.SetValue("Portrait", d.rightPortrait);
+            rightPortrait.SetValue("Portrait", node.rightPortrait);
         } 
        
        
 
         OpenWindow(dialogWindow);
-        dialog.ShowDialog(d.dialogBody, p, callback);
+        dialog.ShowDialog(node.dialogBody, seconds, callback);
     }
 
     public void HideDialog()
@@ -194,9 +194,9 @@ public class GameHUDBase : GameUI
 
     public IEnumerator DoEndLevel()
     {
-        UIPopupWindow beginWindow = messageWindowDisplay as UIPopupWindow;
-        beginWindow.SetKey("$EndLevel");
-        beginWindow.OpenWindow();
+        UIPopupWindow endWindow = messageWindowDisplay as UIPopupWindow;
+        endWindow.SetKey("$EndLevel");
+        endWindow.OpenWindow();
 
 		// Unlike BeginLevel, the flag is cleared at CloseWindow without waiting for the close
 		// animation.
@@ -204,7 +204,7 @@ public class GameHUDBase : GameUI
 		
         yield return new WaitForSeconds(1.5f);
 
-		beginWindow.CloseWindow();
+		endWindow.CloseWindow();
 		displayingMessage = false;
     }
 

@@ -17,7 +17,7 @@ public class GameOverWindow : UIWindow
     public TextMesh countdownText;
     public UITextField tokenText;
 
-    bool counting = true;
+    bool countdownStopped = true;
     bool counted = false;
 
 	/// <summary>
@@ -44,7 +44,7 @@ public class GameOverWindow : UIWindow
         {
             currentTime = graceTime;
 			// Restarts the countdown whenever tokens change and at least one credit exists.
-			counting = false;
+			countdownStopped = false;
         }
     }
 
@@ -58,7 +58,7 @@ public class GameOverWindow : UIWindow
 
         // The countdown starts one second after opening, which also stops the first frame's input
         // from continuing at once.
-        Timer.CreateTimer(1.0f, () => {counting = false;});
+        Timer.CreateTimer(1.0f, () => {countdownStopped = false;});
 
         if (CreditCount > 0 && tokenText.localizationKey == "$InsertToken")
         {
@@ -76,7 +76,7 @@ public class GameOverWindow : UIWindow
     {
         base.OnUpdate();
         
-        if(!counting)
+        if(!countdownStopped)
         {
 			// Clamped so time never goes below 0; the upper bound is graceTime + 20, so 30.
 			currentTime = Mathf.Clamp(currentTime - Time.deltaTime, 0.0f, graceTime + 20.0f);
@@ -124,12 +124,12 @@ public class GameOverWindow : UIWindow
 			 cInput.GetButtonUp("Jump2")))
         {
             // Continuing needs a credit, no game over under way, and a running countdown.
-            if (CreditCount > 0 && !counted && !counting)
+            if (CreditCount > 0 && !counted && !countdownStopped)
             {
                 SoundPlayer.PlaySound("Countdown_PressStart");
                 GameInfo.UseCredit();
                 TokenCounter.Instance.CheckTokens();
-				counting = true;
+				countdownStopped = true;
                 MomoInput.MenuMode = false;
 				PlayerSpawner.playerOne.SetControl(true);
 
@@ -179,10 +179,10 @@ public class GameOverWindow : UIWindow
             yield return null;
         }
         
-        Color b = Color.black;
-        b.a = 0f;
+        Color fadeStart = Color.black;
+        fadeStart.a = 0f;
 		
-        ScreenFader.FadeScreen(b, 1.0f, GameOver);
+        ScreenFader.FadeScreen(fadeStart, 1.0f, GameOver);
     }
 
 }

@@ -314,7 +314,7 @@ public class LaserGate : MobileEntity
   {
     // The collider must be a BoxCollider2D; any other type makes the cast return null.
     BoxCollider2D beamCollider = collider as BoxCollider2D;
-    beamCollider.center = new Vector2(0f, 0f);
+    beamCollider.center = Vector2.zero;
 	beamCollider.size = new Vector2(xSize, (raycastSource.transform.position - raycastEnd.transform.position).magnitude);
 	// Centering the collider's object between source and end moves the whole collider transform.
 	beamCollider.transform.position = (raycastEnd.transform.position + raycastSource.transform.position) * 0.5f;

@@ -11,7 +11,7 @@ public class PauseWindow : UIWindow
     /// Delegates are stored in static fields so the same instance is reused on later calls.
     /// </summary>
     static System.Action setMenu;
-    static System.Action setMouInputMode;
+    static System.Action clearMenuMode;
     protected override void OnAwake()
     {
         base.OnAwake();
@@ -82,9 +82,9 @@ public class PauseWindow : UIWindow
         GameInfo.SetNextLevel();
         MomoInput.MenuMode = false;
         GameInfo.SetCurrentMode(GameMode.Story);
-        Color tempColor = Color.white;
-        tempColor.a = 0.0f;
-        ScreenFader.FadeScreen(tempColor, 1.0f, setMenu ?? (setMenu = SetMenu));
+        Color fadeStart = Color.white;
+        fadeStart.a = 0.0f;
+        ScreenFader.FadeScreen(fadeStart, 1.0f, setMenu ?? (setMenu = SetMenu));
     }
     static void SetMenu() 
     {
@@ -100,11 +100,11 @@ public class PauseWindow : UIWindow
         PauseManager.UnpauseAll();
         SoundPlayer.ClearMenuSounds();
         // Menu mode is cleared after 0.05 s so the resume press does not reach gameplay.
-        Timer.CreateTimer(0.05f, setMouInputMode ?? (setMouInputMode = SetMouInputMode));
+        Timer.CreateTimer(0.05f, clearMenuMode ?? (clearMenuMode = ClearMenuMode));
         
         
     }
-    static void SetMouInputMode () 
+    static void ClearMenuMode () 
     {
         MomoInput.MenuMode = false;
     }

@@ -76,15 +76,15 @@ public class SequenceCounter : MonoBehaviour
 			GameInfo.SetNextLevel("CinemaTrueAmazona", false);
 			
 			// Lock controls, pose
-			PlayerController localPc = PlayerSpawner.GetPlayer(Players.One);
-			localPc.SetControl(false);
-			localPc.Pose();
+			PlayerController playerOne = PlayerSpawner.GetPlayer(Players.One);
+			playerOne.SetControl(false);
+			playerOne.Pose();
 	
 			if (GameInfo.PlayerCount == 2)
 			{
-				PlayerController comPc = PlayerSpawner.GetPlayer(Players.Two);
-				comPc.SetControl(false);
-				comPc.Pose();
+				PlayerController playerTwo = PlayerSpawner.GetPlayer(Players.Two);
+				playerTwo.SetControl(false);
+				playerTwo.Pose();
 			}
 			
 			// Start video

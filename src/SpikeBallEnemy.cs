@@ -9,7 +9,7 @@ public class SpikeBallEnemy : Enemies.Enemy
   /// <summary>
   /// The time offset for the rocking motion.
   /// </summary>
-  private float timeSrt;
+  private float rockPhase;
 
   /// <summary>
   /// Is it dead?
@@ -34,10 +34,9 @@ public class SpikeBallEnemy : Enemies.Enemy
     base.Start();
 
     // A random phase keeps several spike balls from rocking in step.
-    timeSrt = Random.Range(0f, 10f);
+    rockPhase = Random.Range(0f, 10f);
 
-    ProxyCollider pc = GetComponent<MoverBase>().baseCollider;
-    pc.RegisterForTriggerEvent(ProxyCollider.TriggerEvent.Enter, KillTouch);
+    GetComponent<MoverBase>().baseCollider.RegisterForTriggerEvent(ProxyCollider.TriggerEvent.Enter, KillTouch);
   }
 
   /// <summary>
@@ -100,8 +99,8 @@ public class SpikeBallEnemy : Enemies.Enemy
   {
     base.FixedUpdate();
 
-    timeSrt += Time.deltaTime * rotationSpeed;
-    float sinZ = Mathf.Sin(timeSrt) * rotationStrength;
+    rockPhase += Time.deltaTime * rotationSpeed;
+    float sinZ = Mathf.Sin(rockPhase) * rotationStrength;
     // The swing stays within plus or minus rotationStrength degrees around the z axis.
     transform.localRotation = Quaternion.AngleAxis(sinZ, Vector3.forward);
   }
