@@ -62,7 +62,7 @@ public class CatcherClaw : MonoBehaviour
     /// it.
     /// </summary>
     float dir = 1f;
-    bool reverseStuff = false;
+    bool movementReversed = false;
     /// <summary>
     /// When true, cycleTime wraps from past 1 back to 0 and from below 0 up to 1, so the claw
     /// circles the track.
@@ -281,10 +281,8 @@ public class CatcherClaw : MonoBehaviour
         SoundPlayer.PlaySound("MomoCatcher_Servo_FirstMove");
         while (f < 1f) {
             f += Time.deltaTime;
-            Vector3 lerpedPosition = Vector3.Lerp(startPoint.position, newPos, f / 1f);
-            transform.position = lerpedPosition;
-            Color lerpShadow = Color.Lerp(Color.clear, Color.white, f / 1f);
-            shadowRenderer.material.color = lerpShadow;
+            transform.position = Vector3.Lerp(startPoint.position, newPos, f / 1f);
+            shadowRenderer.material.color = Color.Lerp(Color.clear, Color.white, f / 1f);
             yield return null;
         }
         // Cycling begins at startTime because cycleTime was set to it when leaving Inactive.
@@ -367,10 +365,10 @@ public class CatcherClaw : MonoBehaviour
     /// <returns></returns>
     IEnumerator DropClaw() {
         // Select a random count.
-        float countHere = Random.Range(0.6f, 1.2f);
+        float holdTime = Random.Range(0.6f, 1.2f);
         float countTime = 0f;
         // Holds the claw still for the random 0.6 to 1.2 s before the drop sound plays.
-        while (countTime < countHere) {
+        while (countTime < holdTime) {
             countTime += Time.deltaTime;
             yield return null;
         }
@@ -415,8 +413,7 @@ public class CatcherClaw : MonoBehaviour
             // Lerps from the position captured on entering Return to releasePoint over about one
             // second, fading the shadow out.
             transform.position = Vector3.Lerp(lastPosition, releasePoint.position, f / 1f);
-            Color lerpShadow = Color.Lerp(Color.white, Color.clear, f / 1f);
-            shadowRenderer.material.color = lerpShadow;
+            shadowRenderer.material.color = Color.Lerp(Color.white, Color.clear, f / 1f);
             yield return null;
         }
         SetState(ClawState.Release);
@@ -492,18 +489,18 @@ public class CatcherClaw : MonoBehaviour
         if (!grabbedObject.GetComponent<CatcherPrize>()) {
             return;
         }
-        var tempPrize = grabbedObject.GetComponent<CatcherPrize>();
-        if (capturedPrizes.Contains(tempPrize)) { // Universe protection install.
+        var prize = grabbedObject.GetComponent<CatcherPrize>();
+        if (capturedPrizes.Contains(prize)) { // Universe protection install.
             return;
         }
         // Following, parenting and going kinematic keep physics from pulling the prize off
         // grabPoint while it is carried.
-        tempPrize.SetFollow(grabPoint);
+        prize.SetFollow(grabPoint);
         grabbedObject.parent = grabPoint;
         if (grabbedObject.rigidbody != null) {
             grabbedObject.rigidbody.isKinematic = true;
         }
-        capturedPrizes.Add(tempPrize);
+        capturedPrizes.Add(prize);
     }
 
     void DetachPrizes() {
@@ -552,14 +549,13 @@ public class CatcherClaw : MonoBehaviour
     }
 
     public void ReverseMovement() {
-        reverseStuff = !reverseStuff;
+        movementReversed = !movementReversed;
     }
 
     public CatcherPrize[] getPrizeData() {
         // ToArray returns a copy, so clearing capturedPrizes later leaves the array passed to
         // EvaluatePrizes intact.
-        CatcherPrize[] returnPrizes =  capturedPrizes.ToArray();
-        return returnPrizes;
+        return capturedPrizes.ToArray();
     }
     #endregion
 }

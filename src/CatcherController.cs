@@ -111,9 +111,9 @@ public class CatcherController : MonoBehaviour {
         // Exit is offered only while idle, and control stays off until the prompt is answered.
         if (claw.InState(CatcherClaw.ClawState.Inactive)) {
             canControl = false;
-            UIPopupWindow pw = PopupUtilities.OpenYesNoPrompt("$PromptCatcherExit", EndCatcher);
+            UIPopupWindow prompt = PopupUtilities.OpenYesNoPrompt("$PromptCatcherExit", EndCatcher);
             SoundPlayer.PlaySound("Menu_Pause");
-            pw.RegisterForCancel(delegate {
+            prompt.RegisterForCancel(delegate {
                 // Return control in a small amount of time...
                 SoundPlayer.PlaySound("Menu_Unpause");
                 StartCoroutine(DoReturnControl());

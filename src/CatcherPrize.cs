@@ -40,8 +40,7 @@ public class CatcherPrize : SatelliteFollower {
         }
         GameObject prizeAsset = Resources.Load<GameObject>(assetPath);
         GameObject spawnedPrize = Instantiate(prizeAsset) as GameObject;
-        CatcherPrize prize = spawnedPrize.GetComponent<CatcherPrize>();
-        return prize;
+        return spawnedPrize.GetComponent<CatcherPrize>();
     }
     #endregion
 
@@ -60,20 +59,20 @@ public class CatcherPrize : SatelliteFollower {
             // A speed at or below 0.1 counts as resting.
             if (Mathf.Abs(gameObject.rigidbody.velocity.magnitude) <= 0.1f) {
                 Collider[] hitColliders = Physics.OverlapSphere(transform.position, 2f);
-                GameObject checkObject = null;
-                float checkDist = 0f;
+                GameObject nearestPiece = null;
+                float nearestDist = 0f;
                 // Find the closest conveyor object
                 foreach (Collider colObj in hitColliders) {
-                    GameObject obj = colObj.gameObject;
-                    if (obj.CompareTag("ConveyorPiece")) {
-                        if (checkObject == null) {
-                            checkObject = obj;
-                            checkDist =  Vector3.Distance(gameObject.transform.position, obj.transform.position);
+                    GameObject hitObject = colObj.gameObject;
+                    if (hitObject.CompareTag("ConveyorPiece")) {
+                        if (nearestPiece == null) {
+                            nearestPiece = hitObject;
+                            nearestDist =  Vector3.Distance(gameObject.transform.position, hitObject.transform.position);
                         } else {
-                            float dist = Vector3.Distance(gameObject.transform.position, obj.transform.position);
-                            if (dist < checkDist) {
-                                checkObject = obj;
-                                checkDist = dist;
+                            float dist = Vector3.Distance(gameObject.transform.position, hitObject.transform.position);
+                            if (dist < nearestDist) {
+                                nearestPiece = hitObject;
+                                nearestDist = dist;
                             }
                         } 
                     }
@@ -81,13 +80,13 @@ public class CatcherPrize : SatelliteFollower {
 
                 // With no conveyor in range the card stays dynamic, and the check repeats on later
                 // contact frames.
-                if (checkObject == null) {
+                if (nearestPiece == null) {
                     return;
                 }
                 
                 // Following the piece and going kinematic make the card ride the conveyor instead
                 // of being pushed by physics.
-                followTarget = checkObject.transform;
+                followTarget = nearestPiece.transform;
                 rigidbody.isKinematic = true;
                 zoned = true;
             }

@@ -14,8 +14,7 @@ public class CatcherSorter : MonoBehaviour {
     /* ---- */
     #region Sorting Internal
     void Update() {
-        Vector3 worldPos = transform.position;
-        if (worldPos.z < 4.29428f) {
+        if (transform.position.z < 4.29428f) {
             renderer.sortingOrder = sortHigh;
         } else if (transform.position.z > 4.29428f) {
             renderer.sortingOrder = sortLow;
