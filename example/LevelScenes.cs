@@ -20,9 +20,8 @@ public static class LevelScenes
 
 	public static void Register()
 	{
-		foreach (string level in levels)
+		foreach (string name in levels)
 		{
-			string name = level;
 			GameObject music = Build.Music("Prefabs/Music/Stage" + name, "Stage" + name);
 			Engine.RegisterScene(name, delegate { Level(name, music); });
 		}
@@ -83,13 +82,13 @@ public static class LevelScenes
 		over.gameOverText.SetActive(false);
 		over.gameObject.AddComponent<Animation>().AddClip(new AnimationClip("closeAnim", 0.5f), "closeAnim");
 
-		GoIndicatorWindow go = Build.Window<GoIndicatorWindow>("GoIndicatorWindow", hud.transform, true);
-		Animator flash = go.gameObject.AddComponent<Animator>();
+		GoIndicatorWindow goIndicator = Build.Window<GoIndicatorWindow>("GoIndicatorWindow", hud.transform, true);
+		Animator flash = goIndicator.gameObject.AddComponent<Animator>();
 		flash.AddState("Off");
 		flash.AddState("Go");
 		flash.AddTransition("Off", "Go", "active", true);
 		flash.AddTransition("Go", "Off", "active", false);
-		go.gameObject.SetActive(false);
+		goIndicator.gameObject.SetActive(false);
 
 		PayerMessageWindow prompt = Build.Window<PayerMessageWindow>("PlayerMessagePrompt", hud.transform);
 		prompt.closeAnim = new AnimationClip("closeAnim", 0.5f);

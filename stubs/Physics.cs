@@ -116,7 +116,6 @@ namespace UnityEngine
 		internal override Shape shape { get { return Shape.Box(transform, center, size); } }
 	}
 
-	/// <summary>A 3D sphere.</summary>
 	/// <summary>A 3D body. Nothing pushes it (no gravity or forces); its velocity is how fast it moved over the last fixed step.</summary>
 	public class Rigidbody : Component
 	{
@@ -235,7 +234,6 @@ namespace UnityEngine
 	/// <summary>The fixed-step part: tracks rigidbody velocities and sends trigger and collision messages for overlapping pairs.</summary>
 	internal static class PhysicsWorld
 	{
-		const float FixedStep = 0.02f;
 		static HashSet<(Component, Component)> touching = new HashSet<(Component, Component)>();
 
 		/// <summary>The enabled components of type T on active scene objects.</summary>
@@ -257,7 +255,7 @@ namespace UnityEngine
 
 		internal static void Step()
 		{
-			foreach (Rigidbody body in Live<Rigidbody>()) body.Track(FixedStep);
+			foreach (Rigidbody body in Live<Rigidbody>()) body.Track(Time.fixedDeltaTime);
 
 			HashSet<(Component, Component)> now = new HashSet<(Component, Component)>();
 			List<Collider2D> flat = Live<Collider2D>();

@@ -18,7 +18,7 @@ public class GimmickTests
 {
 	const string Beep = "audio: momo_laser_trap_beep", Activate = "audio: momo_laser_trap_activate", Hit = "audio: momo_hit_land";
 
-	static float F(object o, params string[] path)
+	static float FloatOf(object o, params string[] path)
 	{
 		foreach (string m in path)
 			o = Of(o, m);
@@ -33,11 +33,11 @@ public class GimmickTests
 
 	static float X(object go)
 	{
-		return F(go, "transform", "position", "x");
+		return FloatOf(go, "transform", "position", "x");
 	}
 
 	/// <summary>A type of the game or the engine stand-in loaded for this run.</summary>
-	static Type T(GameRun g, string name)
+	static Type TypeOf(GameRun g, string name)
 	{
 		Assembly engine = g.Get("Engine", "Objects").GetType().GetGenericArguments()[0].Assembly;
 		return engine.GetType("UnityEngine." + name) ?? engine.GetType(name) ?? g.Get("PlayerSpawner", "_spawner").GetType().Assembly.GetType(name);
@@ -46,12 +46,12 @@ public class GimmickTests
 	/// <summary>The first component of the type on the object or below it.</summary>
 	static object In(GameRun g, object go, string type)
 	{
-		return go.GetType().GetMethod("GetComponentInChildren", Type.EmptyTypes).MakeGenericMethod(T(g, type)).Invoke(go, null);
+		return go.GetType().GetMethod("GetComponentInChildren", Type.EmptyTypes).MakeGenericMethod(TypeOf(g, type)).Invoke(go, null);
 	}
 
 	static float Health(GameRun g, object go)
 	{
-		return F(In(g, go, "Entity"), "baseStats", "health");
+		return FloatOf(In(g, go, "Entity"), "baseStats", "health");
 	}
 
 	[Fact]
@@ -115,7 +115,7 @@ public class GimmickTests
 
 	static float Bound(GameRun g, string side)
 	{
-		return F(g.Get("LevelInfo", "levelBounds"), side);
+		return FloatOf(g.Get("LevelInfo", "levelBounds"), side);
 	}
 
 	[Fact]
@@ -140,7 +140,7 @@ public class GimmickTests
 			g.Do("wait 2");
 			List<object> wave = Named(g, "Enemy(Clone)");
 			Assert.Equal(new[] { 19.5f, 20.5f }, wave.Select(e => (float)Math.Round(X(e), 2)).OrderBy(x => x));
-			Assert.All(wave, e => Assert.Equal(3f, F(In(g, e, "Enemies.Enemy"), "moveSpeed")));
+			Assert.All(wave, e => Assert.Equal(3f, FloatOf(In(g, e, "Enemies.Enemy"), "moveSpeed")));
 
 			g.Do("press X", "wait 0.4");
 			Assert.Empty(Named(g, "Enemy(Clone)"));
@@ -207,7 +207,7 @@ public class GimmickTests
 	{
 		using (var g = new GameRun("5-1"))
 		{
-			Type spawner = T(g, "BattleSpawner");
+			Type spawner = TypeOf(g, "BattleSpawner");
 			spawner.GetField("uniqueEnemies").SetValue(g.Live(spawner), true);
 			g.Do("wait 2");
 			int alive = Named(g, "Enemy(Clone)").Concat(Named(g, "GuardEnemy(Clone)")).Count(e => In(g, e, "SequenceCounter") != null);
@@ -260,7 +260,7 @@ public class GimmickTests
 		using (var g = new GameRun("3-1"))
 		{
 			g.Do("wait 1.6");
-			object gate = g.Live(T(g, "LaserGate"));
+			object gate = g.Live(TypeOf(g, "LaserGate"));
 			Assert.Equal(3, g.Count(Beep));
 			Assert.Equal(1, g.Count(Activate));
 			Assert.False((bool)Of(gate, "isOn"));
@@ -271,11 +271,11 @@ public class GimmickTests
 			Assert.True((bool)Of(Of(gate, "colliderOn"), "enabled"));
 			Assert.True((bool)Of(Of(gate, "beamRenderer"), "enabled"));
 			Assert.Equal(4, g.Count(Beep));
-			Assert.Equal(0f, F(gate, "raycastEnd", "position", "y"));
-			Assert.Equal(200f, F(gate, "beamRenderer", "transform", "localScale", "y"), 3);
-			Assert.Equal(4f, F(gate, "colliderOn", "size", "y"), 3);
-			Assert.Equal(0.15f, F(gate, "colliderOn", "size", "x"));
-			Assert.Equal(2f, F(gate, "colliderOn", "transform", "position", "y"), 3);
+			Assert.Equal(0f, FloatOf(gate, "raycastEnd", "position", "y"));
+			Assert.Equal(200f, FloatOf(gate, "beamRenderer", "transform", "localScale", "y"), 3);
+			Assert.Equal(4f, FloatOf(gate, "colliderOn", "size", "y"), 3);
+			Assert.Equal(0.15f, FloatOf(gate, "colliderOn", "size", "x"));
+			Assert.Equal(2f, FloatOf(gate, "colliderOn", "transform", "position", "y"), 3);
 
 			g.Do("wait 1.5");
 			Assert.Equal(1, g.Count("audio: momo_laser_trap_deactivate"));
@@ -301,7 +301,7 @@ public class GimmickTests
 		using (var g = new GameRun("1-1"))
 		{
 			g.Do("hold LeftArrow", "wait 2.5", "release LeftArrow");
-			object gate = g.Live(T(g, "LaserGate"));
+			object gate = g.Live(TypeOf(g, "LaserGate"));
 			int beeps = g.Count(Beep), warnings = g.Count(Activate);
 			var states = new HashSet<bool>();
 			for (int i = 0; i < 10; i++)
@@ -382,15 +382,15 @@ public class GimmickTests
 			Assert.Contains("camera: OverlayCamera at 0.0 rect (x:0.00, y:0.00, width:1.00, height:1.00)\n", show);
 			Assert.Contains("full-screen collider: radius 8.89\n", show);
 			object bg = g.Get("BackgroundCamera", "singleton");
-			Assert.Equal(2.3f, F(bg, "camera", "aspect"), 3);
-			Assert.Equal(-8.539f, F(bg, "leftBounds"), 3);
-			Assert.Equal(38.539f, F(bg, "rightBounds"), 3);
-			Assert.Equal(0.2239f, F(bg, "movePercent"), 3);
+			Assert.Equal(2.3f, FloatOf(bg, "camera", "aspect"), 3);
+			Assert.Equal(-8.539f, FloatOf(bg, "leftBounds"), 3);
+			Assert.Equal(38.539f, FloatOf(bg, "rightBounds"), 3);
+			Assert.Equal(0.2239f, FloatOf(bg, "movePercent"), 3);
 
-			object screen = g.Live(T(g, "FullScreenProxyCollider"));
+			object screen = g.Live(TypeOf(g, "FullScreenProxyCollider"));
 			g.Do("hold RightArrow", "wait 1", "release RightArrow");
-			Assert.Equal(F(g.Get("GameCamera", "singleton"), "transform", "position", "x"), F(screen, "transform", "position", "x"));
-			Assert.InRange(F(screen, "transform", "position", "x"), 3f, 5f);
+			Assert.Equal(FloatOf(g.Get("GameCamera", "singleton"), "transform", "position", "x"), FloatOf(screen, "transform", "position", "x"));
+			Assert.InRange(FloatOf(screen, "transform", "position", "x"), 3f, 5f);
 			Assert.Equal("GameCamera", Of(Of(Of(screen, "transform"), "parent"), "name"));
 
 			g.Call("Screen", "SetResolution", 1920, 1200, false);
@@ -399,7 +399,7 @@ public class GimmickTests
 			Assert.Contains("camera: OverlayCamera at 0.0 rect (x:0.00, y:0.05, width:1.00, height:0.90)\n", show);
 			Assert.Contains("camera: BackgroundCamera at 2.0 rect (x:0.00, y:0.15, width:1.00, height:0.70)\n", show);
 			Assert.Contains("full-screen collider: radius 8.00\n", show);
-			Assert.Equal(-7.65f, F(g.Get("BackgroundCamera", "singleton"), "leftBounds"), 3);
+			Assert.Equal(-7.65f, FloatOf(g.Get("BackgroundCamera", "singleton"), "leftBounds"), 3);
 			g.NoErrors();
 		}
 	}

@@ -119,8 +119,7 @@ public sealed class GameRun : IDisposable
 	/// <summary>The first component of the type on a live scene object.</summary>
 	public object Live(Type t)
 	{
-		Type loop = engine.GetType("UnityEngine.Engine");
-		var objects = (System.Collections.IEnumerable)loop.GetProperty("Objects").GetValue(null);
+		var objects = (System.Collections.IEnumerable)engine.GetType("UnityEngine.Engine").GetProperty("Objects").GetValue(null);
 		MethodInfo get = engine.GetType("UnityEngine.GameObject").GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(t);
 		foreach (object go in objects)
 		{
