@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Xunit;
 
 /// <summary>
-/// The prize catcher (job 21) and the rules it rests on. The scene's cards stand so that a drop
+/// The prize catcher and the rules it rests on. The scene's cards stand so that a drop
 /// anywhere on the track touches a card in each row, whatever the claw's random start.
 /// </summary>
 public class CatcherTests
@@ -24,11 +24,11 @@ public class CatcherTests
 	/// <summary>The prize cards on the table: object, card component and card art.</summary>
 	static List<dynamic[]> Cards(GameRun g)
 	{
-		Type card = g.Enum("CatcherPrize+PrizeType", "Art").GetType().DeclaringType;
+		Type cardType = g.Enum("CatcherPrize+PrizeType", "Art").GetType().DeclaringType;
 		var cards = new List<dynamic[]>();
 		foreach (dynamic go in (IEnumerable)g.Get("Engine", "Objects"))
 			if (go.tag == "MomoPrize")
-				cards.Add(new[] { go, go.GetType().GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(card).Invoke(go, null), go.transform.GetChild(0) });
+				cards.Add(new[] { go, go.GetType().GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(cardType).Invoke(go, null), go.transform.GetChild(0) });
 		return cards;
 	}
 
@@ -119,9 +119,9 @@ public class CatcherTests
 				Assert.Equal(Math.Abs((float)c[0].transform.position.x - x) < 0.8f, Math.Abs((float)c[2].rotation.w) < 0.5f);
 
 			// Something that is no card touching the closing claw is let be.
-			Type go = ((object)claw).GetType().Assembly.GetType("UnityEngine.GameObject");
-			dynamic stray = Activator.CreateInstance(go, "Stray");
-			go.GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(go.Assembly.GetType("UnityEngine.BoxCollider")).Invoke(stray, null);
+			Type gameObjectType = ((object)claw).GetType().Assembly.GetType("UnityEngine.GameObject");
+			dynamic stray = Activator.CreateInstance(gameObjectType, "Stray");
+			gameObjectType.GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(gameObjectType.Assembly.GetType("UnityEngine.BoxCollider")).Invoke(stray, null);
 			stray.transform.position = claw.position;
 			g.Do("frames 2");
 			g.NoErrors();

@@ -2,7 +2,8 @@ using System;
 using Xunit;
 
 /// <summary>
-/// Rules of the run's state that the jobs rest on, where no job's test would see the fault.
+/// Rules of the run's state that the scene tests rest on, checked here where a test that plays a
+/// scene would not see the fault.
 /// </summary>
 public class CoreTests
 {
@@ -67,12 +68,12 @@ public class CoreTests
 	{
 		using (var g = new GameRun("Loader"))
 		{
-			Type go = g.Get("Engine", "Objects").GetType().GetGenericArguments()[0];
-			Type spawner = g.Enum("Players", "One").GetType().Assembly.GetType("PlayerSpawner");
-			dynamic holder = Activator.CreateInstance(go, "PlayerSpawner");
+			Type gameObjectType = g.Get("Engine", "Objects").GetType().GetGenericArguments()[0];
+			Type spawnerType = g.Enum("Players", "One").GetType().Assembly.GetType("PlayerSpawner");
+			dynamic holder = Activator.CreateInstance(gameObjectType, "PlayerSpawner");
 			holder.SetActive(false);
-			object component = go.GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(spawner).Invoke(holder, null);
-			spawner.GetField("AutoInit").SetValue(component, false);
+			object spawner = gameObjectType.GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(spawnerType).Invoke(holder, null);
+			spawnerType.GetField("AutoInit").SetValue(spawner, false);
 			holder.SetActive(true);
 			g.Do("frames 1");
 			Assert.Null(g.Get("PlayerSpawner", "playerOne"));
